@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace IxvaLia
+{
+    class DistanceDestroy : MonoBehaviour
+    {
+        private void Update() 
+        {
+        }
+    }
+}

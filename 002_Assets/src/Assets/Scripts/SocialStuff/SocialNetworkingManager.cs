@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SocialNetworkingManager : MonoBehaviour
+{
+    public static IxvaLia.MenuDeath menuInstance;
+}

@@ -1,0 +1,7 @@
+using System.Security.Cryptography;
+using UnityEngine;
+
+
+public class TwitterBinding
+{
+}

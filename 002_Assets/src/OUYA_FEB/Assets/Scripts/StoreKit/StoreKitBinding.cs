@@ -1,0 +1,7 @@
+using AOT;
+using UnityEngine;
+
+public class StoreKitBinding
+{
+
+}
