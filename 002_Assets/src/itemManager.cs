@@ -77,7 +77,7 @@ namespace IxvaLia
 					setLayer(poisonArray[i*bombMultiplier+j].gameObject, Constants.CullLayer);
 					poisonActiveArray[i*bombMultiplier+j] = false;
 				
-					oniArray[i*bombMultiplier+j] = ((GameObject)Object.Instantiate(Constants.oniPrefab, Vector3.right*50, Quaternion.Euler(Vector3.up * 180))).GetComponentInChildren<IxvaLia.SpecialItems.Oni>();
+					oniArray[i*bombMultiplier+j] = ((GameObject)Object.Instantiate(Constants.oniPrefab, Vector3.right*50, Quaternion.Euler(Vector3.up * 180))).GetComponentInChildren<IxvaLia.Oni>();
 					oniArray[i*bombMultiplier+j].ArrayPos = i*bombMultiplier+j;
 					oniArray[i*bombMultiplier+j].type = ItemType.oni;
 					oniArray[i*bombMultiplier+j].transform.FindChild("effectCloudPoof").gameObject.active = false;

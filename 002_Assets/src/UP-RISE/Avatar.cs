@@ -1523,7 +1523,7 @@ public sealed class Avatar : MonoBehaviour
 
 	}
 	
-	public void Kill(bool playSound, float delay)
+	public void Kill(bool playSound, float delay = 1.0f)
 	{
 		if (pI.VeggieHits.Count > 0 && Constants.CurrentGameMode != GameMode.Precision)
 		{

@@ -159,7 +159,7 @@ public class SpriteManager : MonoBehaviour
         rebuildMesh = true;
     }
 	
-	public SpriteData GetSprite(Rect textureSpace)
+	public SpriteData GetSprite(Rect textureSpace, int unused = 0)
 	{
 		if(!freeSprites.HasSprites)
 		{

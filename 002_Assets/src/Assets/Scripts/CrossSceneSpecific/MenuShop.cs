@@ -742,7 +742,7 @@ namespace IxvaLia
                                             selectedIndex = i;
 											if(displayIconType == IconType.Weapon)
 											{
-												tempCostume.weapon = (Weapon)(i + 1);
+												tempCostume.weapon = (Weapon)(i);
 												
 												if(weaponOwned[i])
 												{
@@ -764,7 +764,7 @@ namespace IxvaLia
 											
 											if(displayIconType == IconType.Hat)
 											{
-												tempCostume.hat = (Hat)(i + 1);
+												tempCostume.hat = (Hat)(i);
 												
 												if(hatOwned[i])
 												{
@@ -802,7 +802,7 @@ namespace IxvaLia
 											
 											if(displayIconType == IconType.Suit)
 											{
-                                            	tempCostume.suit = (Suit)(i + 1);
+                                            	tempCostume.suit = (Suit)(i);
 												
 												if(suitOwned[i])
 												{

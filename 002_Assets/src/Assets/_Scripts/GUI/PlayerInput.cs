@@ -136,6 +136,7 @@ namespace IxvaLia
 			{
 				VeggieManager.CustomUpdate();
 				ItemManager.CustomUpdate();
+				Constants.PowerupText.CustomUpdate();
 
 				// Taking care of the slow/stun pickup
 				if (StunTime > 0.0f)

@@ -1,0 +1,4 @@
+namespace IxvaLia
+{
+	public enum IconType { Weapon, Hat, Suit }
+}
