@@ -37,8 +37,6 @@ namespace Host
             ["menuTest_scene"] = () => Add(Obj("MenuTest"), "MenuTest"),
         };
 
-        public static IEnumerable<string> Names => table.Keys;
-
         /// Engine.SceneBuilder: builds the named scene; false when it is not in the table, or names a script
         /// the game assembly does not have yet (then nothing of it is left).
         public static bool Build(string name)

@@ -121,7 +121,7 @@ namespace IxvaLia
 		/// Match: the Samurai falls from MatchInitialHeight, so a grid of a few kinds is laid out below it down to the ground.
 		private static void PlaceMatch()
 		{
-			float bottom = Mathf.Min(player.transform.position.y, player.MyCam.transform.position.y) - lookAhead;
+			float bottom = player.transform.position.y - lookAhead;
 			for (int rows = 0; rows < 4 && nextVeggieHeight > bottom && nextVeggieHeight > 1f; rows++)
 			{
 				VeggieType last = matchTypes[Random.Range(0, matchTypes.Length)];
