@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Xunit;
 
 public class HostTests
@@ -7,19 +5,11 @@ public class HostTests
 	[Fact]
 	public void MenuBGSceneShowsItsFullScreenSprite()
 	{
-		var data = Path.Combine(Path.GetTempPath(), "vs-host-" + Guid.NewGuid().ToString("N"));
-		Environment.SetEnvironmentVariable("VS_DATA_DIR", data);
-		try
+		using (var play = new Play("menuBG_scene"))
 		{
-			var session = new Host.Session("menuBG_scene");
-			Assert.Contains("Loaded scene menuBG_scene", session.Take());
-			session.Do("wait 1");
-			Assert.Contains("sprite Menu/MenuBG 0,0 640x960", session.Do("screen"));
-		}
-		finally
-		{
-			Environment.SetEnvironmentVariable("VS_DATA_DIR", null);
-			if (Directory.Exists(data)) Directory.Delete(data, true);
+			Assert.Contains("Loaded scene menuBG_scene", play.Printed);
+			play.Do("wait 1");
+			Assert.Contains("sprite Menu/MenuBG 0,0 640x960", play.Do("screen"));
 		}
 	}
 }
