@@ -46,9 +46,13 @@ namespace Host
                 table[name + "Prefab"] = n => PowerUp(n, script, name);
                 table["left" + char.ToUpper(name[0]) + name.Substring(1) + "Prefab"] = n => PowerUp(n, script, name);
             }
-            foreach (var item in new[] { "Tea", "Leaf", "Whirlwind", "Dragon", "ExtraSP", "Hardcore", "Precision", "Match", "Harmony",
-                "Boost1", "Boost10", "Boost25", "sp25k", "sp60k", "sp120k", "sp225k", "sp500k" })
-                table["listItems/listItem_" + item] = n => ListItem(n, item);
+            // Each row's title, and the description the script leaves to the prefab (titles and words as MenuUpgrade and MenuGetSP show them).
+            foreach (var (item, title, about) in new[] { ("Tea", "Tea Boost", ""), ("Leaf", "Leaf-A-Chute", ""), ("Whirlwind", "Whirlwind", ""),
+                ("Dragon", "Dragon Fire", ""), ("ExtraSP", "Extra SP items", ""), ("Hardcore", "Hardcore Mode", "tough but rewarding"),
+                ("Precision", "Precision Mode", "tactical slicing"), ("Match", "Match Mode", "fan favorite"), ("Harmony", "Harmony Mode", "relaxing pace"),
+                ("Boost1", "1 Boost", "help when in trouble"), ("Boost10", "10 Boost Pack", "good deal"), ("Boost25", "25 Boost Pack", "best deal"),
+                ("sp25k", "25,000 SP", ""), ("sp60k", "60,000 SP", ""), ("sp120k", "120,000 SP", ""), ("sp225k", "225,000 SP", ""), ("sp500k", "500,000 SP", "") })
+                table["listItems/listItem_" + item] = n => ListItem(n, item, title, about);
         }
 
         /// Engine.PrefabBuilder: a fresh object for the Resources path, or null when there is no such prefab.
@@ -201,25 +205,28 @@ namespace Host
             return g;
         }
 
-        /// A row of the EZGUI upgrade shop: "select" (its type, tapped to open the row), "price", the rank pips
+        /// A row of the EZGUI upgrade shop: "select" (its type, tapped to open the row), "title", "price", the rank pips
         /// "tier1".."tier4" (upgrades only) and "detail_tile/mover" with the "description", the "tile" and the buy button.
-        static GameObject ListItem(string name, string item)
+        static GameObject ListItem(string name, string item, string title, string about)
         {
             var g = Obj(name, layer: Scenes.Ui);
             var select = Obj("select", g.transform, Scenes.Ui);
-            var type = item.StartsWith("sp") ? item.ToUpperInvariant() : item == "ExtraSP" ? "EXTRA_SP" : item.ToUpperInvariant();
+            var type = item == "ExtraSP" ? "EXTRA_SP" : item.ToUpperInvariant();
             var selector = Add(select, "listSelectItem", "type", type);
             Add(select, "UIButton", "width", 560f, "height", 80f, "scriptWithMethodToInvoke", selector, "methodToInvoke", "Select");
+            Add(Obj("title", g.transform, Scenes.Ui, new Vector3(-140, 0, 0)), "SpriteText", "text", title);
             Add(Obj("price", g.transform, Scenes.Ui, new Vector3(180, 0, 0)), "SpriteText");
             if (Array.IndexOf(new[] { "Tea", "Leaf", "Whirlwind", "Dragon", "ExtraSP" }, item) >= 0)
                 for (int i = 1; i <= 4; i++)
-                    Add(Obj("tier" + i, g.transform, Scenes.Ui, new Vector3(-20 + 25 * i, -25, 0)), "UIButton", "width", 20f, "height", 20f);
+                    Add(Obj("tier" + i, g.transform, Scenes.Ui, new Vector3(55 + 25 * i, 20, 1)), "UIButton", "width", 20f, "height", 20f);
+            // Closed, the tile and its buy button lie behind the select bar; opened, the mover slides them out below it.
             var mover = Path(g.transform, "detail_tile/mover", Scenes.Ui).transform;
-            mover.parent.localPosition = Vector3.up * -40;
-            Add(Obj("description", mover, Scenes.Ui), "SpriteText");
+            mover.parent.localPosition = new Vector3(0, -18, 1);
+            Add(Obj("description", mover, Scenes.Ui, new Vector3(0, -2, 0)), "SpriteText", "text", about);
             Add(Obj("tile", mover, Scenes.Ui), "UIButton", "width", 560f, "height", 22f);
             var buy = Path(mover, "secMover_buttonBuy/buttonBuy", Scenes.Ui);
-            Add(buy, "UIButton", "width", 120f, "height", 40f);
+            buy.transform.localPosition = new Vector3(200, 0, -0.5f);
+            Add(buy, "UIButton", "width", 120f, "height", 20f);
             Add(Obj("control_text", buy.transform, Scenes.Ui), "SpriteText", "text", "BUY");
             return g;
         }

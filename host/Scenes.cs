@@ -42,6 +42,8 @@ namespace Host
         public static bool Build(string name)
         {
             if (!table.TryGetValue(name, out var build)) return false;
+            // Project settings (Physics): Avatar adds gravity once per 0.02 s step, so -0.5 (25 u/s²) lifts a 3-combo (26.8 u/s) ~14 units and a boost (99.5 u/s) ~200, past the 120-unit death range.
+            Physics.gravity = new Vector3(0, -0.5f, 0);
             var before = new HashSet<GameObject>(Engine.Objects);
             try { build(); return true; }
             catch (MissingScript e)
@@ -147,6 +149,8 @@ namespace Host
         /// under an orthographic camera. Its list rows are the listItems/ prefabs.
         static void EzguiUpgrade()
         {
+            // The shop is entered from the menus, which have loaded the account (Costume.Initialize); started on its own, load it here.
+            if (!IxvaLia.AccountManager.initialized) IxvaLia.AccountManager.Initialize();
             Backdrop();
             var cam = Obj("UICamera", pos: new Vector3(0, 0, -100));
             var c = Cam(cam, 1, 1 << Ui);
@@ -154,12 +158,15 @@ namespace Host
             c.orthographicSize = 480;
             Add(Obj("LoadingBanner"), "loadingBanner");
             Audio(Obj("MenuButtonSource"), "SFX/menubutton");
+            Add(Obj("UIManager"), "UIManager");
 
+            // Depth decides which control a touch hits: the list (z 10) lies on the Shop board (z 20), the popups
+            // (shown at z 5.65) over both.
             var shop = Obj("UpgradeShop", layer: Ui);
             var script = Add(shop, "upgrade_ezgui_script");
-            GameObject Part(string name, Transform parent, float x, float y, float w = 0, float h = 0, string method = null, string type = "UIButton")
+            GameObject Part(string name, Transform parent, float x, float y, float w = 0, float h = 0, string method = null, string type = "UIButton", float z = 0)
             {
-                var g = Obj(name, parent, Ui, new Vector3(x, y, 0));
+                var g = Obj(name, parent, Ui, new Vector3(x, y, z));
                 if (w > 0) Add(g, type, "width", w, "height", h, "scriptWithMethodToInvoke", method == null ? null : script, "methodToInvoke", method ?? "");
                 return g;
             }
@@ -171,8 +178,8 @@ namespace Host
             var board = Part("board", shop.transform, 0, 320);
             var tabs = new[] { "ButtonUpgrades", "ButtonModes", "ButtonBoosts", "ButtonSP" };
             for (int i = 0; i < tabs.Length; i++) Part("category" + (i + 1), board.transform, -225 + 150 * i, 0, 140, 60, tabs[i], "UIRadioBtn");
-            Part("Shop", shop.transform, 0, -20, 600, 600);
-            var list = Part("ScrollList", shop.transform, 0, -20);
+            Part("Shop", shop.transform, 0, -20, 600, 600, z: 20);
+            var list = Part("ScrollList", shop.transform, 0, -20, z: 10);
             Add(list, "UIScrollList", "viewableArea", new Vector2(560, 560), "itemSpacing", 4f);
             Part("buttonBack", shop.transform, -240, -420, 140, 70, "ButtonBack");
             var hidden = -1000f;

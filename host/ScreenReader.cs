@@ -19,6 +19,7 @@ namespace Host
             public Rect Px;                // on screen, top-left origin
             public float Scale;            // screen pixels per glyph pixel
             public object Group;           // texts join only within one manager and material
+            public double Depth;           // and near one depth (a string's glyphs share an Order, or take neighbouring ones)
         }
 
         static List<(Rect rect, char c)> font;
@@ -30,19 +31,28 @@ namespace Host
                 var items = new List<Item>();
                 int n = 0;
                 var seen = Engine.Objects.Where(g => g.activeInHierarchy && (cam.cullingMask & (1 << g.layer)) != 0).ToList();
-                var quads = new List<(Renderer r, float depth)>();
+                var quads = new List<(Renderer r, double depth, Vector3 at)>();
                 var models = new HashSet<Transform>();
                 foreach (var g in seen)
                     foreach (var r in g.GetComponents<Renderer>().Where(r => r.enabled))
                     {
-                        if (Manager(g) != null) quads.Add((r, Vector3.Dot(r.transform.TransformPoint(Centre(r)) - cam.transform.position, cam.transform.forward)));
+                        if (Manager(g) != null)
+                        {
+                            var c = r.transform.TransformPoint(Centre(r));
+                            quads.Add((r, Math.Round(Vector3.Dot(c - cam.transform.position, cam.transform.forward), 3), cam.WorldToScreenPoint(c)));
+                        }
                         else if (g.GetComponent<SpriteManager>() == null) models.Add(g.transform.root);
                     }
-                foreach (var (r, _) in quads.OrderByDescending(q => q.depth)) { var it = Quad(cam, r); if (it != null) { it.Order = n++; items.Add(it); } }
+                // Far to near; quads at one depth top to bottom, left to right.
+                foreach (var (r, depth, _) in quads.OrderByDescending(q => q.depth).ThenByDescending(q => Math.Round(q.at.y)).ThenBy(q => q.at.x))
+                { var it = Quad(cam, r, depth); if (it != null) { it.Order = n++; items.Add(it); } }
                 foreach (var root in models)
                 {
                     var p = Point(cam, root.position);
-                    if (p.HasValue) items.Add(new Item { Order = n++, Line = $"object {root.name.Replace("(Clone)", "")} {P(p.Value.x)},{P(p.Value.y)}" });
+                    // The Samurai's shown parts (costume) are named, so a look tells what it wears.
+                    var parts = root.name != "Samurai" ? "" : string.Concat(seen.Where(g => g.transform.parent != null && g.transform.root == root
+                        && g.GetComponent<Renderer>() is Renderer r && r.enabled).Select(g => " " + g.name));
+                    if (p.HasValue) items.Add(new Item { Order = n++, Line = $"object {root.name.Replace("(Clone)", "")} {P(p.Value.x)},{P(p.Value.y)}{parts}" });
                 }
                 foreach (var g in seen)
                 {
@@ -75,7 +85,7 @@ namespace Host
         }
 
         /// A sprite's quad: where it lands on screen, and its rectangle in the texture (pixels, top-left).
-        static Item Quad(Camera cam, Renderer r)
+        static Item Quad(Camera cam, Renderer r, double depth)
         {
             var mesh = r.GetComponent<MeshFilter>()?.sharedMesh;
             if (mesh == null || mesh.vertexCount != 4 || mesh.uv.Length != 4) return null;
@@ -90,9 +100,9 @@ namespace Host
             if (manager is FontManager)
             {
                 var g = Glyph(uv);
-                if (g.c != '\0') return new Item { Glyph = g.c, Px = px, Scale = px.width / g.rect.width, Group = (manager, mat) };
+                if (g.c != '\0') return new Item { Glyph = g.c, Px = px, Scale = px.width / g.rect.width, Group = (manager, mat), Depth = depth };
             }
-            return new Item { Line = $"sprite {mat} {Box(px)}" };
+            return new Item { Line = $"sprite {mat} {Box(px)} uv {Box(uv)}" };
         }
 
         /// The glyph of the font map circline36 whose rectangle is the quad's (StringInfo's CharacterOffset may stretch it down a little).
@@ -113,14 +123,15 @@ namespace Host
                        .OrderBy(g => Math.Abs(g.rect.yMin - uv.yMin) + Math.Abs(g.rect.yMax - uv.yMax)).FirstOrDefault();
         }
 
-        /// Glyphs joined into texts: a row of one manager and material, split where the gap is wide. StringInfo advances a
+        /// Glyphs joined into texts: a row of one manager, material and depth (see Depth), split where the gap is wide. StringInfo advances a
         /// space by 5 glyph pixels on top of its character spacing (-15 or -20), so extra gap counts spaces.
         static IEnumerable<(int, string)> Texts(List<Item> items)
         {
             var rows = new List<List<Item>>();
             foreach (var g in items.Where(i => i.Glyph != '\0').OrderBy(i => i.Px.yMin).ThenBy(i => i.Px.xMin))
             {
-                var row = rows.FirstOrDefault(r => Equals(r[0].Group, g.Group) && Math.Abs(r[0].Px.yMin - g.Px.yMin) < 0.3f * g.Px.height);
+                var row = rows.FirstOrDefault(r => Equals(r[0].Group, g.Group) && Math.Abs(r[0].Px.yMin - g.Px.yMin) < 0.3f * g.Px.height
+                                                    && r.Any(i => Math.Abs(i.Depth - g.Depth) <= 0.5));
                 if (row == null) rows.Add(row = new List<Item>());
                 row.Add(g);
             }

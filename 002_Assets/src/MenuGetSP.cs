@@ -997,7 +997,7 @@ public class MenuGetSP : SpriteManager {
 	Vector2 iconSize = Vector2.right*(Screen.width/5f)+Vector2.up*(Screen.width/5f);
 	
 	Vector2 offScreenPos = Vector2.right*-1*Screen.width;
-	float timeBeforeRelease = 10;
+	float timeBeforeRelease = 0;
 	float buttonSpeed = 15;
 	float timeHiding = -2.95f;
 	bool presentButtons = true;

@@ -249,4 +249,109 @@ public class SpriteFrameworkTests
 		Assert.Equal(11, done);
 		Assert.Equal(0, tw.ActiveTweenCount);
 	}
+
+	[Fact]
+	public void PumpAnimationsStepsAPlayingSpriteThroughItsFramesUntilStopped()
+	{
+		var m = Scene<SpriteManager>();
+		var s = m.GetSprite(new Rect(0, 0, 8, 8));
+		var still = m.GetSprite(new Rect(0, 0, 8, 8));
+		// Frames 1-5 of a sheet of 4 x 2 frames of 64 px (a 1024 px texture).
+		var a = m.CreateAnimation(new Rect(0, 0, 256, 128), 4, 2, 1, 5, new Vector2(32, 64));
+		s.PlayAnimation(a, 10f);
+		Assert.Equal(new Vector2(64, 64), s.Size);
+		Assert.Equal(new Vector2(32, 64), s.Origin);
+		Near(64 / 1024f, s.meshUVs[0].x); Near(1f, s.meshUVs[0].y);
+		m.PumpAnimations(0.25f);
+		Near(192 / 1024f, s.meshUVs[0].x); Near(256 / 1024f, s.meshUVs[2].x);
+		m.PumpAnimations(0.15f);
+		Near(64 / 1024f, s.meshUVs[0].x); Near(1f - 64 / 1024f, s.meshUVs[0].y); Near(1f - 128 / 1024f, s.meshUVs[2].y);
+		Engine.Frame();
+		Assert.Equal(s.meshUVs[0], s.gObject.GetComponent<MeshFilter>().mesh.uv[0]);
+		m.PumpAnimations(0.1f); // loops back to the first frame
+		Near(64 / 1024f, s.meshUVs[0].x); Near(1f, s.meshUVs[0].y);
+		Near(0f, still.meshUVs[0].x); Near(8 / 1024f, still.meshUVs[2].x);
+		s.Stop();
+		m.PumpAnimations(0.25f);
+		Near(64 / 1024f, s.meshUVs[0].x);
+		s.PlayAnimation(a, 10f);
+		m.ReleaseSprite(s); // a released sprite is not animated in the pool
+		m.PumpAnimations(0.25f);
+		Near(64 / 1024f, s.meshUVs[0].x);
+	}
+
+	[Fact]
+	public void ContainerCarriesItsMountsAndClearReturnsThemToThePool()
+	{
+		var m = Scene<SpriteManager>();
+		SpriteData a = m.GetSprite(new Rect(0, 0, 8, 8)), b = m.GetSprite(new Rect(0, 0, 8, 8));
+		a.Position = new Vector2(10, 20);
+		b.Color = new Color(1f, 0.5f, 1f, 1f);
+		b.Rotation = 0.5f;
+		var c = new SpriteContainer();
+		c.Position = new Vector2(100, 100);
+		c.Add(a);
+		c.Add(b);
+		Assert.Equal(2, c.Count);
+		Assert.Equal(new Vector2(-90, -80), c[0].LocalPosition);
+		c.Position = new Vector2(200, 100);
+		Assert.Equal(new Vector2(110, 20), a.Position);
+		c.SetScale(2f);
+		Assert.Equal(new Vector2(20, -60), a.Position);
+		Assert.Equal(new Vector2(2, 2), a.Scale);
+		c.Color = new Color(0.5f, 1f, 1f, 1f);
+		Near(0.5f, b.Color.r); Near(0.5f, b.Color.g);
+		c.Rotation = 1f;
+		Near(1.5f, b.Rotation);
+		c.Visible = false;
+		Assert.False(a.Visible || b.Visible);
+		c.Clear();
+		Assert.Equal(0, c.Count);
+		Assert.Equal(Vector2.zero, c.Position);
+		Assert.Same(a, m.GetSprite(new Rect(0, 0, 8, 8)));
+		Assert.Same(b, m.GetSprite(new Rect(0, 0, 8, 8)));
+	}
+
+	[Fact]
+	public void TweenerWithNoFreeTweenSetsTheEndAtOnce()
+	{
+		var m = Scene<SpriteManager>();
+		var said = new List<string>();
+		Engine.Output = said.Add;
+		var s = m.GetSprite(new Rect(0, 0, 8, 8));
+		var tw = new SpriteTweener(1);
+		tw.Origin(s, Vector2.zero, new Vector2(4, 8), 0f, 1f, Easing.Mode.None, null);
+		tw.Translate(s, new Vector2(50, 0), 1f, Easing.Mode.None, null);
+		Assert.Equal(new Vector2(50, 0), s.Position);
+		Assert.Contains(said, l => l.Contains("no free tweens"));
+		tw.Pump(0.5f);
+		Near(2f, s.Origin.x); Near(4f, s.Origin.y);
+		Assert.Equal(1, tw.ActiveTweenCount);
+	}
+
+	[Fact]
+	public void MathHelperTurnsTheShortWayAndWrapsAngles()
+	{
+		Near(-MathHelper.HalfPi, MathHelper.WrapAnglePi(3 * MathHelper.HalfPi));
+		Near(MathHelper.HalfPi, MathHelper.WrapAnglePi(-7 * MathHelper.HalfPi));
+		Near(3.1f, MathHelper.TurnToFace(3f, -3f, 0.1f)); // across pi, not back through 0
+		Near(0.25f, MathHelper.TurnToFace(0f, 1f, 0.25f));
+		Near(MathHelper.HalfPi, MathHelper.TurnToFace(new Vector2(1, 1), new Vector2(1, 5), 0f, 10f));
+		Near(3f + (-5.5f + MathHelper.TwoPi) * 0.5f - MathHelper.TwoPi, MathHelper.TurnToFaceLerp(3f, -2.5f, 0.5f));
+		var v = new Vector2(1, 0);
+		MathHelper.RotateVector(ref v, MathHelper.HalfPi);
+		Near(0f, v.x); Near(1f, v.y);
+		Assert.Equal(new Vector2(0.6f, 0.8f), MathHelper.Normalize(new Vector2(3, 4)));
+		Assert.Equal(3, MathHelper.Clamp(5, 0, 3));
+		Assert.Equal(0, MathHelper.Clamp(-1, 0, 3));
+	}
+
+	[Theory]
+	[InlineData(5f, 3f, 3f)]   // beside the segment
+	[InlineData(-4f, 3f, 5f)]  // before its first end
+	[InlineData(13f, 4f, 5f)]  // past its second end
+	public void DistanceToASegmentIsToItsNearestPoint(float x, float y, float expected)
+	{
+		Near(expected, MathHelper.DistanceBetweenPointAndLineSegment(new Vector2(x, y), Vector2.zero, new Vector2(10, 0)));
+	}
 }

@@ -1185,7 +1185,7 @@ public class upgrade_ezgui_script : baseShopMenu {
 					};
 					break;
 				case ListItemType.SP25K:
-					if(Constants.ReviewMode)
+					if(!Constants.ReviewMode)
 	                { 
 	                    IABAndroid.purchaseProduct(instance.productIDs[sp25kIndex]);
 	                    instance.cnPopup.transform.localPosition = new Vector3(-6.396561f, -43.6413f, 5.651093f);
@@ -1194,7 +1194,7 @@ public class upgrade_ezgui_script : baseShopMenu {
 	                    AccountManager.spTotal += 25000;
 					break;
 				case ListItemType.SP60K:
-					if(Constants.ReviewMode)
+					if(!Constants.ReviewMode)
 	                { 
 	                    IABAndroid.purchaseProduct(instance.productIDs[sp60kIndex]);
 	                    instance.cnPopup.transform.localPosition = new Vector3(-6.396561f, -43.6413f, 5.651093f);
@@ -1203,7 +1203,7 @@ public class upgrade_ezgui_script : baseShopMenu {
 	                    AccountManager.spTotal += 60000;
 					break;
 				case ListItemType.SP120K:
-					if(Constants.ReviewMode)
+					if(!Constants.ReviewMode)
 	                { 
 	                    IABAndroid.purchaseProduct(instance.productIDs[sp120kIndex]);
 	                    instance.cnPopup.transform.localPosition = new Vector3(-6.396561f, -43.6413f, 5.651093f);
@@ -1212,7 +1212,7 @@ public class upgrade_ezgui_script : baseShopMenu {
 	                    AccountManager.spTotal += 120000;
 					break;
 				case ListItemType.SP225K:
-					if(Constants.ReviewMode)
+					if(!Constants.ReviewMode)
 	                { 
 	                    IABAndroid.purchaseProduct(instance.productIDs[sp225kIndex]);
 	                    instance.cnPopup.transform.localPosition = new Vector3(-6.396561f, -43.6413f, 5.651093f);
@@ -1221,7 +1221,7 @@ public class upgrade_ezgui_script : baseShopMenu {
 	                    AccountManager.spTotal += 225000;
 					break;
 				case ListItemType.SP500K:
-					if(Constants.ReviewMode)
+					if(!Constants.ReviewMode)
 	                { 
 	                    IABAndroid.purchaseProduct(instance.productIDs[sp500kIndex]);
 	                    instance.cnPopup.transform.localPosition = new Vector3(-6.396561f, -43.6413f, 5.651093f);

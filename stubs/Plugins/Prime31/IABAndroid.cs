@@ -19,8 +19,9 @@ public static class IABAndroid
 	{
 		string error = publicKey == null ? "billing not initialised" : TestAnswersPaid ? null : "not paid";
 		Engine.Print("Google Play billing: purchase " + productId + ", " + (error ?? "paid"));
-		if (error == null) PluginAnswer.Later<IABAndroidManager>(m => m.purchaseSucceeded(productId));
-		else PluginAnswer.Later<IABAndroidManager>(m => m.purchaseFailed(error));
+		// The store's purchase dialog answers a second later.
+		if (error == null) PluginAnswer.Later<IABAndroidManager>(m => m.purchaseSucceeded(productId), 1f);
+		else PluginAnswer.Later<IABAndroidManager>(m => m.purchaseFailed(error), 1f);
 	}
 
 	public static void testPurchaseProduct() { purchaseProduct("android.test.purchased"); }

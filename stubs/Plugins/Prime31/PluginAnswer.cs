@@ -5,8 +5,9 @@ using UnityEngine;
 
 static class PluginAnswer
 {
-	// Hands the answer to the manager object named after T (made and kept across scenes if no scene has one) on the next frame.
-	public static void Later<T>(Action<T> answer) where T : MonoBehaviour
+	// Hands the answer to the manager object named after T (made and kept across scenes if no scene has one) on the next frame,
+	// or after the given seconds (a store's dialog).
+	public static void Later<T>(Action<T> answer, float seconds = 0) where T : MonoBehaviour
 	{
 		GameObject go = GameObject.Find(typeof(T).Name);
 		T manager = go != null ? go.GetComponent<T>() : null;
@@ -16,12 +17,12 @@ static class PluginAnswer
 			manager = go.AddComponent<T>();
 			UnityEngine.Object.DontDestroyOnLoad(go);
 		}
-		manager.StartCoroutine(Deliver(manager, answer));
+		manager.StartCoroutine(Deliver(manager, answer, seconds));
 	}
 
-	static IEnumerator Deliver<T>(T manager, Action<T> answer)
+	static IEnumerator Deliver<T>(T manager, Action<T> answer, float seconds)
 	{
-		yield return null;
+		yield return seconds > 0 ? new WaitForSeconds(seconds) : null;
 		answer(manager);
 	}
 }

@@ -19,6 +19,7 @@ namespace IxvaLia
 			caption.Spacing = Vector2.right*-20 + Vector2.up*(-10);
 			caption.Scale = Constants.FontScale;
 			caption.CharacterOffset = Rect.MinMaxRect(0, 2, 0, 12);
+			setX(-Screen.width);
 		}
 
 		// x is the caption's centre; it sits halfway down the banner (top H/3.4 + H/48, height H/1.7).

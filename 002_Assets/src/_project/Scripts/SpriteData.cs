@@ -14,6 +14,9 @@ public class SpriteData : ISprite
 	private float rotation, order, nextOrder;
 	private Color color = Color.white;
 	private bool visible, pooled, needsUpdate = true;
+	private SpriteAnimation animation;
+	private float frameRate, animationTime;
+	private int frame;
 
 	// The manager hands every sprite the indices 0-3 of its shared arrays; sprites draw through their own
 	// 4-vertex gObject meshes instead, so the shared mesh stays blank and the shared arrays are not kept.
@@ -67,9 +70,34 @@ public class SpriteData : ISprite
 		Changed();
 	}
 
-	// No caller ever starts an animation on a sprite (CreateAnimation's result is never bound), so there is none to pump or stop.
-	public void PumpAnimation(float time) { }
-	public void Stop() { }
+	/// Plays the frames of an animation made by SpriteManager.CreateAnimation, looping at framesPerSecond as
+	/// PumpAnimations advances it; the sprite takes the animation's frame size and origin and shows its first frame.
+	public void PlayAnimation(SpriteAnimation anim, float framesPerSecond)
+	{
+		animation = anim;
+		frameRate = framesPerSecond;
+		animationTime = 0f;
+		frame = -1;
+		size = anim.FrameSize;
+		origin = anim.Origin;
+		PumpAnimation(0f);
+	}
+
+	/// Advances the playing animation by time seconds and shows the frame it has reached.
+	public void PumpAnimation(float time)
+	{
+		if (animation == null) return;
+		animationTime += time;
+		int f = (int)(animationTime * frameRate) % animation.FrameCount;
+		if (f == frame) return;
+		frame = f;
+		animation.SelectFrame(f);
+		animation.Frame.CopyTo(meshUVs, 0);
+		Changed();
+	}
+
+	/// Stops the animation on the frame it shows.
+	public void Stop() { animation = null; }
 
 	public void Release()
 	{

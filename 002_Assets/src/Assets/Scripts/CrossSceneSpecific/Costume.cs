@@ -20,12 +20,13 @@ namespace IxvaLia
 			ChangeCostume(set.hat, set.suit, set.weapon, false, false, false);
 		}
 
-		// Shows the costume on the Samurai; each flag also equips that piece.
+		// Shows the costume on the Samurai; each flag also equips that piece, and an equip is saved.
 		public static void ChangeCostume(Hat hat, Suit suit, Weapon weapon, bool equipHat, bool equipSuit, bool equipWeapon)
 		{
 			if (equipHat) AccountManager.hatEquipped = hat;
 			if (equipSuit) AccountManager.suitEquipped = suit;
 			if (equipWeapon) AccountManager.weaponEquipped = weapon;
+			if (equipHat || equipSuit || equipWeapon) AccountManager.UpdateAccount();
 			GameObject samurai = GameObject.Find("Samurai");
 			if (samurai != null)
 				Dress(samurai.transform, hat.ToString(), suit.ToString(), weapon.ToString());

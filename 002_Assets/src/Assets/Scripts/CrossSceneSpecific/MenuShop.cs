@@ -212,6 +212,7 @@ namespace IxvaLia
 				theSelected.ChangeMaterial(TextMat);
 			}
 			theSelected = null;
+			selectedOwned = true;
 		}
 
 		//A las selecciones iniciales, les asigna sus texturas y cuestiona si ya fueron compradas por el usuario

@@ -19,7 +19,7 @@ namespace IxvaLia
 
 		public void CustomUpdate()
 		{
-			velocity += Physics.gravity * Time.deltaTime;
+			velocity += Physics.gravity; // once per step, as Avatar applies it
 			transform.position += velocity * Time.deltaTime;
 			transform.rotation = Quaternion.Euler(spin * Time.deltaTime) * transform.rotation;
 		}
