@@ -69,7 +69,7 @@ namespace Host
                         Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
                         Frames(1 + Settle);
                         break;
-                    case "tilt": Engine.SetAcceleration(new Vector3(F(w, 1), 0, -1)); break;
+                    case "tilt": Engine.SetAcceleration(new Vector3(0, -F(w, 1), -1)); break; // Avatar steers by the y axis (held landscape)
                     case "screen": ScreenReader.Print(); break;
                     case "quit": quit = true; break;
                     default: Engine.Print(Usage); break;

@@ -14,7 +14,8 @@ public sealed class Play : IDisposable
 		Directory.CreateDirectory(DataDir);
 		Environment.SetEnvironmentVariable("VS_DATA_DIR", DataDir);
 		if (save.Length > 0) File.WriteAllLines(SaveFile, save);
-		IxvaLia.AccountManager.initialized = false; // a new process: the account is loaded again
+		IxvaLia.AccountManager.initialized = false; // a new process: the account is loaded again,
+		IxvaLia.AccountManager.LoadDefaults();      // over a new process's values, not an earlier game's
 		Session = new Host.Session(scene, seed);
 		Printed = Session.Take();
 	}

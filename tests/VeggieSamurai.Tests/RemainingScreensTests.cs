@@ -40,8 +40,11 @@ public class RemainingScreensTests
 	{
 		using (var play = Shop())
 		{
-			play.Do("wait 1.1", TabModes);
+			Assert.Contains("button category2 245,120", play.Do("wait 1.4", "screen")); // still sliding down
+			play.Do("tap 245 130");
 			Assert.Equal(Category.UPGRADE, upgrade_ezgui_script.instance.CurrentCategory);
+			play.Do(TabModes);
+			Assert.Equal(Category.MODE, upgrade_ezgui_script.instance.CurrentCategory);
 		}
 	}
 
@@ -52,7 +55,7 @@ public class RemainingScreensTests
 		{
 			Constants.initialShopCategory = Category.SP; // as MenuMain's "Get SP" sets it
 			play.Do(Ready);
-			Assert.Contains("text \"25,000 SP\"", play.Do("screen"));
+			Assert.Contains("text \"500,000 SP\"", play.Do("screen"));
 			Assert.True(upgrade_ezgui_script.instance.transform.FindChild("board").FindChild("category4").GetComponent<UIRadioBtn>().Value);
 		}
 	}
@@ -84,6 +87,7 @@ public class RemainingScreensTests
 		{
 			play.Do(Ready);
 			string tea = play.Do(Row1, "wait 0.3", "screen");
+			Assert.Contains("button tile 320,303 560x66", tea);
 			Assert.Contains("text \"OWNED\" 500,260", tea);
 			Assert.DoesNotContain("button buttonBuy 520,325", tea);
 			string mode = play.Do(TabModes, Row1, "wait 0.3", "screen");
@@ -154,8 +158,11 @@ public class RemainingScreensTests
 		{
 			play.Do(Ready, TabSP, Row1, "wait 0.3");
 			upgrade_ezgui_script.ItemBuy(0);
-			string answer = play.Do("wait 0.1", "screen");
-			Assert.Contains("Google Play billing: purchase com.dravotia.vsu.sp25000, not paid", answer);
+			string asked = play.Do("wait 0.1", "screen");
+			Assert.Contains("Google Play billing: purchase com.dravotia.vsu.sp25000, not paid", asked);
+			Assert.Contains("text \"Connecting...\"", asked);
+			string answer = play.Do("wait 1", "screen");
+			Assert.DoesNotContain("Connecting...", answer);
 			Assert.Contains("text \"Purchase failed.\"", answer);
 			Assert.Contains("text \"SP: 100\"", answer);
 			Assert.Equal(100, AccountManager.spTotal);
@@ -171,7 +178,7 @@ public class RemainingScreensTests
 			IABAndroid.TestAnswersPaid = true;
 			try { upgrade_ezgui_script.ItemBuy(0); }
 			finally { IABAndroid.TestAnswersPaid = false; }
-			string answer = play.Do("wait 0.1", "screen");
+			string answer = play.Do("wait 1.1", "screen");
 			Assert.Contains("text \"Purchase successful!\"", answer);
 			Assert.Contains("text \"SP: 60100\"", answer);
 			Assert.Contains("spTotal : 60100", play.SaveText);
@@ -192,7 +199,7 @@ public class RemainingScreensTests
 	}
 
 	[Fact]
-	public void TicketScreenShowsThePointsPictureOnlyWhenTheChestIsHeld()
+	public void TicketScreenSwapsTheChestForThePointsPictureWhenItIsHeld()
 	{
 		using (var play = new Play("menuTest_scene", 1))
 		{

@@ -10,7 +10,7 @@ namespace IxvaLia
 		[HideInInspector] public float LastIdleTime = -10f;
 		public float FollowSpeed = 6f;
 		public float SettleTime = 1f;
-		public float MaxLead = 6f;
+		public float MaxLead = 5f;	// the view is 11.5 units from its centre to its edge
 
 		private Avatar player;
 

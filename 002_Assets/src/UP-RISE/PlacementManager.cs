@@ -61,8 +61,7 @@ namespace IxvaLia
 				PlaceMatch();
 				return;
 			}
-			difficulty = Mathf.Min((Constants.CurrentGameMode == GameMode.Hardcore ? 3f : 0f)
-				+ Mathf.Max(PointManager.CurrentAltitude, 0f) / difficultyDistance, 9f);
+			difficulty = Mathf.Min(Mathf.Max(PointManager.CurrentAltitude, 0f) / difficultyDistance, 9f);
 			float top = Mathf.Max(player.transform.position.y, player.MyCam.transform.position.y) + lookAhead;
 
 			for (int rows = 0; rows < 4 && nextVeggieHeight < top; rows++)

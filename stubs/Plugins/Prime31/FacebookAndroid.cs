@@ -4,7 +4,7 @@ using UnityEngine;
 public static class FacebookAndroid
 {
 	static string appId;
-	static bool sessionValid;
+	static FacebookAndroidManager session; // signed in while its manager object lives: a new process (Engine.Reset) starts signed out
 
 	public static void init(string applicationId)
 	{
@@ -12,20 +12,19 @@ public static class FacebookAndroid
 		Engine.Print("Facebook: init for app " + applicationId);
 	}
 
-	public static bool isSessionValid() { return sessionValid; }
+	public static bool isSessionValid() { return session != null; }
 
 	public static void showLoginDialog()
 	{
-		sessionValid = appId != null;
-		Engine.Print("Facebook: login dialog, " + (sessionValid ? "signed in" : "not initialised"));
-		if (sessionValid) PluginAnswer.Later<FacebookAndroidManager>(m => m.loginSucceeded());
+		Engine.Print("Facebook: login dialog, " + (appId != null ? "signed in" : "not initialised"));
+		if (appId != null) session = PluginAnswer.Later<FacebookAndroidManager>(m => m.loginSucceeded());
 		else PluginAnswer.Later<FacebookAndroidManager>(m => m.loginFailed("FacebookAndroid.init was not called"));
 	}
 
 	public static void showPostMessageDialogWithOptions(string message, string link, string linkName, string linkToImage, string caption)
 	{
-		Engine.Print("Facebook: post \"" + message + "\"" + (sessionValid ? "" : ", not signed in"));
-		if (sessionValid) PluginAnswer.Later<FacebookAndroidManager>(m => m.dialogCompleted());
+		Engine.Print("Facebook: post \"" + message + "\"" + (isSessionValid() ? "" : ", not signed in"));
+		if (isSessionValid()) PluginAnswer.Later<FacebookAndroidManager>(m => m.dialogCompleted());
 		else PluginAnswer.Later<FacebookAndroidManager>(m => m.dialogFailed("not signed in"));
 	}
 }

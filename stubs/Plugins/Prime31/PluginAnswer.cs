@@ -6,8 +6,8 @@ using UnityEngine;
 static class PluginAnswer
 {
 	// Hands the answer to the manager object named after T (made and kept across scenes if no scene has one) on the next frame,
-	// or after the given seconds (a store's dialog).
-	public static void Later<T>(Action<T> answer, float seconds = 0) where T : MonoBehaviour
+	// or after the given seconds (a store's dialog); returns the manager.
+	public static T Later<T>(Action<T> answer, float seconds = 0) where T : MonoBehaviour
 	{
 		GameObject go = GameObject.Find(typeof(T).Name);
 		T manager = go != null ? go.GetComponent<T>() : null;
@@ -18,6 +18,7 @@ static class PluginAnswer
 			UnityEngine.Object.DontDestroyOnLoad(go);
 		}
 		manager.StartCoroutine(Deliver(manager, answer, seconds));
+		return manager;
 	}
 
 	static IEnumerator Deliver<T>(T manager, Action<T> answer, float seconds)

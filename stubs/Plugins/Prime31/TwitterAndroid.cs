@@ -4,7 +4,7 @@ using UnityEngine;
 public static class TwitterAndroid
 {
 	static string consumerKey;
-	static bool loggedIn;
+	static TwitterAndroidManager session; // signed in while its manager object lives: a new process (Engine.Reset) starts signed out
 
 	public static void init(string key, string secret)
 	{
@@ -12,20 +12,19 @@ public static class TwitterAndroid
 		Engine.Print("Twitter: init for consumer " + key);
 	}
 
-	public static bool isLoggedIn() { return loggedIn; }
+	public static bool isLoggedIn() { return session != null; }
 
 	public static void showLoginDialog()
 	{
-		loggedIn = consumerKey != null;
-		Engine.Print("Twitter: login dialog, " + (loggedIn ? "signed in" : "not initialised"));
-		if (loggedIn) PluginAnswer.Later<TwitterAndroidManager>(m => m.loginSucceeded());
+		Engine.Print("Twitter: login dialog, " + (consumerKey != null ? "signed in" : "not initialised"));
+		if (consumerKey != null) session = PluginAnswer.Later<TwitterAndroidManager>(m => m.loginSucceeded());
 		else PluginAnswer.Later<TwitterAndroidManager>(m => m.loginFailed("TwitterAndroid.init was not called"));
 	}
 
 	public static void postUpdate(string status)
 	{
-		Engine.Print("Twitter: tweet \"" + status + "\"" + (loggedIn ? "" : ", not signed in"));
-		if (loggedIn) PluginAnswer.Later<TwitterAndroidManager>(m => m.requestSucceeded());
+		Engine.Print("Twitter: tweet \"" + status + "\"" + (isLoggedIn() ? "" : ", not signed in"));
+		if (isLoggedIn()) PluginAnswer.Later<TwitterAndroidManager>(m => m.requestSucceeded());
 		else PluginAnswer.Later<TwitterAndroidManager>(m => m.requestFailed("not signed in"));
 	}
 }

@@ -2,8 +2,8 @@ using UnityEngine;
 
 namespace IxvaLia
 {
-	/// A whole veggie from VeggieManager's pools: it hangs where it was placed, bobbing (and drifting sideways
-	/// higher up), is selected by a swipe and sliced by the dash (or by the dragon flying through it).
+	/// A whole veggie from VeggieManager's pools: it hangs where it was placed until left behind, is selected by a
+	/// swipe and sliced by the dash (or by the dragon flying through it).
 	public sealed class Veggie : MonoBehaviour
 	{
 		[HideInInspector] public VeggieType type;
@@ -11,8 +11,6 @@ namespace IxvaLia
 		[HideInInspector] public int matchMapPos = -1;
 		[HideInInspector] public GameObject CollisionChild;
 
-		private Vector3 home, lastSet = Vector3.right * 50f;
-		private float phase, drift;
 		private bool selected;
 
 		public void FindCollision()
@@ -42,31 +40,15 @@ namespace IxvaLia
 			Deselect();
 			VeggieManager.SpawnSlicedVeggie(type, transform.position);
 			VeggieManager.ReleaseVeggie(type, PoolPos);
-			lastSet = transform.position;
 		}
 
 		public void CustomUpdate()
 		{
 			Avatar player = Constants.Player;
-			if (transform.position != lastSet)
-			{
-				// VeggieManager just placed it: this is its new home
-				home = transform.position;
-				phase = Random.Range(0f, 6.28f);
-				drift = Constants.CurrentGameMode != GameMode.Match && Random.Range(0f, 30f) < PlacementManager.difficulty
-					? Random.Range(1f, 1f + PlacementManager.difficulty * 0.3f) * (Random.Range(0, 2) * 2 - 1) : 0f;
-			}
-			phase += Time.deltaTime * 2f;
-			home.x += drift * Time.deltaTime;
-			if (Mathf.Abs(home.x) > 5.5f) { home.x = Mathf.Clamp(home.x, -5.5f, 5.5f); drift = -drift; }
-			transform.position = home + Vector3.up * (Mathf.Sin(phase) * 0.25f);
-			lastSet = transform.position;
-
 			float below = player.transform.position.y - transform.position.y;
 			if (Constants.CurrentGameMode == GameMode.Match ? below < -player.DeathRange / 5f : below > player.DeathRange)
 			{
 				VeggieManager.ReleaseVeggie(type, PoolPos);
-				lastSet = transform.position;
 			}
 			else if (player.Dragonning && (player.transform.position - transform.position).magnitude < 2.4f)
 			{

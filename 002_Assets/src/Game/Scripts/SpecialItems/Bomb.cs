@@ -4,7 +4,7 @@ namespace IxvaLia.SpecialItems
 {
 	public sealed class Bomb : SpecialItem
 	{
-		public float Force = 15f;
+		public float Force = 7f; //Avatar.Bomb turns an upward push into -7 (-21 = 7*3 in Hardcore), the same as a hit from above
 		
 		public override void ApplyEffect(Avatar player)
 		{
