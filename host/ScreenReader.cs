@@ -18,11 +18,11 @@ namespace Host
             public char Glyph;             // a character of a text, when not '\0'
             public Rect Px;                // on screen, top-left origin
             public float Scale;            // screen pixels per glyph pixel
-            public object Group;           // texts join only within one manager and material
-            public double Depth;           // and near one depth (a string's glyphs share an Order, or take neighbouring ones)
+            public object Group;           // texts join only within one string: one manager and material, and the string's position
         }
 
         static List<(Rect rect, char c)> font;
+        static readonly System.Reflection.FieldInfo spritesField = typeof(SpriteManager).GetField("sprites", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 
         public static void Print()
         {
@@ -45,7 +45,7 @@ namespace Host
                     }
                 // Far to near; quads at one depth top to bottom, left to right.
                 foreach (var (r, depth, _) in quads.OrderByDescending(q => q.depth).ThenByDescending(q => Math.Round(q.at.y)).ThenBy(q => q.at.x))
-                { var it = Quad(cam, r, depth); if (it != null) { it.Order = n++; items.Add(it); } }
+                { var it = Quad(cam, r); if (it != null) { it.Order = n++; items.Add(it); } }
                 foreach (var root in models)
                 {
                     var p = Point(cam, root.position);
@@ -85,7 +85,7 @@ namespace Host
         }
 
         /// A sprite's quad: where it lands on screen, and its rectangle in the texture (pixels, top-left).
-        static Item Quad(Camera cam, Renderer r, double depth)
+        static Item Quad(Camera cam, Renderer r)
         {
             var mesh = r.GetComponent<MeshFilter>()?.sharedMesh;
             if (mesh == null || mesh.vertexCount != 4 || mesh.uv.Length != 4) return null;
@@ -100,7 +100,9 @@ namespace Host
             if (manager is FontManager)
             {
                 var g = Glyph(uv);
-                if (g.c != '\0') return new Item { Glyph = g.c, Px = px, Scale = px.width / g.rect.width, Group = (manager, mat), Depth = depth };
+                // StringInfo gives each of a string's characters the string's Position (the cursor goes in Origin).
+                var sd = ((SpriteData[])spritesField.GetValue(manager))?.FirstOrDefault(x => x != null && x.gObject == r.gameObject);
+                if (g.c != '\0') return new Item { Glyph = g.c, Px = px, Scale = px.width / g.rect.width, Group = (manager, mat, sd?.Position) };
             }
             return new Item { Line = $"sprite {mat} {Box(px)} uv {Box(uv)}" };
         }
@@ -123,15 +125,14 @@ namespace Host
                        .OrderBy(g => Math.Abs(g.rect.yMin - uv.yMin) + Math.Abs(g.rect.yMax - uv.yMax)).FirstOrDefault();
         }
 
-        /// Glyphs joined into texts: a row of one manager, material and depth (see Depth), split where the gap is wide. StringInfo advances a
+        /// Glyphs joined into texts: a row of one string (see Group), split where the gap is wide. StringInfo advances a
         /// space by 5 glyph pixels on top of its character spacing (-15 or -20), so extra gap counts spaces.
         static IEnumerable<(int, string)> Texts(List<Item> items)
         {
             var rows = new List<List<Item>>();
             foreach (var g in items.Where(i => i.Glyph != '\0').OrderBy(i => i.Px.yMin).ThenBy(i => i.Px.xMin))
             {
-                var row = rows.FirstOrDefault(r => Equals(r[0].Group, g.Group) && Math.Abs(r[0].Px.yMin - g.Px.yMin) < 0.3f * g.Px.height
-                                                    && r.Any(i => Math.Abs(i.Depth - g.Depth) <= 0.5));
+                var row = rows.FirstOrDefault(r => Equals(r[0].Group, g.Group) && Math.Abs(r[0].Px.yMin - g.Px.yMin) < 0.3f * g.Px.height);
                 if (row == null) rows.Add(row = new List<Item>());
                 row.Add(g);
             }
