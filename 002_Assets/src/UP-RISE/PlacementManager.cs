@@ -99,7 +99,7 @@ namespace IxvaLia
 					ItemManager.SpawnItem(ItemType.extraTime, pos, Quaternion.identity);
 				if (Constants.CurrentGameMode == GameMode.Precision && player.lives < 3)
 					ItemManager.SpawnItem(ItemType.extraLife, pos, Quaternion.identity);
-				nextModeItemHeight += Random.Range(120f, 200f);
+				nextModeItemHeight += Random.Range(300f, 500f);	// as rare as boosts: Harmony's two minutes stay a limit
 			}
 			if (SpawningHazards && nextOverhangHeight < top)
 			{
