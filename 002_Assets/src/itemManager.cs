@@ -55,6 +55,7 @@ namespace IxvaLia
 		
 		public static void Initialize () //initialize all of the arrays by instantiating objects
 		{
+			ScratchitActive = false; // the last game's scratch-it went with its scene
 			for(int i = 0; i < maxItemCount; i ++)
 			{
 				

@@ -152,7 +152,6 @@ public class GameplayTests
 	{
 		using (var play = Run(Samurai, 2, "LeafOwned : 1", "WhirlwindOwned : 1", "DragonOwned : 1"))
 		{
-			ItemManager.ScratchitActive = false; // a new process: no scratch-it of an earlier game is out
 			var p = Constants.Player;
 			int sp = AccountManager.spTotal;
 			Assert.Matches(@"text ""\+[1-4]00 SP""", Reach(play, ItemType.coin));
@@ -325,6 +324,19 @@ public class GameplayTests
 		}
 	}
 
+	[Fact]
+	public void AScratchItLeftBehindByOneGameDoesNotKeepThemFromTheNext()
+	{
+		using (var play = Run(Samurai, 2))
+		{
+			ItemManager.SpawnItem(ItemType.chance, Constants.Player.transform.position + new Vector3(0, 60, 0), Quaternion.identity);
+			Application.LoadLevel("prototype_scene"); // Retry on the death menu
+			play.Do("wait 4");
+			Reach(play, ItemType.chance);
+			Assert.True(Constants.Player.ChanceToken);
+		}
+	}
+
 	[Theory]
 	[InlineData(GameMode.Samurai, false, "bomb poison oni overhang tea chance coin boost extraTime extraLife")]
 	[InlineData(GameMode.Precision, true, "bomb oni overhang leaf whirlwind dragon chance coin boost extraTime extraLife")]
@@ -334,7 +346,6 @@ public class GameplayTests
 	public void EachModePlacesOnlyItsItemsAndLeafWhirlwindAndDragonOnlyOnceOwned(GameMode mode, bool owned, string expected)
 	{
 		Constants.CurrentGameMode = mode;
-		ItemManager.ScratchitActive = false;
 		using (var play = new Play("prototype_scene", 2, owned ? new[] { "LeafOwned : 1", "WhirlwindOwned : 1", "DragonOwned : 1" } : new string[0]))
 		{
 			play.Do("wait 4");

@@ -39,7 +39,6 @@ public class InGameMenuTests
 	/// A scratch-it reached by the Samurai (placed where it stands: a run cannot climb to the ones the level places yet), then a fall.
 	static string Card(Play play)
 	{
-		ItemManager.ScratchitActive = false; // a new process: no scratch-it of an earlier game is still out
 		ItemManager.SpawnItem(ItemType.chance, Constants.Player.transform.position, Quaternion.identity);
 		Assert.Contains("sprite PUIconsMat 352,90 64x64", play.Do("wait 0.1", "screen")); // the token on the HUD
 		return Fall(play);
