@@ -226,7 +226,7 @@ namespace Host
             Add(Obj("tile", mover, Scenes.Ui), "UIButton", "width", 560f, "height", 22f);
             var buy = Path(mover, "secMover_buttonBuy/buttonBuy", Scenes.Ui);
             buy.transform.localPosition = new Vector3(200, 0, -0.5f);
-            Add(buy, "UIButton", "width", 120f, "height", 20f);
+            Add(buy, "UIButton", "width", 120f, "height", 20f, "scriptWithMethodToInvoke", Add(buy, "listBuyItem"), "methodToInvoke", "Buy");
             Add(Obj("control_text", buy.transform, Scenes.Ui), "SpriteText", "text", "BUY");
             return g;
         }

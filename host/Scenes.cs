@@ -18,7 +18,13 @@ namespace Host
         {
             ["mainMenu_scene"] = () => MenuScene("MenuMain", "Menu/TitleMenu"),
             ["store_scene"] = () => { MenuScene("MenuShop", "Menu/StoreMat"); MusicSource(); },
-            ["upgrade_scene"] = () => MenuScene("MenuUpgrade", "Menu/UpgradeMat"),
+            ["upgrade_scene"] = EzguiUpgrade,
+            ["menuUpgrade_scene"] = () =>
+            {
+                MenuScene("MenuUpgrade", "Menu/UpgradeMat");
+                // Reached only with --scene: the store is set up here, as the main menu does on start (MenuMain.cs:266).
+                IABAndroid.init("YOUR_GOOGLE_PLAY_PUBLIC_KEY");
+            },
             ["getsp_scene"] = () =>
             {
                 MenuScene("MenuGetSP", "Menu/GetSPMat");
@@ -26,7 +32,6 @@ namespace Host
                 Cam(Obj("TopCamera", layer: Top), 3, 1 << Top);
             },
             ["prototype_scene"] = Prototype,
-            ["upgrade_ezgui_scene"] = EzguiUpgrade,
             ["menuBG_scene"] = () => Backdrop(),
             ["fps_scene"] = () =>
             {
@@ -189,6 +194,15 @@ namespace Host
                 var popup = Part(name, shop.transform, hidden, 0, 420, 300);
                 Label("text", popup.transform, 0, 60, text);
                 if (name == "popup_purchaseConfirm") Label("popupPrice", popup.transform, 0, 0, "");
+                // Its buttons: Yes and No on the confirm popup, OK on the others; the connecting popup waits for the store.
+                var buttons = name == "popup_purchaseConfirm" ? new[] { ("Yes", "Yes", -100f), ("No", "Close", 100f) }
+                    : name == "popup_connecting" ? new (string, string, float)[0] : new[] { ("OK", "Close", 0f) };
+                foreach (var (label, method, x) in buttons)
+                {
+                    var b = Part("button" + label, popup.transform, x, -90, z: -1);
+                    Add(b, "UIButton", "width", 140f, "height", 60f, "scriptWithMethodToInvoke", Add(b, "popupButton"), "methodToInvoke", method);
+                    Label("control_text", b.transform, 0, 0, label);
+                }
             }
         }
     }

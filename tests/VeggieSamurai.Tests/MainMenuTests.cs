@@ -226,7 +226,7 @@ public class MainMenuTests
 			var screen = play.Do(tap, "wait 0.5", "screen");
 			Assert.Contains("text \"Loading...\"", screen);
 			Assert.Contains(printed, play.Do("wait 1"));
-			Assert.Equal(Category.NONE, Constants.initialShopCategory);
+			Assert.NotEqual(Category.SP, Constants.initialShopCategory); // the upgrade shop opens on its first tab
 		}
 	}
 

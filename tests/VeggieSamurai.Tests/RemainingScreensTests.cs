@@ -1,17 +1,19 @@
 using IxvaLia;
 using Xunit;
 
-/// The EZGUI upgrade shop, the ticket test screen and the FPS display, played in the host.
+/// The EZGUI upgrade shop (upgrade_scene), the ticket test screen and the FPS display, played in the host.
 public class RemainingScreensTests
 {
-	// The shop slides in for 1.5 s before it takes input; rows start at y 260, 84 px apart; tabs at y 160.
-	const string Ready = "wait 1.6", TabModes = "tap 245 160", TabBoosts = "tap 395 160", TabSP = "tap 545 160", Row1 = "tap 320 260";
+	// The shop slides in for 1.5 s before it takes input; rows start at y 260, 84 px apart; tabs at y 160. An open
+	// row's Buy is at 520 (row + 65); the popups' Yes, No and OK below their middle.
+	const string Ready = "wait 1.6", TabModes = "tap 245 160", TabBoosts = "tap 395 160", TabSP = "tap 545 160", Row1 = "tap 320 260",
+		Buy1 = "tap 520 325", Buy2 = "tap 520 409", Yes = "tap 214 614", No = "tap 414 614", OK = "tap 314 614";
 
 	static Play Shop(params string[] save)
 	{
 		Constants.initialShopCategory = Category.NONE;
 		upgrade_ezgui_script.CurrentBuyDelegate = null;
-		var play = new Play("upgrade_ezgui_scene", 1, save);
+		var play = new Play("upgrade_scene", 1, save);
 		IABAndroid.init("key"); // as the main menu, which the shop is entered from, does on start
 		return play;
 	}
@@ -96,20 +98,21 @@ public class RemainingScreensTests
 		}
 	}
 
-	// Nothing in the code calls ItemBuy or CurrentBuyDelegate: the buy button's and the confirm popup's scripts are
-	// missing, so the test makes their two calls itself.
 	[Fact]
-	public void BuyingAnUpgradeAsksToConfirmThenAppliesAndSaves()
+	public void BuyingAnUpgradeAsksToConfirmNoBuysNothingYesAppliesAndSaves()
 	{
 		using (var play = Shop("spTotal : 50000", "LeafOwned : 1", "LeafTier : 1"))
 		{
 			play.Do(Ready, "tap 320 344", "wait 0.3");
-			upgrade_ezgui_script.ItemBuy(upgrade_ezgui_script.leafPrice);
-			string asked = play.Do("wait 0.1", "screen");
+			string asked = play.Do(Buy2, "wait 0.1", "screen");
 			Assert.Contains("text \"Cost: 15,000 SP\"", asked);
 			Assert.Contains("text \"SP: 50000\"", asked);
-			upgrade_ezgui_script.CurrentBuyDelegate();
-			string done = play.Do("wait 0.1", "screen");
+			string no = play.Do(No, "wait 0.1", "screen");
+			Assert.DoesNotContain("Cost:", no);
+			Assert.Contains("text \"SP: 50000\"", no);
+			Assert.DoesNotContain("LeafTier : 2", play.SaveText);
+			string done = play.Do(Buy2, "wait 0.1", Yes, "wait 0.1", "screen");
+			Assert.DoesNotContain("Cost:", done);
 			Assert.Contains("text \"SP: 35000\"", done);
 			Assert.Contains("Upgrade to Rank 3. Increases the duration further.", done);
 			Assert.Contains("spTotal : 35000", play.SaveText);
@@ -123,12 +126,8 @@ public class RemainingScreensTests
 	{
 		using (var play = Shop("spTotal : 40000", "boostsOwned : 5"))
 		{
-			play.Do(Ready, TabModes, "tap 320 428", "wait 0.3"); // Match
-			upgrade_ezgui_script.ItemBuy(5000);
-			upgrade_ezgui_script.CurrentBuyDelegate();
-			play.Do(TabBoosts, "tap 320 344", "wait 0.3"); // 10 boosts
-			upgrade_ezgui_script.ItemBuy(upgrade_ezgui_script.boost10Price);
-			upgrade_ezgui_script.CurrentBuyDelegate();
+			play.Do(Ready, TabModes, "tap 320 428", "wait 0.3", "tap 520 493", "wait 0.1", Yes); // Match
+			play.Do(TabBoosts, "tap 320 344", "wait 0.3", Buy2, "wait 0.1", Yes); // 10 boosts
 			Assert.Contains("text \"x15\"", play.Do("wait 0.1", "screen"));
 			Assert.Contains("MatchOwned : 1", play.SaveText);
 			Assert.Contains("boostsOwned : 15", play.SaveText);
@@ -137,17 +136,19 @@ public class RemainingScreensTests
 	}
 
 	[Fact]
-	public void BuyingWithTooFewSPShowsThePopupAndBlocksTheShop()
+	public void BuyingWithTooFewSPShowsThePopupWhichBlocksTheShopUntilOK()
 	{
 		using (var play = Shop("spTotal : 14999"))
 		{
-			play.Do(Ready, Row1, "wait 0.3");
-			upgrade_ezgui_script.ItemBuy(upgrade_ezgui_script.teaPrice);
+			play.Do(Ready, Row1, "wait 0.3", Buy1);
 			Assert.Null(upgrade_ezgui_script.CurrentBuyDelegate);
 			Assert.Contains("text \"Not enough SP.\"", play.Do("wait 0.1", "screen"));
 			play.Do(TabModes);
 			Assert.Equal(Category.UPGRADE, upgrade_ezgui_script.instance.CurrentCategory);
 			Assert.DoesNotContain("TeaTier", play.SaveText); // not saved: the file is as the test wrote it
+			Assert.DoesNotContain("Not enough SP.", play.Do(OK, "wait 0.1", "screen"));
+			play.Do(TabModes);
+			Assert.Equal(Category.MODE, upgrade_ezgui_script.instance.CurrentCategory);
 		}
 	}
 
@@ -157,8 +158,7 @@ public class RemainingScreensTests
 		using (var play = Shop("spTotal : 100"))
 		{
 			play.Do(Ready, TabSP, Row1, "wait 0.3");
-			upgrade_ezgui_script.ItemBuy(0);
-			string asked = play.Do("wait 0.1", "screen");
+			string asked = play.Do(Buy1, "wait 0.1", "screen");
 			Assert.Contains("Google Play billing: purchase com.dravotia.vsu.sp25000, not paid", asked);
 			Assert.Contains("text \"Connecting...\"", asked);
 			string answer = play.Do("wait 1", "screen");
@@ -166,6 +166,7 @@ public class RemainingScreensTests
 			Assert.Contains("text \"Purchase failed.\"", answer);
 			Assert.Contains("text \"SP: 100\"", answer);
 			Assert.Equal(100, AccountManager.spTotal);
+			Assert.DoesNotContain("Purchase failed.", play.Do(OK, "wait 0.1", "screen"));
 		}
 	}
 
@@ -176,7 +177,7 @@ public class RemainingScreensTests
 		{
 			play.Do(Ready, TabSP, "tap 320 344", "wait 0.3"); // 60,000 SP
 			IABAndroid.TestAnswersPaid = true;
-			try { upgrade_ezgui_script.ItemBuy(0); }
+			try { play.Do(Buy2); }
 			finally { IABAndroid.TestAnswersPaid = false; }
 			string answer = play.Do("wait 1.1", "screen");
 			Assert.Contains("text \"Purchase successful!\"", answer);

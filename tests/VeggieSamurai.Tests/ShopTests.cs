@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using IxvaLia;
 using Xunit;
 
-/// The costume shop (store_scene), the upgrade shop (upgrade_scene) and the SP packs (getsp_scene).
+/// The costume shop (store_scene), MenuUpgrade's upgrade shop (menuUpgrade_scene) and the SP packs (getsp_scene).
 public class ShopTests
 {
 	// Costume shop: tabs, the list's three visible icons, Buy, popup Yes/No, Back, Get SP.
@@ -95,17 +95,17 @@ public class ShopTests
 			Assert.DoesNotContain("You   dont   have", play.Do("screen"));
 			Assert.Contains("Loaded scene upgrade_scene", play.Do(Buy, "wait 0.5", Yes, "wait 2"));
 			Assert.Equal(Category.SP, Constants.initialShopCategory);
-			Assert.Contains("Loaded scene mainmenu_scene", play.Do("key Escape", "wait 2"));
+			Assert.Contains("Loaded scene mainMenu_Scene", play.Do("wait 0.5", "tap 80 900", "wait 2")); // the upgrade shop's Back
 			Assert.Contains("Loaded scene store_scene", play.Do("tap 120 600", "wait 3"));
 			Assert.Contains("Loaded scene upgrade_scene", play.Do("tap 518 335", "wait 2"));
 		}
 	}
 
-	// Upgrade shop: the first row (Tea) is under the finger at the start.
+	// MenuUpgrade: the first row (Tea) is under the finger at the start.
 	[Fact]
 	public void UpgradeShopBuysATierTakesTheSPAndSaves()
 	{
-		using (var play = new Play("upgrade_scene", 1, "spTotal : 20000"))
+		using (var play = new Play("menuUpgrade_scene", 1, "spTotal : 20000"))
 		{
 			play.Do("wait 2", "tap 300 400", Buy, "wait 0.5");
 			Assert.Contains("TEA   BOOST", play.Do("screen"));
@@ -120,7 +120,7 @@ public class ShopTests
 	[Fact]
 	public void UpgradeShopFillsBoostsTo99ForPartOfThePriceAndModesBecomeOwned()
 	{
-		using (var play = new Play("upgrade_scene", 1, "spTotal : 60000", "boostsOwned : 95"))
+		using (var play = new Play("menuUpgrade_scene", 1, "spTotal : 60000", "boostsOwned : 95"))
 		{
 			play.Do("wait 2", ScrollRows, "wait 1", ScrollRows, "wait 1");
 			Assert.Contains("text \"10   Boost Pack\" 176,486", play.Do("screen"));
@@ -142,26 +142,27 @@ public class ShopTests
 	[Fact]
 	public void UpgradeShopSendsForSPOnlyWhileBillingIsSupported()
 	{
-		Constants.BillingSupported = false; // the store never answered: started without the main menu
-		using (var play = new Play("upgrade_scene", 1))
+		using (var play = new Play("menuUpgrade_scene", 1))
 		{
-			Assert.Contains("Cannot   connect", play.Do("wait 2", "tap 518 265", "wait 0.5", "screen"));
+			play.Do("wait 2");
+			Constants.BillingSupported = false; // the store said billing is not supported
+			Assert.Contains("Cannot   connect", play.Do("tap 518 265", "wait 0.5", "screen"));
 			Assert.DoesNotContain("Cannot", play.Do(No, "wait 0.5", "screen"));
 			Assert.Contains("Loaded scene mainmenu_scene", play.Do("key Escape", "wait 2"));
 		}
-		using (var play = new Play("mainMenu_scene", 1))
+		using (var play = new Play("menuUpgrade_scene", 1))
 		{
-			play.Do("wait 2", "tap 120 710", "wait 3", "tap 300 400", Buy, "wait 0.5");
+			play.Do("wait 2", "tap 300 400", Buy, "wait 0.5");
 			Assert.Contains("You   dont   have", play.Do("screen"));
 			Assert.Contains("Loaded scene getsp_scene", play.Do(Yes, "wait 2"));
 		}
 	}
 
-	/// From the main menu through the upgrade shop's Get SP, as billing is set up by the main menu.
+	/// Through MenuUpgrade's Get SP.
 	static Play GetSP()
 	{
-		var play = new Play("mainMenu_scene", 1, "spTotal : 100");
-		play.Do("wait 2", "tap 120 710", "wait 3", "tap 518 265", "wait 3");
+		var play = new Play("menuUpgrade_scene", 1, "spTotal : 100");
+		play.Do("wait 2", "tap 518 265", "wait 3");
 		return play;
 	}
 

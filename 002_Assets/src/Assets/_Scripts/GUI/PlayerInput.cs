@@ -405,7 +405,7 @@ namespace IxvaLia
 						
 						if (movementStarted)
 						{
-							if (VeggieHits != null)
+							if (VeggieHits != null && VeggieHits.Count > 0)
 							{
 								avatar.SetSlice();
 							}
