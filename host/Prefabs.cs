@@ -134,16 +134,16 @@ namespace Host
         }
 
         /// Coin, boost, extra time, extra life: the item on the root with its "effectCloudPoof"; the last three
-        /// also have the "effectWhirlwind" glow and the "pasted__pPlane2" icon.
+        /// also have the "effectWhirlwind" glow, and their model is the "pasted__pPlane2" icon, hidden when taken.
         static GameObject Pickup(string name, string script, string model, bool icon)
         {
             var g = Obj(name);
-            Model(g, model);
+            if (!icon) Model(g, model);
             Add(g, script);
             Particles("effectCloudPoof", g.transform);
             if (!icon) return g;
             Particles("effectWhirlwind", g.transform);
-            Model(Obj("pasted__pPlane2", g.transform), "PUIconsMat");
+            Model(Obj("pasted__pPlane2", g.transform), model);
             return g;
         }
 

@@ -394,4 +394,26 @@ public class GameplayTests
 			Assert.Contains("sprite combo_Mat 80,624 480x96 uv 2,92", screen); // "chain break"
 		}
 	}
+
+	[Fact]
+	public void TheExtraSPItemsUpgradePlacesMoreCoinsOnTheSameClimb()
+	{
+		int Coins(string chance)
+		{
+			using (var play = Run(Samurai, 1, "boostsOwned : 2", "extraCoinScratchitChance : " + chance))
+			{
+				var placed = new HashSet<(float, float)>();
+				play.Do(BoostButton, "wait 2.5", BoostButton);
+				for (int i = 0; i < 40; i++)
+				{
+					play.Do("wait 0.1");
+					foreach (var g in Engine.Objects.Where(g => g.name.StartsWith("CoinPrefab") && g.active && g.transform.position.x < 40))
+						placed.Add((g.transform.position.x, g.transform.position.y));
+				}
+				return placed.Count;
+			}
+		}
+		int none = Coins("0.00"), most = Coins("3.00");
+		Assert.True(most > none, $"{most} coins at rank 4, {none} without");
+	}
 }

@@ -85,7 +85,7 @@ namespace IxvaLia
 			if (nextCoinHeight < top)
 			{
 				ItemManager.SpawnItem(ItemType.coin, new Vector3(Random.Range(-5f, 5f), nextCoinHeight, 0f), Quaternion.identity);
-				nextCoinHeight += Constants.CurrentGameMode == GameMode.Harmony ? Random.Range(20f, 40f) : Random.Range(60f, 120f);
+				nextCoinHeight += Constants.CurrentGameMode == GameMode.Harmony ? CoinGap(20f, 40f) : CoinGap(60f, 120f);
 			}
 			if (nextBoostHeight < top)
 			{
@@ -135,7 +135,7 @@ namespace IxvaLia
 			if (nextCoinHeight > bottom && nextCoinHeight > 1f)
 			{
 				ItemManager.SpawnItem(ItemType.coin, new Vector3(columns[Random.Range(0, 3)] + 1.67f, nextCoinHeight, 0f), Quaternion.identity);
-				nextCoinHeight -= Random.Range(8f, 16f);
+				nextCoinHeight -= CoinGap(8f, 16f);
 			}
 			if (nextPowerupHeight > bottom && nextPowerupHeight > 1f)
 			{
@@ -155,6 +155,12 @@ namespace IxvaLia
 				int c = (start + i * (count == 2 ? 2 : 1)) % columns.Length;
 				VeggieManager.SpawnVeggie(type, new Vector3(columns[c] + Random.Range(-0.15f, 0.15f), y + Random.Range(-0.5f, 0.5f), 0f));
 			}
+		}
+
+		/// The gap to the next coin: each rank of the Extra SP items upgrade (0.75 a rank, up to 3) brings coins closer, twice as many at rank 4.
+		private static float CoinGap(float min, float max)
+		{
+			return Random.Range(min, max) / (1f + AccountManager.extraCoinScratchitChance / 3f);
 		}
 
 		private static Vector3 SidePos(float y)

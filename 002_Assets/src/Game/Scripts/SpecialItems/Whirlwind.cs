@@ -11,6 +11,7 @@ namespace IxvaLia.SpecialItems
 			if (!player.Dead && !player.Dragonning)
 			{
 				Constants.SFXPowerupSource.PlayOneShot(Constants.SFXPowerUp);
+				Constants.PowerUpDisplay.SetPUIcon(PowerupType.whirlwind, player.MyCam.camera.WorldToScreenPoint(transform.position), 0f);
 				if (player.Spinning)
 				{
 					player.ProcessWhirlwindCombo();
