@@ -72,9 +72,12 @@ namespace IxvaLia
 		/// Precision's hearts; when announced, a lost life sounds and the lives left are shown.
 		public void UpdateLives(int newLives, bool announce)
 		{
-			if (announce && newLives < lives) Constants.SFXHazardSource.PlayOneShot(Constants.SFXLoseLife);
-			if (announce && newLives < lives && Constants.CurrentGameMode == GameMode.Precision && (newLives == 1 || newLives == 2))
-				Constants.PowerupText.DisplayText(newLives == 1 ? PowerupType.lives1 : PowerupType.lives2, null);
+			if (announce && newLives < lives)
+			{
+				Constants.SFXHazardSource.PlayOneShot(Constants.SFXLoseLife);
+				if (Constants.CurrentGameMode == GameMode.Precision && (newLives == 1 || newLives == 2))
+					Constants.PowerupText.DisplayText(newLives == 1 ? PowerupType.lives1 : PowerupType.lives2, null);
+			}
 			if (newLives == 1) PointManager.precisionDownToOne = true;
 			if (newLives >= 3 && PointManager.precisionDownToOne) PointManager.PrecisionUpToThree = true;
 			lives = newLives;
