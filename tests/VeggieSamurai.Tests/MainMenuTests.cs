@@ -226,7 +226,7 @@ public class MainMenuTests
 			var screen = play.Do(tap, "wait 0.5", "screen");
 			Assert.Contains("text \"Loading...\"", screen);
 			Assert.Contains(printed, play.Do("wait 1"));
-			Assert.NotEqual(Category.SP, Constants.initialShopCategory); // the upgrade shop opens on its first tab
+			Assert.Equal(printed.Contains("upgrade_scene") ? Category.UPGRADE : Category.NONE, Constants.initialShopCategory); // the upgrade shop opens on its first tab
 		}
 	}
 
