@@ -92,10 +92,10 @@ namespace Host
             if (mesh.colors.Length == 4 && mesh.colors.All(c => c.a <= 0)) return null;
             var px = Bounds(mesh.vertices.Select(v => { var p = cam.WorldToScreenPoint(r.transform.TransformPoint(v)); return new Vector2(p.x, Screen.height - p.y); }));
             if (px.width < 0.5f || px.height < 0.5f || !OnScreen(px)) return null;
-            var tex = r.material != null ? r.material.mainTexture : null;
+            var tex = r.sharedMaterial != null ? r.sharedMaterial.mainTexture : null;
             float tw = tex != null ? tex.width : 1024, th = tex != null ? tex.height : 1024;
             var uv = Bounds(mesh.uv.Select(u => new Vector2(u.x * tw, (1 - u.y) * th)));
-            var mat = r.material != null ? r.material.name : "(none)";
+            var mat = r.sharedMaterial != null ? r.sharedMaterial.name : "(none)";
             var manager = Manager(r.gameObject);
             if (manager is FontManager)
             {

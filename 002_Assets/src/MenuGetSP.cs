@@ -195,7 +195,7 @@ public class MenuGetSP : SpriteManager {
 	}
 	
 	void Update () {
-		if(Input.GetKey(KeyCode.Escape))
+		if(Input.GetKeyDown(KeyCode.Escape))
 			StartCoroutine(loadLevel("mainmenu_scene"));
 			
 		if(!textInitialized) {
@@ -433,7 +433,7 @@ public class MenuGetSP : SpriteManager {
 			deltaPosX = Input.GetTouch(0).deltaPosition.x;
 			deltaPosY = Input.GetTouch(0).deltaPosition.y;
 			lastTouchPos = Input.GetTouch(0).position;
-			touchDownPos = touchPos;
+			if(Input.GetTouch(0).phase == TouchPhase.Began) touchDownPos = touchPos;
 			timeBeforeRelease += Time.deltaTime;
 			if(buttonsActive){
 				if(touchPos.x > buttonBackPos.x && touchPos.x <= buttonBackPos.x+buttonBack.Size.x &&

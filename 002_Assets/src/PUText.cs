@@ -306,6 +306,7 @@ namespace IxvaLia {
 				case PowerupType.lives2:
 					lives2Sprite.Position = puTextPos;
 					lifeTime = 0f;
+					lives1Sprite.Position = Constants.offScreenPos;
 					break;
 				case PowerupType.timeup:
 					timeUpSprite.Position = puTextPos - Vector2.right*(Screen.width*0.2f);

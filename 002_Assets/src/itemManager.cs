@@ -1250,9 +1250,9 @@ namespace IxvaLia
 		
 		public static void ReleaseAllActiveOfType(ItemType type)
 		{
-			for(int i = 0; i < bombActiveArray.Length; i++) //each of these calls unactiveates ever item in the arrays
+			for(int i = 0; i < bombActiveArray.Length; i++) //each of these calls unactiveates every item of its array when it is of the type
 			{
-				if(bombActiveArray[i])
+				if(type == ItemType.bomb && bombActiveArray[i])
 				{
 						ReleaseItem(ItemType.bomb, i);
 				}
@@ -1260,7 +1260,7 @@ namespace IxvaLia
 			
 			for(int i = 0; i < poisonActiveArray.Length; i++)
 			{
-				if(poisonActiveArray[i])
+				if(type == ItemType.poison && poisonActiveArray[i])
 				{
 						ReleaseItem(ItemType.poison, i);
 				}
@@ -1268,7 +1268,7 @@ namespace IxvaLia
 			
 			for(int i = 0; i < oniActiveArray.Length; i++)
 			{
-				if(oniActiveArray[i])
+				if(type == ItemType.oni && oniActiveArray[i])
 				{
 						ReleaseItem(ItemType.oni, i);
 					
@@ -1277,7 +1277,7 @@ namespace IxvaLia
 			
 			for(int i = 0; i < chanceActiveArray.Length; i++)
 			{
-				if(chanceActiveArray[i])
+				if(type == ItemType.chance && chanceActiveArray[i])
 				{
 						ReleaseItem(ItemType.chance, i);
 				}
@@ -1285,7 +1285,7 @@ namespace IxvaLia
 			
 			for(int i = 0; i < coinActiveArray.Length; i++)
 			{
-				if(coinActiveArray[i])
+				if(type == ItemType.coin && coinActiveArray[i])
 				{
 						ReleaseItem(ItemType.coin, i);
 					
@@ -1294,7 +1294,7 @@ namespace IxvaLia
 			
 			for(int i = 0; i < dragonActiveArray.Length; i++)
 			{
-				if(dragonActiveArray[i])
+				if(type == ItemType.dragon && dragonActiveArray[i])
 				{
 						ReleaseItem(ItemType.dragon, i);
 					
@@ -1303,7 +1303,7 @@ namespace IxvaLia
 			
 			for(int i = 0; i < whirlwindActiveArray.Length; i++)
 			{
-				if(whirlwindActiveArray[i])
+				if(type == ItemType.whirlwind && whirlwindActiveArray[i])
 				{
 						ReleaseItem(ItemType.whirlwind, i);
 				}
@@ -1311,7 +1311,7 @@ namespace IxvaLia
 			
 			for(int i = 0; i < leafActiveArray.Length; i++)
 			{
-				if(leafActiveArray[i])
+				if(type == ItemType.leaf && leafActiveArray[i])
 				{
 						ReleaseItem(ItemType.leaf, i);
 					
@@ -1320,7 +1320,7 @@ namespace IxvaLia
 			
 			for(int i = 0; i < teaActiveArray.Length; i++)
 			{
-				if(teaActiveArray[i])
+				if(type == ItemType.tea && teaActiveArray[i])
 				{
 						ReleaseItem(ItemType.tea, i);
 					
@@ -1329,7 +1329,7 @@ namespace IxvaLia
 			
 			for(int i = 0; i < boostActiveArray.Length; i++)
 			{
-				if(boostActiveArray[i])
+				if(type == ItemType.boost && boostActiveArray[i])
 				{
 						ReleaseItem(ItemType.boost, i);
 				}
@@ -1337,7 +1337,7 @@ namespace IxvaLia
 			
 			for(int i = 0; i < extraTimeActiveArray.Length; i++)
 			{
-				if(extraTimeActiveArray[i])
+				if(type == ItemType.extraTime && extraTimeActiveArray[i])
 				{
 						ReleaseItem(ItemType.extraTime, i);
 				}
@@ -1345,7 +1345,7 @@ namespace IxvaLia
 			
 			for(int i = 0; i < extraLifeActiveArray.Length; i++)
 			{
-				if(extraLifeActiveArray[i])
+				if(type == ItemType.extraLife && extraLifeActiveArray[i])
 				{
 						ReleaseItem(ItemType.extraLife, i);
 				}

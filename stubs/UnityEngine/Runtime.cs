@@ -62,7 +62,7 @@ namespace UnityEngine
         {
             current = touches;
             up = held; held = new HashSet<KeyCode>(keys); down = new HashSet<KeyCode>(keys);
-            up.ExceptWith(held);
+            down.ExceptWith(up); up.ExceptWith(held);
             if (touches.Length > 0)
             {
                 var t = touches[0];

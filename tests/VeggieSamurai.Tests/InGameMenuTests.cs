@@ -76,6 +76,9 @@ public class InGameMenuTests
 
 			Assert.Contains("PAUSED", play.Do("key Escape", "screen")); // the phone's back key pauses and returns too
 			Assert.DoesNotContain("PAUSED", play.Do("key Escape", "screen"));
+			play.Do("wait 4");
+			for (int i = 0; i < 4; i++) { Engine.PressKey(KeyCode.Escape); Engine.Frame(); } // held down, it pauses once
+			Assert.Contains("PAUSED", play.Do("screen"));
 		}
 	}
 

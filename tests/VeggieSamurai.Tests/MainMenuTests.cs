@@ -44,6 +44,8 @@ public class MainMenuTests
 			Assert.Single(Engine.Objects, g => g.name == "MenuMusicSource");
 			Assert.Equal(6, AccountManager.pTimesSeenMainMenu);
 		}
+		using (var play = Menu(12345, "pTimesStartedGame :")) // a cut-off line: the account starts afresh
+			Assert.Contains("text \"SP:   0\"", play.Do(Play, "wait 1", "screen"));
 	}
 
 	[Fact]

@@ -21,7 +21,8 @@ public class ShopTests
 		string[] save;
 		using (var play = new Play("store_scene", 1, "spTotal : 1500", "Weapon.Katana : 1"))
 		{
-			play.Do("wait 2", WeaponTab, "wait 0.5");
+			play.Do("wait 2", WeaponTab, "wait 0.5", "drag 190 580 190 730 0.5");
+			Assert.Equal("Torso FlatTopKnot Katana", Worn(play)); // a drag that ends on an icon picks nothing
 			string[] weapons = { "Katana", "Usugama", "GreenSpear" };
 			for (int i = 0; i < 3; i++)
 			{
@@ -46,6 +47,7 @@ public class ShopTests
 			Assert.Contains("Loaded scene mainmenu_scene", play.Do(Back, "wait 2"));
 			Assert.Equal("Torso FlatTopKnot Katana", Worn(play)); // the previews that were not bought are gone
 			save = File.ReadAllLines(play.SaveFile);
+			Assert.All(save, line => Assert.Contains(" : ", line)); // each save replaces the file: nothing of a longer one is left
 		}
 		using (var play = new Play("mainMenu_scene", 1, save))
 		{

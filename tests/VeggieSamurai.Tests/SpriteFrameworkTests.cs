@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -179,6 +180,24 @@ public class SpriteFrameworkTests
 	}
 
 	[Fact]
+	public void StringWrapsAtASpaceKeepsItsLayerAndItsOrderIsTheFirstCharactersOrder()
+	{
+		var f = Scene<FontManager>();
+		StringInfo s = f.CreateString("AB CD\nEF", 0, TextAnchor.UpperLeft);
+		s.MaxLineWidth = 1; // the first line overflows at C: it breaks at its space
+		Assert.Equal("AB\nCD\nEF", s.Text);
+		Assert.Equal(3, s.OverallSize.LineSizes.Length);
+		StringInfo t = f.CreateString("", 0, TextAnchor.UpperLeft);
+		t.Layer = 4;
+		t.Text = " GH";
+		t.Order = 7;
+		Assert.Equal(7f, t.Order);
+		Assert.Equal(2, Enumerable.Range(0, f.transform.childCount).Count(i => f.transform.GetChild(i).gameObject.layer == 4));
+		t.Text = "";
+		Assert.Equal(0f, t.Order);
+	}
+
+	[Fact]
 	public void ShopCaptionMeasuresWithTheShippedMap()
 	{
 		var f = Scene<FontManager>();
@@ -327,6 +346,13 @@ public class SpriteFrameworkTests
 		tw.Pump(0.5f);
 		Near(2f, s.Origin.x); Near(4f, s.Origin.y);
 		Assert.Equal(1, tw.ActiveTweenCount);
+		int done = 0; // a finish callback may chain a tween into the slot it frees
+		tw.Pump(0.5f);
+		tw.Translate(s, new Vector2(9, 0), 1f, Easing.Mode.None, () => tw.Translate(s, new Vector2(20, 0), 1f, Easing.Mode.None, () => done++));
+		tw.Pump(1f);
+		tw.Pump(1f);
+		Near(20f, s.Position.x);
+		Assert.Equal(1, done);
 	}
 
 	[Fact]

@@ -663,6 +663,7 @@ public class upgrade_ezgui_script : baseShopMenu {
 	    {
 	      if(!blockInput)
 	      {
+	        blockInput = true;
 	        StartCoroutine(instance.loadLevel("mainMenu_Scene"));
 	        sfxSource.Play();
 	      }
@@ -766,16 +767,19 @@ public class upgrade_ezgui_script : baseShopMenu {
 					instance.translateOpenTweenTransform = instance.boostItems[boost1Index].transform.FindChild("detail_tile").FindChild("mover");
 					instance.scaleOpenTweenTransform = instance.boostItems[boost1Index].transform.FindChild("detail_tile").FindChild("mover").FindChild("tile");
 					instance.CurrentIndex = boost1Index;
+					buyButtonActive = (AccountManager.boostsOwned == 99) ? false : true;
 					break;
 				case ListItemType.BOOST10:
 					instance.translateOpenTweenTransform = instance.boostItems[boost10Index].transform.FindChild("detail_tile").FindChild("mover");
 					instance.scaleOpenTweenTransform = instance.boostItems[boost10Index].transform.FindChild("detail_tile").FindChild("mover").FindChild("tile");
 					instance.CurrentIndex = boost10Index;
+					buyButtonActive = (AccountManager.boostsOwned < 90) ? true : false;
 					break;
 				case ListItemType.BOOST25:
 					instance.translateOpenTweenTransform = instance.boostItems[boost25Index].transform.FindChild("detail_tile").FindChild("mover");
 					instance.scaleOpenTweenTransform = instance.boostItems[boost25Index].transform.FindChild("detail_tile").FindChild("mover").FindChild("tile");
 					instance.CurrentIndex = boost25Index;
+					buyButtonActive = (AccountManager.boostsOwned < 75) ? true : false;
 					break;
 				case ListItemType.SP25K:
 					instance.translateOpenTweenTransform = instance.spItems[sp25kIndex].transform.FindChild("detail_tile").FindChild("mover");

@@ -149,7 +149,7 @@ namespace IxvaLia {
 														Constants.CAnnouncer.AnnounceHighScore(currentPoints);
 	
 												if(currentPoints / samuraiPoints >= 1f && AccountManager.aSamuraiPoints < 1){
-														OpenFeintBaseClass.UpdateAchievement(Constants.ofSamuraiMasterId, Mathf.Max(currentPoints / samuraiPoints * 100, 100), false);
+														OpenFeintBaseClass.UpdateAchievement(Constants.ofSamuraiMasterId, Mathf.Min(currentPoints / samuraiPoints * 100, 100), false);
 														AccountManager.aSamuraiPoints = 1;
 														Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Samurai   Mode   Mastery");
 												}
@@ -159,7 +159,7 @@ namespace IxvaLia {
 														Constants.CAnnouncer.AnnounceHighScore(currentPoints);
 	
 												if(currentPoints / hardcorePoints >= 1f && AccountManager.aHardcorePoints < 1){
-														OpenFeintBaseClass.UpdateAchievement(Constants.ofHardcoreMasterId, Mathf.Max(currentPoints / hardcorePoints * 100, 100), false);
+														OpenFeintBaseClass.UpdateAchievement(Constants.ofHardcoreMasterId, Mathf.Min(currentPoints / hardcorePoints * 100, 100), false);
 														AccountManager.aHardcorePoints = 1;
 														Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Hardcore   Mode   Mastery");
 												}
@@ -169,7 +169,7 @@ namespace IxvaLia {
 														Constants.CAnnouncer.AnnounceHighScore(currentPoints);
 	
 												if(currentPoints / harmonyPoints >= 1f && AccountManager.aHarmonyPoints < 1){
-														OpenFeintBaseClass.UpdateAchievement(Constants.ofHarmonyMasterId, Mathf.Max(currentPoints / harmonyPoints * 100, 100), false);
+														OpenFeintBaseClass.UpdateAchievement(Constants.ofHarmonyMasterId, Mathf.Min(currentPoints / harmonyPoints * 100, 100), false);
 														AccountManager.aHarmonyPoints = 1;
 														Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Harmony   Mode   Mastery");
 												}
@@ -179,7 +179,7 @@ namespace IxvaLia {
 														Constants.CAnnouncer.AnnounceHighScore(currentPoints);
 	
 												if(currentPoints / matchPoints >= 1f && AccountManager.aMatchPoints < 1){
-														OpenFeintBaseClass.UpdateAchievement(Constants.ofMatchMasterId, Mathf.Max(currentPoints / matchPoints * 100, 100), false);
+														OpenFeintBaseClass.UpdateAchievement(Constants.ofMatchMasterId, Mathf.Min(currentPoints / matchPoints * 100, 100), false);
 														AccountManager.aMatchPoints = 1;
 														Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Match   Mode   Mastery");
 												}
@@ -189,7 +189,7 @@ namespace IxvaLia {
 														Constants.CAnnouncer.AnnounceHighScore(currentPoints);
 	
 												if(currentPoints / precisionPoints >= 1f && AccountManager.aPrecisionPoints < 1){
-														OpenFeintBaseClass.UpdateAchievement(Constants.ofPrecisionMasterId, Mathf.Max(currentPoints / precisionPoints * 100, 100), false);
+														OpenFeintBaseClass.UpdateAchievement(Constants.ofPrecisionMasterId, Mathf.Min(currentPoints / precisionPoints * 100, 100), false);
 														AccountManager.aPrecisionPoints = 1;
 														Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Precision   Mode   Mastery");
 												}
@@ -210,19 +210,19 @@ namespace IxvaLia {
 								
 								if(Constants.CurrentGameMode != GameMode.FreePlay){
 										if(HighestCombo / comboAmount1 >= 1f && AccountManager.aComboAmount1 < 1){
-												OpenFeintBaseClass.UpdateAchievement(Constants.ofComboProficiencyId, Mathf.Max(HighestCombo / comboAmount1 * 100, 100), false);
+												OpenFeintBaseClass.UpdateAchievement(Constants.ofComboProficiencyId, Mathf.Min(HighestCombo / comboAmount1 * 100, 100), false);
 												AccountManager.aComboAmount1 = 1;
 												Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Combo   Proficiency");
 										}
 			
 										if(HighestCombo / comboAmount2 >= 1f && AccountManager.aComboAmount2 < 1){
-												OpenFeintBaseClass.UpdateAchievement(Constants.ofComboExcellencyId, Mathf.Max(HighestCombo / comboAmount2 * 100, 100), false);
+												OpenFeintBaseClass.UpdateAchievement(Constants.ofComboExcellencyId, Mathf.Min(HighestCombo / comboAmount2 * 100, 100), false);
 												AccountManager.aComboAmount2 = 1;
 												Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Combo   Excellency");
 										}
 										
 										if(HighestCombo / comboAmount3 >= 1f && AccountManager.aComboAmount3 < 1){
-												OpenFeintBaseClass.UpdateAchievement(Constants.ofComboMasteryId, Mathf.Max(HighestCombo / comboAmount3 * 100, 100), false);
+												OpenFeintBaseClass.UpdateAchievement(Constants.ofComboMasteryId, Mathf.Min(HighestCombo / comboAmount3 * 100, 100), false);
 												AccountManager.aComboAmount3 = 1;
 												Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Combo   Mastery");
 										}
@@ -236,13 +236,13 @@ namespace IxvaLia {
 								
 								if(Constants.CurrentGameMode != GameMode.FreePlay){
 										if(Constants.CurrentGameMode == GameMode.Samurai && HighestHomogenousCombo / sameVeggieComboSamurai >= 1f && AccountManager.aSameVeggieComboSamurai < 1){
-												OpenFeintBaseClass.UpdateAchievement(Constants.ofFavoritismId, Mathf.Max(HighestHomogenousCombo / sameVeggieComboSamurai * 100, 100), false);
+												OpenFeintBaseClass.UpdateAchievement(Constants.ofFavoritismId, Mathf.Min(HighestHomogenousCombo / sameVeggieComboSamurai * 100, 100), false);
 												AccountManager.aSameVeggieComboSamurai = 1;
 												Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Favoritism");
 										}
 										
 										if(HighestHomogenousCombo / sameVeggieCombo >= 1f && AccountManager.aSameVeggieCombo < 1){
-												OpenFeintBaseClass.UpdateAchievement(Constants.ofNepotismId, Mathf.Max(HighestHomogenousCombo / sameVeggieCombo * 100, 100), false);
+												OpenFeintBaseClass.UpdateAchievement(Constants.ofNepotismId, Mathf.Min(HighestHomogenousCombo / sameVeggieCombo * 100, 100), false);
 												AccountManager.aSameVeggieCombo = 1;
 												Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Nepotism");
 										}
@@ -256,19 +256,19 @@ namespace IxvaLia {
 								
 								if(Constants.CurrentGameMode != GameMode.FreePlay){
 										if(CurrentCombosInARow / combosInARow1 >= 1 && AccountManager.aCombosInARow1 < 1){
-												OpenFeintBaseClass.UpdateAchievement(Constants.ofChainProficiencyId, Mathf.Max(CurrentCombosInARow / combosInARow1 * 100, 100), false);
+												OpenFeintBaseClass.UpdateAchievement(Constants.ofChainProficiencyId, Mathf.Min(CurrentCombosInARow / combosInARow1 * 100, 100), false);
 												AccountManager.aCombosInARow1 = 1;
 												Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Combo   Chain   Proficiency");
 										}
 				
 										if(CurrentCombosInARow / combosInARow2 >= 1 && AccountManager.aCombosInARow2 < 1){
-												OpenFeintBaseClass.UpdateAchievement(Constants.ofChainExcellencyId, Mathf.Max(CurrentCombosInARow / combosInARow2 * 100, 100), false);
+												OpenFeintBaseClass.UpdateAchievement(Constants.ofChainExcellencyId, Mathf.Min(CurrentCombosInARow / combosInARow2 * 100, 100), false);
 												AccountManager.aCombosInARow2 = 1;
 												Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Combo   Chain   Excellency");
 										}
 				
 										if(CurrentCombosInARow / combosInARow3 >= 1 && AccountManager.aCombosInARow3 < 1){
-												OpenFeintBaseClass.UpdateAchievement(Constants.ofChainMasteryId, Mathf.Max(CurrentCombosInARow / combosInARow3 * 100, 100), false);
+												OpenFeintBaseClass.UpdateAchievement(Constants.ofChainMasteryId, Mathf.Min(CurrentCombosInARow / combosInARow3 * 100, 100), false);
 												AccountManager.aCombosInARow3 = 1;
 												Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Combo   Chain   Mastery");
 										}
@@ -282,19 +282,19 @@ namespace IxvaLia {
 								
 								if(Constants.CurrentGameMode != GameMode.FreePlay){
 										if(VeggiesSliced / veggieCount1 >= 1f && AccountManager.aVeggieCount1 < 1){
-												OpenFeintBaseClass.UpdateAchievement(Constants.ofAmateurSamuraiId, Mathf.Max(VeggiesSliced / veggieCount1 * 100, 100), false);
+												OpenFeintBaseClass.UpdateAchievement(Constants.ofAmateurSamuraiId, Mathf.Min(VeggiesSliced / veggieCount1 * 100, 100), false);
 												AccountManager.aVeggieCount1 = 1;
 												Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Amateur   Samurai");
 										}
 				
 										if(VeggiesSliced / veggieCount2 >= 1f && AccountManager.aVeggieCount2 < 1){
-												OpenFeintBaseClass.UpdateAchievement(Constants.ofElderSamuraiId, Mathf.Max(VeggiesSliced / veggieCount2 * 100, 100), false);
+												OpenFeintBaseClass.UpdateAchievement(Constants.ofElderSamuraiId, Mathf.Min(VeggiesSliced / veggieCount2 * 100, 100), false);
 												AccountManager.aVeggieCount2 = 1;	
 												Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Elder   Samurai");
 										}
 			
 										if(VeggiesSliced / veggieCount3 >= 1f && AccountManager.aVeggieCount3 < 1){
-												OpenFeintBaseClass.UpdateAchievement(Constants.ofMasterSamuraiId, Mathf.Max(VeggiesSliced / veggieCount3 * 100, 100), false);
+												OpenFeintBaseClass.UpdateAchievement(Constants.ofMasterSamuraiId, Mathf.Min(VeggiesSliced / veggieCount3 * 100, 100), false);
 												AccountManager.aVeggieCount3 = 1;
 												Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Master   Samurai");
 										}
@@ -308,19 +308,19 @@ namespace IxvaLia {
 																
 								if(Constants.CurrentGameMode != GameMode.FreePlay){
 										if(HighestAltitude / altitude1 >= 1f && AccountManager.aAltitude1 < 1){
-												OpenFeintBaseClass.UpdateAchievement(Constants.ofGettingAirId, Mathf.Max(HighestAltitude / altitude1 * 100, 100), false);
+												OpenFeintBaseClass.UpdateAchievement(Constants.ofGettingAirId, Mathf.Min(HighestAltitude / altitude1 * 100, 100), false);
 												AccountManager.aAltitude1 = 1;
 												Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Getting   Air");
 										}
 				
 										if(HighestAltitude / altitude2 >= 1f && AccountManager.aAltitude2 < 1){
-												OpenFeintBaseClass.UpdateAchievement(Constants.ofHangTimeId, Mathf.Max(HighestAltitude / altitude2 * 100, 100), false);
+												OpenFeintBaseClass.UpdateAchievement(Constants.ofHangTimeId, Mathf.Min(HighestAltitude / altitude2 * 100, 100), false);
 												AccountManager.aAltitude2 = 1;
 												Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Hang   Time");
 										}
 				
 										if(HighestAltitude / altitude3 >= 1f && AccountManager.aAltitude3 < 1){
-												OpenFeintBaseClass.UpdateAchievement(Constants.ofSpaceFlightId, Mathf.Max(HighestAltitude / altitude3 * 100, 100), false);
+												OpenFeintBaseClass.UpdateAchievement(Constants.ofSpaceFlightId, Mathf.Min(HighestAltitude / altitude3 * 100, 100), false);
 												AccountManager.aAltitude3 = 1;
 												Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Space   Flight");
 										}
@@ -352,13 +352,13 @@ namespace IxvaLia {
 								
 								if(Constants.CurrentGameMode != GameMode.FreePlay){
 										if(Constants.CurrentGameMode == GameMode.Match && CoinsCollected / coinsInMatch >= 1f && AccountManager.aCoinsInMatch < 1){
-												OpenFeintBaseClass.UpdateAchievement(Constants.ofCoinHunderMId, Mathf.Max(CoinsCollected / coinsInMatch * 100, 100), false);
+												OpenFeintBaseClass.UpdateAchievement(Constants.ofCoinHunderMId, Mathf.Min(CoinsCollected / coinsInMatch * 100, 100), false);
 												AccountManager.aCoinsInMatch = 1;
 												Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Match   Treasure   Hunter");
 										}
 										
 										if(Constants.CurrentGameMode == GameMode.Harmony && CoinsCollected / coinsInHarmony >= 1f && AccountManager.aCoinsInHarmony < 1){
-												OpenFeintBaseClass.UpdateAchievement(Constants.ofCoinHunterHId, Mathf.Max(CoinsCollected / coinsInHarmony * 100, 100), false);
+												OpenFeintBaseClass.UpdateAchievement(Constants.ofCoinHunterHId, Mathf.Min(CoinsCollected / coinsInHarmony * 100, 100), false);
 												AccountManager.aCoinsInHarmony = 1;
 												Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Harmony   Treasure   Hunter");
 										}
@@ -372,7 +372,7 @@ namespace IxvaLia {
 								
 								if(Constants.CurrentGameMode != GameMode.FreePlay)
 										if(HazardsCollected / hazardCollected >= 1f && AccountManager.aHazardsCollected < 1){
-												OpenFeintBaseClass.UpdateAchievement(Constants.ofMasochistId, Mathf.Max(HazardsCollected / hazardCollected * 100, 100), false);
+												OpenFeintBaseClass.UpdateAchievement(Constants.ofMasochistId, Mathf.Min(HazardsCollected / hazardCollected * 100, 100), false);
 												AccountManager.aHazardsCollected = 1;
 												Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Masochist");
 										}
@@ -385,7 +385,7 @@ namespace IxvaLia {
 								
 								if(Constants.CurrentGameMode != GameMode.FreePlay && Constants.CurrentGameMode == GameMode.Hardcore){
 										if(BombsCollected / hardcoreBombHits >= 1f && AccountManager.aHardcoreBombHits < 1){
-												OpenFeintBaseClass.UpdateAchievement(Constants.ofExplosivesExpertId, Mathf.Max(BombsCollected / hardcoreBombHits * 100, 100), false);
+												OpenFeintBaseClass.UpdateAchievement(Constants.ofExplosivesExpertId, Mathf.Min(BombsCollected / hardcoreBombHits * 100, 100), false);
 												AccountManager.aHardcoreBombHits = 1;
 												Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Explosives   Expert");
 										}
@@ -488,35 +488,35 @@ namespace IxvaLia {
 								switch (Constants.CurrentGameMode){
 										case GameMode.Samurai:
 												if(currentPoints / samuraiPoints >= 1f && AccountManager.aSamuraiPoints < 1){
-														OpenFeintBaseClass.UpdateAchievement(Constants.ofSamuraiMasterId, Mathf.Max(currentPoints / samuraiPoints * 100, 100), false);
+														OpenFeintBaseClass.UpdateAchievement(Constants.ofSamuraiMasterId, Mathf.Min(currentPoints / samuraiPoints * 100, 100), false);
 														AccountManager.aSamuraiPoints = 1;
 														seqAchievements.Add("Samurai   Mode   Mastery");
 												}
 												break;
 										case GameMode.Harmony:
 												if(currentPoints / harmonyPoints >= 1f && AccountManager.aHarmonyPoints < 1){
-														OpenFeintBaseClass.UpdateAchievement(Constants.ofHarmonyMasterId, Mathf.Max(currentPoints / harmonyPoints * 100, 100), false);
+														OpenFeintBaseClass.UpdateAchievement(Constants.ofHarmonyMasterId, Mathf.Min(currentPoints / harmonyPoints * 100, 100), false);
 														AccountManager.aHarmonyPoints = 1;
 														seqAchievements.Add("Harmony   Mode   Mastery");
 												}
 												break;
 										case GameMode.Hardcore:
 												if(currentPoints / hardcorePoints >= 1f && AccountManager.aHardcorePoints < 1){
-														OpenFeintBaseClass.UpdateAchievement(Constants.ofHardcoreMasterId, Mathf.Max(currentPoints / hardcorePoints * 100, 100), false);
+														OpenFeintBaseClass.UpdateAchievement(Constants.ofHardcoreMasterId, Mathf.Min(currentPoints / hardcorePoints * 100, 100), false);
 														AccountManager.aHardcorePoints = 1;
 														seqAchievements.Add("Hardcore   Mode   Mastery");
 												}
 												break;
 										case GameMode.Match:
 												if(currentPoints / matchPoints >= 1f && AccountManager.aMatchPoints < 1){
-														OpenFeintBaseClass.UpdateAchievement(Constants.ofMatchMasterId, Mathf.Max(currentPoints / matchPoints * 100, 100), false);
+														OpenFeintBaseClass.UpdateAchievement(Constants.ofMatchMasterId, Mathf.Min(currentPoints / matchPoints * 100, 100), false);
 														AccountManager.aMatchPoints = 1;
 														seqAchievements.Add("Match   Mode   Mastery");
 												}
 												break;
 										case GameMode.Precision:
 												if(currentPoints / precisionPoints >= 1f && AccountManager.aPrecisionPoints < 1){
-														OpenFeintBaseClass.UpdateAchievement(Constants.ofPrecisionMasterId, Mathf.Max(currentPoints / precisionPoints * 100, 100), false);
+														OpenFeintBaseClass.UpdateAchievement(Constants.ofPrecisionMasterId, Mathf.Min(currentPoints / precisionPoints * 100, 100), false);
 														AccountManager.aPrecisionPoints = 1;
 														seqAchievements.Add("Precision   Mode   Mastery");
 												}
@@ -526,133 +526,133 @@ namespace IxvaLia {
 								}
 								
 								if(VeggiesSliced / veggieCount1 >= 1f && AccountManager.aVeggieCount1 < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofAmateurSamuraiId, Mathf.Max(VeggiesSliced / veggieCount1 * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofAmateurSamuraiId, Mathf.Min(VeggiesSliced / veggieCount1 * 100, 100), false);
 										AccountManager.aVeggieCount1 = 1;
 										seqAchievements.Add("Amateur   Samurai");
 								}
 				
 								if(VeggiesSliced / veggieCount2 >= 1f && AccountManager.aVeggieCount2 < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofElderSamuraiId, Mathf.Max(VeggiesSliced / veggieCount2 * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofElderSamuraiId, Mathf.Min(VeggiesSliced / veggieCount2 * 100, 100), false);
 										AccountManager.aVeggieCount2 = 1;
 										seqAchievements.Add("Elder   Samurai");
 								}
 	
 								if(VeggiesSliced / veggieCount3 >= 1f && AccountManager.aVeggieCount3 < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofMasterSamuraiId, Mathf.Max(VeggiesSliced / veggieCount3 * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofMasterSamuraiId, Mathf.Min(VeggiesSliced / veggieCount3 * 100, 100), false);
 										AccountManager.aVeggieCount3 = 1;
 										seqAchievements.Add("Master   Samurai");
 								}
 				
 								if(HighestCombo / comboAmount1 >= 1 && AccountManager.aComboAmount1 < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofComboProficiencyId, Mathf.Max(HighestCombo / comboAmount1 * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofComboProficiencyId, Mathf.Min(HighestCombo / comboAmount1 * 100, 100), false);
 										AccountManager.aComboAmount1 = 1;
 										seqAchievements.Add("Combo   Proficiency");
 								}
 				
 								if(HighestCombo / comboAmount2 >= 1 && AccountManager.aComboAmount2 < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofComboExcellencyId, Mathf.Max(HighestCombo / comboAmount2 * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofComboExcellencyId, Mathf.Min(HighestCombo / comboAmount2 * 100, 100), false);
 										AccountManager.aComboAmount2 = 1;
 										seqAchievements.Add("Combo   Excellency");
 								}
 				
 								if(HighestCombo / comboAmount3 >= 1 && AccountManager.aComboAmount3 < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofComboMasteryId, Mathf.Max(HighestCombo / comboAmount3 * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofComboMasteryId, Mathf.Min(HighestCombo / comboAmount3 * 100, 100), false);
 										AccountManager.aComboAmount3 = 1;
 										seqAchievements.Add("Combo   Mastery");
 								}
 				
 								if(MostCombosInARow / combosInARow1 >= 1 && AccountManager.aCombosInARow1 < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofChainProficiencyId, Mathf.Max(MostCombosInARow / combosInARow1 * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofChainProficiencyId, Mathf.Min(MostCombosInARow / combosInARow1 * 100, 100), false);
 										AccountManager.aCombosInARow1 = 1;
 										seqAchievements.Add("Combo   Chain   Proficiency");
 								}
 				
 								if(MostCombosInARow / combosInARow2 >= 1 && AccountManager.aCombosInARow2 < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofChainExcellencyId, Mathf.Max(MostCombosInARow / combosInARow2 * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofChainExcellencyId, Mathf.Min(MostCombosInARow / combosInARow2 * 100, 100), false);
 										AccountManager.aCombosInARow2 = 1;
 										seqAchievements.Add("Combo   Chain   Excellency");
 								}
 				
 								if(MostCombosInARow / combosInARow3 >= 1 && AccountManager.aCombosInARow3 < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofChainMasteryId, Mathf.Max(MostCombosInARow / combosInARow3 * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofChainMasteryId, Mathf.Min(MostCombosInARow / combosInARow3 * 100, 100), false);
 										AccountManager.aCombosInARow3 = 1;
 										seqAchievements.Add("Combo   Chain   Mastery");
 								}
 				
 								if(HighestAltitude / altitude1 >= 1f && AccountManager.aAltitude1 < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofGettingAirId, Mathf.Max(HighestAltitude / altitude1 * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofGettingAirId, Mathf.Min(HighestAltitude / altitude1 * 100, 100), false);
 										AccountManager.aAltitude1 = 1;
 										seqAchievements.Add("Getting   Air");
 								}
 				
 								if(HighestAltitude / altitude2 >= 1f && AccountManager.aAltitude2 < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofHangTimeId, Mathf.Max(HighestAltitude / altitude2 * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofHangTimeId, Mathf.Min(HighestAltitude / altitude2 * 100, 100), false);
 										AccountManager.aAltitude2 = 1;
 										seqAchievements.Add("Hang   Time");
 								}
 				
 								if(HighestAltitude / altitude3 >= 1f && AccountManager.aAltitude3 < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofSpaceFlightId, Mathf.Max(HighestAltitude / altitude3 * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofSpaceFlightId, Mathf.Min(HighestAltitude / altitude3 * 100, 100), false);
 										AccountManager.aAltitude3 = 1;
 										seqAchievements.Add("Space   Flight");
 								}
 				
 								if((DragonsCollected + WhirlwindsCollected + TeasCollected + LeavesCollected + CoinsCollected) / powerupsCollected >= 1f && AccountManager.aPowerupsCollected < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofAllPowerfulId, Mathf.Max((DragonsCollected + WhirlwindsCollected + TeasCollected + LeavesCollected + CoinsCollected) / powerupsCollected * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofAllPowerfulId, Mathf.Min((DragonsCollected + WhirlwindsCollected + TeasCollected + LeavesCollected + CoinsCollected) / powerupsCollected * 100, 100), false);
 										AccountManager.aPowerupsCollected = 1;
 										seqAchievements.Add("All   Powerful");
 								}
 				
 								if(AvoidedAllHazards && PlacementManager.gameTime >= 180 && Constants.CurrentGameMode == GameMode.Samurai && AccountManager.aAvoidedHazards < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofFleetOfFootId, Mathf.Max(100f, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofFleetOfFootId, Mathf.Min(100f, 100), false);
 										AccountManager.aAvoidedHazards = 1;
 										seqAchievements.Add("Fleet   of   Foot");
 								}
 
 								if(HazardsCollected / hazardCollected >= 1f && AccountManager.aHazardsCollected < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofMasochistId, Mathf.Max(HazardsCollected / hazardCollected * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofMasochistId, Mathf.Min(HazardsCollected / hazardCollected * 100, 100), false);
 										AccountManager.aHazardsCollected = 1;
 										seqAchievements.Add("Masochist");
 								}
 				
 								if(Constants.CurrentGameMode == GameMode.Match && CoinsCollected / coinsInMatch >= 1f && AccountManager.aCoinsInMatch < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofCoinHunderMId, Mathf.Max(CoinsCollected / coinsInMatch * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofCoinHunderMId, Mathf.Min(CoinsCollected / coinsInMatch * 100, 100), false);
 										AccountManager.aCoinsInMatch = 1;
 										seqAchievements.Add("Coin   Hunter:   M");
 								}
 				
 								if(Constants.CurrentGameMode == GameMode.Harmony && CoinsCollected / coinsInHarmony >= 1f && AccountManager.aCoinsInHarmony < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofCoinHunterHId, Mathf.Max(CoinsCollected / coinsInHarmony * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofCoinHunterHId, Mathf.Min(CoinsCollected / coinsInHarmony * 100, 100), false);
 										AccountManager.aCoinsInHarmony = 1;
 										seqAchievements.Add("Coin   Hunter:   H");
 								}
 				
 								if(Costume.CurrentSet.suit == Suit.BroccoliSuit && Costume.CurrentSet.weapon == Weapon.GreenSpear && AccountManager.aBroccoliSamurai < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofBroccoliSamuraiId, Mathf.Max(100f, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofBroccoliSamuraiId, Mathf.Min(100f, 100), false);
 										AccountManager.aBroccoliSamurai = 1;
 										seqAchievements.Add("Broccoli   Samurai");
 								}
 				
 								if(Costume.CurrentSet.suit == Suit.DragonArmor && Costume.CurrentSet.weapon == Weapon.DragonSword && Costume.CurrentSet.hat == Hat.DragonHelm && AccountManager.aDragonSamurai < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofDragonSamuraiId, Mathf.Max(100f, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofDragonSamuraiId, Mathf.Min(100f, 100), false);
 										AccountManager.aDragonSamurai = 1;
 										seqAchievements.Add("Dragon   Samurai");
 								}
 				
 								if(Costume.CurrentSet.suit == Suit.TattooSuit && Costume.CurrentSet.weapon == Weapon.TattooBlade && Costume.CurrentSet.hat == Hat.SpikeyTopKnot && AccountManager.aDarkSamurai < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofDarkSamuraiId, Mathf.Max(100f, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofDarkSamuraiId, Mathf.Min(100f, 100), false);
 										AccountManager.aDarkSamurai = 1;
 										seqAchievements.Add("Dark   Samurai");
 								}
 				
 								if(Constants.CurrentGameMode == GameMode.Samurai && HighestHomogenousCombo / sameVeggieComboSamurai >= 1f && AccountManager.aSameVeggieComboSamurai < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofFavoritismId, Mathf.Max(HighestHomogenousCombo / sameVeggieComboSamurai * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofFavoritismId, Mathf.Min(HighestHomogenousCombo / sameVeggieComboSamurai * 100, 100), false);
 										AccountManager.aSameVeggieComboSamurai = 1;
 										seqAchievements.Add("Favoritism");
 								}
 								
 								if(HighestHomogenousCombo / sameVeggieCombo >= 1f && AccountManager.aSameVeggieCombo < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofNepotismId, Mathf.Max(HighestHomogenousCombo / sameVeggieCombo * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofNepotismId, Mathf.Min(HighestHomogenousCombo / sameVeggieCombo * 100, 100), false);
 										AccountManager.aSameVeggieCombo = 1;
 										seqAchievements.Add("Nepotism");
 								}
@@ -670,25 +670,25 @@ namespace IxvaLia {
 								}
 				
 								if(Constants.CurrentGameMode == GameMode.Harmony && PlacementManager.gameTime >= 179 && (Constants.HarmonyTimeLimit + ExtraHarmonyTime) / harmonyPlayTime >= 1f && AccountManager.aHarmonyPlayTime < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofFashionablyLateId, Mathf.Max((Constants.HarmonyTimeLimit + ExtraHarmonyTime) / harmonyPlayTime * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofFashionablyLateId, Mathf.Min((Constants.HarmonyTimeLimit + ExtraHarmonyTime) / harmonyPlayTime * 100, 100), false);
 										AccountManager.aHarmonyPlayTime = 1;
 										seqAchievements.Add("Fashionably   Late");
 								}
 				
 								if(Constants.CurrentGameMode == GameMode.Hardcore && BombsCollected / hardcoreBombHits >= 1f && AccountManager.aHardcoreBombHits < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofExplosivesExpertId, Mathf.Max(BombsCollected / hardcoreBombHits * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofExplosivesExpertId, Mathf.Min(BombsCollected / hardcoreBombHits * 100, 100), false);
 										AccountManager.aHardcoreBombHits = 1;
 										seqAchievements.Add("Explosives   Expert");
 								}
 				
 								if(AccountManager.pScratchitsLostInARow / consolation >= 1f && AccountManager.aConsolation < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofConsolationPrizeId, Mathf.Max(AccountManager.pScratchitsLostInARow / consolation * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofConsolationPrizeId, Mathf.Min(AccountManager.pScratchitsLostInARow / consolation * 100, 100), false);
 										AccountManager.aConsolation = 1;
 										seqAchievements.Add("Consolation   Prize");
 								}
 				
 								if(IconsScratched / scratchSpots >= 1f && AccountManager.aScratchSpots < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofPlayingTheOddsId, Mathf.Max(IconsScratched / scratchSpots * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofPlayingTheOddsId, Mathf.Min(IconsScratched / scratchSpots * 100, 100), false);
 										AccountManager.aScratchSpots = 1;
 										seqAchievements.Add("Playing   the   Odds");
 								}

@@ -555,7 +555,7 @@ public sealed class Avatar : MonoBehaviour
 				timeSincePlayedSpin += dt;
 				if (timeSincePlayedSpin >= Constants.SFXSpin.length) {
 					Constants.SFXSource.PlayOneShot(Constants.SFXSpinLoop);
-					Constants.SFXPowerupSource.loop = true;
+					Constants.SFXSource.loop = true;
 					timeSincePlayedSpin = -1.0f;
 				}
 			}
@@ -765,8 +765,9 @@ public sealed class Avatar : MonoBehaviour
 			}
 			else if (!VeggieManager.IsActive(currentVeg.type, currentVeg.PoolPos))
 			{
+				DashVeggies.Dequeue();
 				if (DashVeggies.Count > 0)
-					currentVeg = DashVeggies.Dequeue();
+					currentVeg = DashVeggies.Peek();
 			}
 			if (currentVeg != null)
 			{
@@ -869,7 +870,7 @@ public sealed class Avatar : MonoBehaviour
 			//	In case you got to do the slice, we slice the veggie
 			//	at the head of the queue
 			Vector3 dV = transform.position - currentVeg.transform.position;
-			if (dV.magnitude < 2.4f)
+			if (dV.magnitude < 2.4f && DashVeggies.Count > 0)
 			{
 				ran = Random.Range(0, 4);
 				
@@ -1658,7 +1659,7 @@ public sealed class Avatar : MonoBehaviour
 	private int vegCompare(Veggie veg1, Veggie veg2)
 	{
 		Vector3 dif = veg1.transform.position - transform.position;
-		return (int)(dif.magnitude - (veg2.transform.position - transform.position).magnitude);
+		return dif.magnitude.CompareTo((veg2.transform.position - transform.position).magnitude);
 	}
 	
 	public void StartCurse(float multiplier, float Duration)

@@ -205,7 +205,7 @@ namespace IxvaLia
                 reward6.Size = iconSize;
                 reward6.Order = -2;
 
-                int tempInt = Random.Range(0, 5);
+                int tempInt = Random.Range(0, 6);
                 reviveScratchRewardArray[tempInt] = Reward.revive;
 
                 Rect tempRect = reviveTexRect;
@@ -325,6 +325,7 @@ namespace IxvaLia
 
                 Rect tempRect = poisonTexRect;
                 TextureToUV(ref tempRect);
+                TextureToUV(ref alphaTexRect);
 
                 int y = 0;
                 int poisonCount = Random.Range(3, 5);
@@ -842,7 +843,7 @@ namespace IxvaLia
                     if (theTouch.phase == TouchPhase.Ended &&
                         !iconBeingUsed)
                     {
-                        touchPos = Input.GetTouch(0).position;
+                        Vector2 touchPos = Input.GetTouch(0).position;
 
                         if (touchPos.x > _icon1Pos.x &&
                             touchPos.x < _icon1Pos.x + smallIconSize.x &&

@@ -2247,7 +2247,7 @@ namespace IxvaLia {
 				motdPos = Vector2.right * (Screen.width / 2f - motdSprite.Size.x / 2) + Vector2.up * (Screen.height - motdSprite.Size.y);
 				motdSprite.Position = Vector2.Lerp(Vector2.right * (Screen.width / 2f - motdSprite.Size.x / 2) + Vector2.up * (Screen.height + (motdSprite.Size.y * 1.5f)), Vector2.right * (Screen.width / 2f - motdSprite.Size.x / 2) + Vector2.up * (Screen.height - (motdSprite.Size.y)), (motdDisplayTime / .5f));
 				
-				if(motdDisplayTime >= 1f){
+				if(motdDisplayTime >= .5f){
 					motdDisplayed = true;
 				}
 			}

@@ -136,6 +136,7 @@ public class StringInfo : ISprite
 		set
 		{
 			m_space_size = value;
+			if ( m_lines != null ) m_caption_size = this.MeasureCaption();
 			AlignCharacters();
 		}
 	}
@@ -144,7 +145,11 @@ public class StringInfo : ISprite
 	{
 		get
 		{
-			return m_lines[0][0].Order;
+			for ( int y = 0; m_lines != null && y < m_lines.Length; y++ )
+				for ( int x = 0; x < m_lines[y].Length; x++ )
+					if ( m_lines[y][x] != null )
+						return m_lines[y][x].Order;
+			return 0;
 		}
 		set
 		{
@@ -177,6 +182,7 @@ public class StringInfo : ISprite
 		set
 		{
 			m_char_spacing = value;
+			if ( m_lines != null ) m_caption_size = this.MeasureCaption();
 			AlignCharacters();
 		}
 	}
@@ -364,6 +370,7 @@ public class StringInfo : ISprite
 	public StringInfo( FontManager parent ) : base()
 	{
 		m_parent = parent;
+		layer = parent.gameObject.layer;
 	}
 	
 	private void ReleaseCharacters()
@@ -373,7 +380,7 @@ public class StringInfo : ISprite
 		{
 			for ( int y = 0; y < m_lines.Length; y++ )
 			{
-				for ( int x = 0; x < m_lines[y].Length; x++ )
+				for ( int x = 0; m_lines[y] != null && x < m_lines[y].Length; x++ )
 				{
 					if ( m_lines[y][x] != null )
 						m_parent.ReleaseSprite( m_lines[y][x] );
@@ -439,6 +446,7 @@ public class StringInfo : ISprite
 					{
 						m_lines[j][k] = m_parent.CreateCharacter( m_font, letter, m_charOffset );
 						m_lines[j][k].gObject.renderer.material = m_parent.SpriteMaterial;
+						m_lines[j][k].gObject.layer = layer;
 						m_lines[j][k].Scale = scale;
 						m_lines[j][k].Position = position;
 						m_lines[j][k].Rotation = rotation;

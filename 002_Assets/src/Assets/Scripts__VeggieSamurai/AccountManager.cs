@@ -128,7 +128,8 @@ namespace IxvaLia
 			
 			if(File.Exists(filename))
 			{
-				LoadAccount();
+				try { LoadAccount(); }
+				catch(Exception) { LoadDefaults(); }
 			}
 			else
 			{
@@ -278,7 +279,7 @@ namespace IxvaLia
 			hatsOwned = new bool[5];
 			suitsOwned = new bool[7];
 			
-			FileStream fs = new FileStream(filename, FileMode.Open);
+			MemoryStream fs = new MemoryStream(File.ReadAllBytes(filename));
 			StreamReader sr = new StreamReader(fs);
 			
 			while((dataBuffer =  sr.ReadLine())!=null)
@@ -759,7 +760,7 @@ namespace IxvaLia
 			
 			
 			
-			FileStream fs = new FileStream(filename, FileMode.OpenOrCreate);
+			FileStream fs = new FileStream(filename, FileMode.Create);
 			if(fs!=null)
 			{
 				StreamWriter sw = new StreamWriter(fs);

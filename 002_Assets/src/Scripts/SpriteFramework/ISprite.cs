@@ -172,8 +172,10 @@ public class SpriteContainer : ISprite
 	{
 		SpriteContainer.SpriteMountInfo spriteMountInfo = new SpriteContainer.SpriteMountInfo();
 		spriteMountInfo.LocalPosition = s.Position - this.m_position;
+		spriteMountInfo.LocalPosition.x /= this.m_scale.x;
+		spriteMountInfo.LocalPosition.y /= this.m_scale.y;
 		spriteMountInfo.LocalRotation = s.Rotation - this.m_rotation;
-		spriteMountInfo.LocalScale = s.Scale;
+		spriteMountInfo.LocalScale = new Vector2(s.Scale.x / this.m_scale.x, s.Scale.y / this.m_scale.y);
 		spriteMountInfo.LocalColor = s.Color;
 		spriteMountInfo.Sprite = s;
 		s.Visible = this.m_visible;

@@ -18,7 +18,7 @@ public class SpriteData : ISprite
 	private float frameRate, animationTime;
 	private int frame;
 
-	// The manager hands every sprite the indices 0-3 of its shared arrays; sprites draw through their own
+	// The manager hands each sprite its four indices in its shared arrays; sprites draw through their own
 	// 4-vertex gObject meshes instead, so the shared mesh stays blank and the shared arrays are not kept.
 	public SpriteData(int v0, int v1, int v2, int v3, Vector3[] verts, Vector2[] uvs, Color[] cols, SpriteManager owner)
 	{

@@ -128,7 +128,7 @@ public class SpriteManager : MonoBehaviour
                 int i4 = i * 4;
                 int i6 = i * 6;
 
-                SpriteData si = new SpriteData(0, 1, 2, 3, meshVertices, meshUV, meshColor, this);
+                SpriteData si = new SpriteData(i4, i4 + 1, i4 + 2, i4 + 3, meshVertices, meshUV, meshColor, this);
 
                 var go = new GameObject();
                 go.layer = gameObject.layer;

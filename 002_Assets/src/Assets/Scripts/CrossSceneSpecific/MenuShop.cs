@@ -563,7 +563,7 @@ namespace IxvaLia
 				noText.Layer = 4;
 			}
 
-			if(Input.GetKey(KeyCode.Escape))
+			if(Input.GetKeyDown(KeyCode.Escape))
 			{
                 StartCoroutine(loadLevel("mainmenu_scene"));
 			}
@@ -1130,7 +1130,7 @@ namespace IxvaLia
 				deltaPosX = Input.GetTouch(0).deltaPosition.x;
 				deltaPosY = Input.GetTouch(0).deltaPosition.y;
 				lastTouchPos = Input.GetTouch(0).position;
-				touchDownPos = touchPos;
+				if(Input.GetTouch(0).phase == TouchPhase.Began) touchDownPos = touchPos;
 				
 				timeBeforeRelease += Time.deltaTime;
 				
@@ -1438,6 +1438,8 @@ namespace IxvaLia
 				text2 = "enough   SP.";
 				text4 = "Would   you   like   to";
 				text5 = "buy   SP?";
+				cantBuyTime = 0;
+				if(Constants.PlaySound) sfxSource.PlayOneShot(cantBuy);
 			}
 			if(type == PopUpType.shopItem)
 			{

@@ -893,7 +893,7 @@ namespace IxvaLia{
 				motdSprite.Position = Vector2.Lerp(Vector2.right * (Screen.width / 2f - motdSprite.Size.x / 2) + Vector2.up * (Screen.height + (motdSprite.Size.y * 1.5f)),
 													Vector2.right * (Screen.width / 2f - motdSprite.Size.x / 2) + Vector2.up * (Screen.height - motdSprite.Size.y),
 					                                motdDisplayTime / 0.5f);
-				if(motdDisplayTime >= 1.0f)
+				if(motdDisplayTime >= 0.5f)
 				{
 					motdDisplayed = true;
 				}

@@ -112,7 +112,7 @@ namespace IxvaLia
 			}		
 
 			// Pressing Escape will pause the game
-			if (Input.GetKey(KeyCode.Escape))
+			if (Input.GetKeyDown(KeyCode.Escape))
 			{
 				if (!Constants.Paused)
 				{ Constants.PauseButton.CheckButtonUp(Vector2.right * 5.0f + Vector2.up * 5.0f); }

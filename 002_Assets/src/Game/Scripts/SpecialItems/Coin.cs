@@ -9,7 +9,7 @@ namespace IxvaLia.SpecialItems
 		
 		private void Start()
 		{
-			this.Value = UnityEngine.Random.Range(1, 5) * 100;
+			this.Value = UnityEngine.Random.Range(1, 6) * 100;
 			if (Constants.CurrentGameMode == GameMode.Match || Constants.CurrentGameMode == GameMode.Harmony)
 			{
 				this.Value /= 10;

@@ -226,7 +226,7 @@ public class SpriteTweener
 			if( tween.IsActive && !tween.Update( dt ) )
 			{
 				Retire( tween );
-				if( tween.FinishEvent != null ) { tween.FinishEvent(); tween.FinishEvent = null; }
+				if( tween.FinishEvent != null ) { TweenFinishedEventDelegate finish = tween.FinishEvent; tween.FinishEvent = null; finish(); }
 			}
 		}
 	}

@@ -562,7 +562,7 @@ namespace IxvaLia {
 		}
 	
 		void Update () {
-			if (Input.GetKey (KeyCode.Escape)) {
+			if (Input.GetKeyDown (KeyCode.Escape)) {
 			    StartCoroutine(loadLevel("mainmenu_scene"));
 			}
 			
