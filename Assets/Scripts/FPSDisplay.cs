@@ -5,16 +5,16 @@ namespace IxvaLia
 {
 	class FPSDisplay : FontManager
 	{
-		StringInfo pointsSprite;
+		StringInfo fpsText;
 
 		float timeSinceLastUpdate = 0f;
 		int frames = 0;
 
 		void Start()
 		{
-			pointsSprite = CreateString(PointManager.CurrentPoints.ToString(), 0, TextAnchor.UpperLeft); 
-			pointsSprite.Position = (Vector2.right * Screen.width) * 0.5f + (Vector2.up * Screen.height) * 0.5f;
-			pointsSprite.Spacing = Vector2.right * -15 + Vector2.up * -10; 
+			fpsText = CreateString(PointManager.CurrentPoints.ToString(), 0, TextAnchor.UpperLeft); 
+			fpsText.Position = (Vector2.right * Screen.width) * 0.5f + (Vector2.up * Screen.height) * 0.5f;
+			fpsText.Spacing = Vector2.right * -15 + Vector2.up * -10; 
 		}
 
 		void Update()
@@ -25,7 +25,7 @@ namespace IxvaLia
 
 			if (timeSinceLastUpdate >= 1f)
 			{
-				pointsSprite.Text = String.Format ("{0:0.0}", frames / timeSinceLastUpdate);
+				fpsText.Text = String.Format ("{0:0.0}", frames / timeSinceLastUpdate);
 				timeSinceLastUpdate = 0;
 				frames = 0;
 			}
