@@ -4,16 +4,16 @@ namespace IxvaLia
 {
 	class MenuTest : MonoBehaviour
 	{
-		Rect icon1 = new Rect(100,150,200,250);
+		Rect iconRect = new Rect(100,150,200,250);
 			
-		private Texture img1;
+		private Texture iconImage;
 		private Texture BG;
 		private Vector2 touchPos;
 		
 		// Use this for initialization
 		private void Start()
 		{
-			img1 = (Texture)Resources.Load("scratch_it_chest", typeof(Texture));
+			iconImage = (Texture)Resources.Load("scratch_it_chest", typeof(Texture));
 			BG = (Texture)Resources.Load("scratch_it_ticket", typeof(Texture));
 		}
 		
@@ -21,17 +21,17 @@ namespace IxvaLia
 		{
 			if (BG != null)		
 				GUI.DrawTexture(Rect.MinMaxRect(0,0,Screen.width, Screen.height), BG);
-			if ( img1 != null )
-				GUI.DrawTexture(icon1, img1);
+			if ( iconImage != null )
+				GUI.DrawTexture(iconRect, iconImage);
 			
 			if (Input.GetMouseButton(0))
 			{
 				touchPos = Input.mousePosition;
 				
-				if (touchPos.x < icon1.xMax && touchPos.x > icon1.xMin &&
-					Screen.height - touchPos.y < icon1.yMax && Screen.height - touchPos.y > icon1.yMin)
+				if (touchPos.x < iconRect.xMax && touchPos.x > iconRect.xMin &&
+					Screen.height - touchPos.y < iconRect.yMax && Screen.height - touchPos.y > iconRect.yMin)
 					{
-						img1 = (Texture)Resources.Load("scratch_it_2500pts", typeof(Texture));
+						iconImage = (Texture)Resources.Load("scratch_it_2500pts", typeof(Texture));
 					}
 			}
 		}
