@@ -951,25 +951,25 @@ namespace IxvaLia {
 									Constants.CurrentGameMode != GameMode.FreePlay)){
 									buttonLeaderBoard.Position = buttonLeaderBoardPos;
 									
-									string leaderboardString = "921247";
+									string leaderboardId = "921247";
 									switch(Constants.CurrentGameMode){
 									case GameMode.Samurai:
-										leaderboardString = "921247";
+										leaderboardId = "921247";
 										break;
 									case GameMode.Match:
-										leaderboardString = "921267";
+										leaderboardId = "921267";
 										break;
 									case GameMode.Harmony:
-										leaderboardString = "921257";
+										leaderboardId = "921257";
 										break;
 									case GameMode.Hardcore:
-										leaderboardString = "921287";
+										leaderboardId = "921287";
 										break;
 									case GameMode.Precision:
-										leaderboardString = "921277";
+										leaderboardId = "921277";
 										break;
 									}
-									OpenFeintBaseClass.LaunchDashboardWithLeaderboardID(leaderboardString);
+									OpenFeintBaseClass.LaunchDashboardWithLeaderboardID(leaderboardId);
 									touched_a_button = true;
 									playSound = false;
 								}
