@@ -132,7 +132,7 @@ namespace IxvaLia {
 		bool playSound;
 		
 		Vector2 touchPos;
-		float deltaPos;
+		float dragDeltaX;
 		float targetRot;
 		float LastIdleTime;
 		Rect tempRect;
@@ -679,7 +679,7 @@ namespace IxvaLia {
 				
 					#region Menu options
 					touchPos = Input.GetTouch(0).position;
-					deltaPos = 0;
+					dragDeltaX = 0;
 					touched_a_button = false;
 					if(buttonsActive){
 						
@@ -1265,7 +1265,7 @@ namespace IxvaLia {
 			//#region Drag logic
 			if(Input.touchCount > 0 && Input.GetTouch(0).phase != TouchPhase.Ended && Input.GetTouch(0).phase != TouchPhase.Canceled){
 				touchPos = Input.GetTouch(0).position;
-				deltaPos = Input.GetTouch(0).deltaPosition.x;
+				dragDeltaX = Input.GetTouch(0).deltaPosition.x;
 				touchDown = Input.GetTouch(0).position;
 				if(buttonsActive){
 					
@@ -1469,7 +1469,7 @@ namespace IxvaLia {
 					
 					//Rotate samurai
 					if(touched_a_button == false){
-						Avatar.transform.Rotate(Vector2.up, deltaPos * -1);
+						Avatar.transform.Rotate(Vector2.up, dragDeltaX * -1);
 					}
 					else{
 						touched_a_button = false;
