@@ -1734,9 +1734,9 @@ namespace IxvaLia {
 				}
 				Highscore.Position = Vector3.Lerp(Vector2.right * screenWidth * 2 + Vector2.up * (largeBannerPos.y + largeBanner.Size.y - Screen.height / 12f), (Vector2.right * (largeBannerPos.x + 10) + Vector2.up * (largeBannerPos.y + largeBanner.Size.y - Screen.height / 12f)), (timePresentingGameModes / .5f));
 				
-				spTotal.Position = Vector3.Lerp(Vector2.right * (float)Screen.width * 2 + Vector2.up * spTotalPos.y, spTotalPos, (timePresentingGameModes / .5f));
+				spTotal.Position = Vector3.Lerp(Vector2.right * Screen.width * 2 + Vector2.up * spTotalPos.y, spTotalPos, (timePresentingGameModes / .5f));
 				buttonGameModePlay.Position = Vector3.Lerp(Vector2.right * screenWidth * 2 + Vector2.up * buttonGameModePlayPos.y, buttonGameModePlayPos, (timePresentingGameModes / .5f));
-				buttonLeaderBoard.Position = Vector3.Lerp(Vector2.right * (float)Screen.width * 2 + Vector2.up * buttonLeaderBoardPos.y, buttonLeaderBoardPos, (timePresentingGameModes / .5f));
+				buttonLeaderBoard.Position = Vector3.Lerp(Vector2.right * Screen.width * 2 + Vector2.up * buttonLeaderBoardPos.y, buttonLeaderBoardPos, (timePresentingGameModes / .5f));
 				
 				selector.Position = Vector3.Lerp(Vector2.right * -screenWidth + Vector2.up * buttonSamuraiPos.y, buttonSamuraiPos, (timePresentingGameModes / .5f));
 				
