@@ -50,7 +50,7 @@ namespace IxvaLia
             Vector2.right * (Screen.width * (10f / 360f)) +
             Vector2.up    * (Screen.height * (40f / 360f));
         private Rect        BGTexRect = Rect.MinMaxRect(000f, 0000f, 485f, 609f);
-        private Rect        otherBGTexRect = Rect.MinMaxRect(486f, 0000f, 966f, 609f);
+        private Rect        spBGTexRect = Rect.MinMaxRect(486f, 0000f, 966f, 609f);
         private Vector2     iconSize = Vector2.right * (Screen.width / 5f)  + Vector2.up * (Screen.width / 5f);
         private Vector2     smallIconSize = Vector2.right * (Screen.width / 5f)  + Vector2.up * (Screen.width / 5f);
         private Rect        iconTexRect  = Rect.MinMaxRect(000f, 614f, 153f, 753f);
@@ -145,9 +145,9 @@ namespace IxvaLia
 
             Initialize();
 
-            float x = Random.Range(00f, 1f);
+            float roll = Random.Range(00f, 1f);
 
-            if (x < 0.5f && Constants.CurrentGameMode != GameMode.Harmony)
+            if (roll < 0.5f && Constants.CurrentGameMode != GameMode.Harmony)
             {
                 reviveGame = true;
             }
@@ -164,7 +164,7 @@ namespace IxvaLia
             
             if (reviveGame)
                  BG = GetSprite(BGTexRect);
-            else BG = GetSprite(otherBGTexRect);
+            else BG = GetSprite(spBGTexRect);
 
             BG.Position = BGPos;
             BG.Size = Vector2.right * Screen.width * 0.9444444f + Vector2.up * Screen.height * 0.7777778f;
@@ -205,13 +205,13 @@ namespace IxvaLia
                 reward6.Size = iconSize;
                 reward6.Order = -2;
 
-                int tempInt = Random.Range(0, 6);
-                reviveScratchRewardArray[tempInt] = Reward.revive;
+                int cell = Random.Range(0, 6);
+                reviveScratchRewardArray[cell] = Reward.revive;
 
                 Rect tempRect = reviveTexRect;
                 TextureToUV(ref tempRect);
 
-                switch (tempInt)
+                switch (cell)
                 {
                     case 0: reward1.SetupBaseFrame(tempRect.xMin, tempRect.yMin, tempRect.xMax, tempRect.yMax); break;
                     case 1: reward2.SetupBaseFrame(tempRect.xMin, tempRect.yMin, tempRect.xMax, tempRect.yMax); break;
@@ -221,13 +221,13 @@ namespace IxvaLia
                     case 5: reward6.SetupBaseFrame(tempRect.xMin, tempRect.yMin, tempRect.xMax, tempRect.yMax); break;
                 }
 
-                tempInt = Random.Range(0, 5);
+                cell = Random.Range(0, 5);
 
-                if (reviveScratchRewardArray[tempInt] != Reward.revive)
-                     reviveScratchRewardArray[tempInt] = Reward.revive;
-                else reviveScratchRewardArray[++tempInt] = Reward.revive;
+                if (reviveScratchRewardArray[cell] != Reward.revive)
+                     reviveScratchRewardArray[cell] = Reward.revive;
+                else reviveScratchRewardArray[++cell] = Reward.revive;
 
-                switch (tempInt)
+                switch (cell)
                 {
                     case 0: reward1.SetupBaseFrame(tempRect.xMin, tempRect.yMin, tempRect.xMax, tempRect.yMax); break;
                     case 1: reward2.SetupBaseFrame(tempRect.xMin, tempRect.yMin, tempRect.xMax, tempRect.yMax); break;
@@ -327,18 +327,18 @@ namespace IxvaLia
                 TextureToUV(ref tempRect);
                 TextureToUV(ref alphaTexRect);
 
-                int y = 0;
+                int poisonsPlaced = 0;
                 int poisonCount = Random.Range(3, 5);
 
-                while (y < poisonCount)
+                while (poisonsPlaced < poisonCount)
                 {
-                    int tempInt = Random.Range(0, 9);
+                    int cell = Random.Range(0, 9);
 
-                    if (spScratchArray[tempInt] != Reward.poison)
+                    if (spScratchArray[cell] != Reward.poison)
                     {
-                        spScratchArray[tempInt] = Reward.poison;
+                        spScratchArray[cell] = Reward.poison;
 
-                        switch (tempInt)
+                        switch (cell)
                         {
                             case 0: reward1.SetupBaseFrame(tempRect.xMin, tempRect.yMin, tempRect.xMax, tempRect.yMax); break;
                             case 1: reward2.SetupBaseFrame(tempRect.xMin, tempRect.yMin, tempRect.xMax, tempRect.yMax); break;
@@ -351,7 +351,7 @@ namespace IxvaLia
                             case 8: reward9.SetupBaseFrame(tempRect.xMin, tempRect.yMin, tempRect.xMax, tempRect.yMax); break;
                         }
 
-                        y++;
+                        poisonsPlaced++;
                     }
                 }
 
@@ -359,36 +359,36 @@ namespace IxvaLia
                 {
                     if (spScratchArray[i] != Reward.poison)
                     {
-                        x = Random.Range(00f, 1f);
+                        roll = Random.Range(00f, 1f);
 
-                        if (x < 0.33f && x >= 0f)
+                        if (roll < 0.33f && roll >= 0f)
                             spScratchArray[i] = Reward.sPoints100;
 
-                        if (x < 0.5f && x >= 0.33f)
+                        if (roll < 0.5f && roll >= 0.33f)
                             spScratchArray[i] = Reward.sPoints200;
 
-                        if (x < 0.63f && x >= 0.50f)
+                        if (roll < 0.63f && roll >= 0.50f)
                             spScratchArray[i] = Reward.sPoints300;
 
-                        if (x < 0.73f && x >= 0.63f)
+                        if (roll < 0.73f && roll >= 0.63f)
                             spScratchArray[i] = Reward.sPoints400;
 
-                        if (x < 0.80f && x >= 0.73f)
+                        if (roll < 0.80f && roll >= 0.73f)
                             spScratchArray[i] = Reward.sPoints500;
 
-                        if (x < 0.85f && x >= 0.80f)
+                        if (roll < 0.85f && roll >= 0.80f)
                             spScratchArray[i] = Reward.sPoints600;
 
-                        if (x < 0.89f && x >= 0.85f)
+                        if (roll < 0.89f && roll >= 0.85f)
                             spScratchArray[i] = Reward.sPoints700;
 
-                        if (x < 0.93f && x >= 0.89f)
+                        if (roll < 0.93f && roll >= 0.89f)
                             spScratchArray[i] = Reward.sPoints800;
 
-                        if (x < 0.96f && x >= 0.93f)
+                        if (roll < 0.96f && roll >= 0.93f)
                             spScratchArray[i] = Reward.sPoints900;
 
-                        if (x < 1.00f && x >= 0.96f)
+                        if (roll < 1.00f && roll >= 0.96f)
                             spScratchArray[i] = Reward.sPoints1000;
                     }
                 }
@@ -474,7 +474,7 @@ namespace IxvaLia
             else
             {
                 if (useWindow)
-                    StartCoroutine(otherWindow());
+                    StartCoroutine(spWindow());
             }
         }
 
@@ -832,7 +832,7 @@ namespace IxvaLia
             yield return null;
         }
 
-        private IEnumerator otherWindow()
+        private IEnumerator spWindow()
         {
             if (useWindow && !stopping)
             {
