@@ -8,7 +8,7 @@ namespace IxvaLia
         bool touched_a_button;
 		bool playSound;
 
-		GameObject Avatar;
+		GameObject samurai;
 		AudioSource sfxSource;
 		AudioSource musicSource;
 
@@ -43,7 +43,7 @@ namespace IxvaLia
 
 		float listOffset;
 		SpriteData categorySelector;
-		StringInfo theSelected;
+		StringInfo selectedText;
 		int currentIconNum;
 
 		bool yesActive;
@@ -177,7 +177,7 @@ namespace IxvaLia
 		bool textInitialized;
 
 		bool hideSamurai;
-		Vector3 avatarOriginalPos;
+		Vector3 samuraiOriginalPos;
 
 		SpriteData darken;
 
@@ -191,27 +191,27 @@ namespace IxvaLia
         readonly float touchCoeff = -0.75f;
 
         SpriteData loadingBanner;
-        LoadingText textInstance;
+        LoadingText loadingText;
 
-        void Select(StringInfo selectedIcon, bool owned)
+        void Select(StringInfo priceText, bool owned)
 		{
-			if(theSelected != null)
+			if(selectedText != null)
 			{
-				theSelected.ChangeMaterial(TextMat);
+				selectedText.ChangeMaterial(TextMat);
 
 			}
-			theSelected = selectedIcon;
+			selectedText = priceText;
 			selectedOwned = owned;
-			theSelected.ChangeMaterial(GreenTextMat);
+			selectedText.ChangeMaterial(GreenTextMat);
 		}
 		
 		void Deselect()
 		{
-			if(theSelected != null)
+			if(selectedText != null)
 			{
-				theSelected.ChangeMaterial(TextMat);
+				selectedText.ChangeMaterial(TextMat);
 			}
-			theSelected = null;
+			selectedText = null;
 			selectedOwned = true;
 		}
 
@@ -424,10 +424,10 @@ namespace IxvaLia
 			sfxSource = GameObject.Find("MenuButtonSource").GetComponent<AudioSource>();
             musicSource = GameObject.Find("MenuMusicSource").GetComponent<AudioSource>();
             musicSource.mute = !Constants.PlayMusic;
-			Avatar = GameObject.Find("Samurai");
+			samurai = GameObject.Find("Samurai");
 
 			LastIdleTime = Time.time;
-			targetRot = Avatar.transform.eulerAngles.y;
+			targetRot = samurai.transform.eulerAngles.y;
 
 			//Background:
 			BG = GetSprite(BGTexRect, 0);
@@ -533,10 +533,10 @@ namespace IxvaLia
             loadingBanner.Position = offScreenPos + Vector2.up * loadingbannerPos.y;
             loadingBanner.gObject.renderer.material = (Material)Resources.Load("bannerMat", typeof(Material));
 
-            textInstance = (new GameObject()).AddComponent<LoadingText>();
-            textInstance.setX(offScreenPos.x);
+            loadingText = (new GameObject()).AddComponent<LoadingText>();
+            loadingText.setX(offScreenPos.x);
 
-			avatarOriginalPos = Avatar.transform.position;
+			samuraiOriginalPos = samurai.transform.position;
 		}
 
 		void Update()
@@ -580,9 +580,9 @@ namespace IxvaLia
 
 			if(cantBuyTime < 0.5f)
 			{
-				float percent = Mathf.Sin(cantBuyTime *  18);
+				float blink = Mathf.Sin(cantBuyTime *  18);
 
-				if(percent < 0)
+				if(blink < 0)
 				{
 					colorTextMat.SetColor("_TintColor", Color.red);
 				}
@@ -656,13 +656,13 @@ namespace IxvaLia
 						
 						displayList[i].SetupBaseFrame(displayList[i].meshUVs[0].x, tempUV.yMin, displayList[i].meshUVs[2].x, displayList[i].meshUVs[2].y);
 
-						Vector2 clampingOffset = iconSize + Vector2.up * Mathf.Min(( listOffset + i * iconSize.y + i * dividerSize.y), iconSize.y);
-						if(clampingOffset.y < 0)
+						Vector2 clippedSize = iconSize + Vector2.up * Mathf.Min(( listOffset + i * iconSize.y + i * dividerSize.y), iconSize.y);
+						if(clippedSize.y < 0)
 						{
-							clampingOffset.y = 0;
+							clippedSize.y = 0;
 						}
 						
-						displayList[i].Size = clampingOffset;
+						displayList[i].Size = clippedSize;
 						displayList[i].Position = Vector2.right * listRect.xMin + Vector2.up * listRect.yMin;
 					}
 					
@@ -677,13 +677,13 @@ namespace IxvaLia
 						TextureToUV(ref tempUV);
 						
 						displayList[i].SetupBaseFrame(displayList[i].meshUVs[0].x, displayList[i].meshUVs[0].y, displayList[i].meshUVs[2].x, tempUV.yMax);
-						Vector2 offsetClamp = iconSize + Vector2.up * Mathf.Min(listRect.yMax - (displayList[i].Position.y + iconSize.y), iconSize.y);
+						Vector2 clippedSize = iconSize + Vector2.up * Mathf.Min(listRect.yMax - (displayList[i].Position.y + iconSize.y), iconSize.y);
 						
-						if(offsetClamp.y < 0)
+						if(clippedSize.y < 0)
 						{
-							offsetClamp.y = 0;
+							clippedSize.y = 0;
 						}
-						displayList[i].Size = offsetClamp;
+						displayList[i].Size = clippedSize;
 					}
 
 					textList[i].Position = Vector2.right * (listRect.xMin - Screen.width * 0.025f) + Vector2.up * (listRect.yMin + listOffset + ((i+1) * iconSize.y + i * dividerSize.y - iconSize.y * 0.4f));
@@ -1223,7 +1223,7 @@ namespace IxvaLia
 						}
 						else if(!touchedList )
 						{
-							Avatar.transform.Rotate(Vector3.up, deltaPosX * -1);
+							samurai.transform.Rotate(Vector3.up, deltaPosX * -1);
 						}
 					}
 					else
@@ -1350,7 +1350,7 @@ namespace IxvaLia
 				upArrow.Position = (Vector2)Vector3.Lerp(offScreenPos + Vector2.up * listRect.yMin, Vector2.right * (listRect.xMin - arrowSize.x) + Vector2.up * listRect.yMin, timePresenting/0.5f);
 				downArrow.Position = (Vector2)Vector3.Lerp(offScreenPos + Vector2.up * listRect.yMax, Vector2.right * (listRect.xMin - arrowSize.x) + Vector2.up * (listRect.yMax - arrowSize.y), timePresenting/0.5f);
 				
-				textInstance.setX(Mathf.Lerp(loadingbannerPos.x + Screen.width * 0.33f, offScreenPos.x, timePresenting / 0.5f));
+				loadingText.setX(Mathf.Lerp(loadingbannerPos.x + Screen.width * 0.33f, offScreenPos.x, timePresenting / 0.5f));
                 loadingBanner.Position = Vector2.right * Mathf.Lerp(loadingbannerPos.x, offScreenPos.x, timePresenting / 0.5f) + Vector2.up * loadingbannerPos.y;
             }
 			else
@@ -1414,12 +1414,12 @@ namespace IxvaLia
 				upArrow.Position = upArrow.Position + Vector2.right * speed;
 				downArrow.Position = downArrow.Position + Vector2.right * speed;
 
-                textInstance.setX(Mathf.Lerp(offScreenPos.x, loadingbannerPos.x + Screen.width * 0.33f, ((timeHiding + 2.95f) / 0.30f)));
+                loadingText.setX(Mathf.Lerp(offScreenPos.x, loadingbannerPos.x + Screen.width * 0.33f, ((timeHiding + 2.95f) / 0.30f)));
                 loadingBanner.Position = Vector2.right * Mathf.Lerp(offScreenPos.x, loadingbannerPos.x, ((timeHiding + 2.95f) / 0.30f)) + Vector2.up * loadingbannerPos.y;
                 
 				if(hideSamurai)
 				{
-					Avatar.transform.position = Vector3.Lerp(avatarOriginalPos, Vector3.right * 8.230528f + Vector3.up * -2.206622f + Vector3.forward * -3.586552f, timeHiding + 3.0f);
+					samurai.transform.position = Vector3.Lerp(samuraiOriginalPos, Vector3.right * 8.230528f + Vector3.up * -2.206622f + Vector3.forward * -3.586552f, timeHiding + 3.0f);
 				}
 			}
         }
