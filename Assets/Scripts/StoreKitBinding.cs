@@ -1,6 +1,3 @@
-using AOT;
-using UnityEngine;
-
 public class StoreKitBinding
 {
 

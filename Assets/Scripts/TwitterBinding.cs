@@ -1,7 +1,3 @@
-using System.Security.Cryptography;
-using UnityEngine;
-
-
 public class TwitterBinding
 {
 }
