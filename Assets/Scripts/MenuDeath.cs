@@ -7,7 +7,7 @@ namespace IxvaLia{
 		private Vector2 touchPos;
 		
 		private SpriteData darken;
-		private SpriteData darken2;
+		private SpriteData popUpDarken;
 		
 		private SpriteData BG;
 		
@@ -130,12 +130,12 @@ namespace IxvaLia{
 			darken.Order = 20;
 			
 			
-			darken2 = GetSprite(Rect.MinMaxRect(0, 0, 1, 1));
-			darken2.Position = Constants.offScreenPos;
-			darken2.Size = Vector2.right * Screen.width + Vector2.up * Screen.height;
-			darken2.gObject.renderer.material = Constants.darkenMat;
+			popUpDarken = GetSprite(Rect.MinMaxRect(0, 0, 1, 1));
+			popUpDarken.Position = Constants.offScreenPos;
+			popUpDarken.Size = Vector2.right * Screen.width + Vector2.up * Screen.height;
+			popUpDarken.gObject.renderer.material = Constants.darkenMat;
 			
-			darken2.Order = 35;
+			popUpDarken.Order = 35;
 			
 			
 			BG = GetSprite(BGTexRect);
@@ -693,18 +693,18 @@ namespace IxvaLia{
 		
 		private void displayPopup(PopUpType type)
 		{
-			string st1 = "";
-			string st2 = "";
-			string st3 = "";
+			string line1 = "";
+			string line2 = "";
+			string line3 = "";
 			switch(type)
 			{
-				case PopUpType.twitter: st1 = "Do   you   want   to"; st2 = "tweet   your   score?"; break;
-				case PopUpType.facebook: st1 = "Do   you   want   to"; st2 = "post   your   score   to"; st3 = "Facebook?"; break;
+				case PopUpType.twitter: line1 = "Do   you   want   to"; line2 = "tweet   your   score?"; break;
+				case PopUpType.facebook: line1 = "Do   you   want   to"; line2 = "post   your   score   to"; line3 = "Facebook?"; break;
 			}
 			
 			popUpBG.Position = popUpBGPos;
 			
-			popUpText1 = textInstance.CreateString(st1, 0, TextAnchor.UpperLeft);
+			popUpText1 = textInstance.CreateString(line1, 0, TextAnchor.UpperLeft);
 			popUpText1.Position = popUpBGPos + Vector2.right * (Screen.height / 15f) + Vector2.up * (Screen.height / 20f);
 			popUpText1.Scale = Vector2.right * 0.8f * Constants.FontScale.x + Vector2.up * 0.8f * Constants.FontScale.y;
 			popUpText1.Spacing = Vector2.right * -20f + Vector2.up * -10f;
@@ -712,7 +712,7 @@ namespace IxvaLia{
 			popUpText1.Layer = 15;
 			popUpText1.Order = 42;
 			
-			popUpText2 = textInstance.CreateString(st2, 0, TextAnchor.UpperLeft);
+			popUpText2 = textInstance.CreateString(line2, 0, TextAnchor.UpperLeft);
 			popUpText2.Position = popUpBGPos + Vector2.right * (Screen.height / 15f) + Vector2.up * (Screen.height / 20f) * 2;
 			popUpText2.Scale = Vector2.right * 0.8f * Constants.FontScale.x + Vector2.up * 0.8f * Constants.FontScale.y;
 			popUpText2.Spacing = Vector2.right * -20f + Vector2.up * -10f;
@@ -720,7 +720,7 @@ namespace IxvaLia{
 			popUpText2.Layer = 15;
 			popUpText2.Order = 42;
 			
-			popUpText3 = textInstance.CreateString(st3, 0, TextAnchor.UpperLeft);
+			popUpText3 = textInstance.CreateString(line3, 0, TextAnchor.UpperLeft);
 			popUpText3.Position = popUpBGPos + Vector2.right * (Screen.height / 15f) + Vector2.up * (Screen.height / 20f) * 3;
 			popUpText3.Scale = Vector2.right * 0.8f * Constants.FontScale.x + Vector2.up * 0.8f * Constants.FontScale.y;
 			popUpText3.Spacing = Vector2.right * -20f + Vector2.up * -10f;
@@ -738,7 +738,7 @@ namespace IxvaLia{
 			noText.Text = "No";
 			if(type == PopUpType.cantBuy){noText.Text = "Okay";}
 			
-			darken2.Position = Vector2.zero;
+			popUpDarken.Position = Vector2.zero;
 			buttonsActive = false;
 			
 			currentPopupType = type;
@@ -754,7 +754,7 @@ namespace IxvaLia{
 			yesText.Position = Constants.offScreenPos;
 			buttonNo.Position = Constants.offScreenPos;
 			noText.Position = Constants.offScreenPos;
-			darken2.Position = Constants.offScreenPos;
+			popUpDarken.Position = Constants.offScreenPos;
 			buttonsActive = true;
 			yesActive = false;
 			noActive = false;
