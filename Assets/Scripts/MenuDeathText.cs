@@ -75,11 +75,11 @@ namespace IxvaLia
 			AccountManager.pVeggiesSliced += PointManager.VeggiesSliced;
 			
 			
-			int tempCombo=0;
+			int highestCombo=0;
 			if(PointManager.HighestCombo >= 3)
-				tempCombo= PointManager.HighestCombo;
+				highestCombo= PointManager.HighestCombo;
 			//combo sprite
-			comboSprite = CreateString("combo: " + tempCombo, 0, TextAnchor.UpperLeft);
+			comboSprite = CreateString("combo: " + highestCombo, 0, TextAnchor.UpperLeft);
 			comboSprite.Position = Vector2.right*(Screen.width/1.7f) + Vector2.up*(Screen.height/2.35f);
 			comboSprite.Spacing = Vector2.right*-20 + Vector2.up*-10;
 			comboSprite.Scale = Vector2.right * .66f*Constants.FontScale.x + Vector2.up * .66f*Constants.FontScale.y;
