@@ -90,10 +90,10 @@ namespace IxvaLia
 		{
 			if(!textInitialized)
 			{
-				StringInfo pause = textInstance.DisplayText(Vector2.right*Screen.width*.5f + Vector2.up*Screen.height*.33f, "PAUSED", 2.0f);
+				StringInfo pausedText = textInstance.DisplayText(Vector2.right*Screen.width*.5f + Vector2.up*Screen.height*.33f, "PAUSED", 2.0f);
 				
-				pause.Layer = 5;
-				pause.Order = 8;
+				pausedText.Layer = 5;
+				pausedText.Order = 8;
 				textInitialized=true;
 			}
 			
