@@ -30,12 +30,12 @@ namespace IxvaLia
 		private Vector3 thirdPosition = new Vector3();
 		private Vector3 lastPosition = new Vector3();
 		private Vector3 currentPosition = new Vector3();
-		private Vector3 tempVec = new Vector3();
+		private Vector3 nearPlanePoint = new Vector3();
 		private Vector3 direction = new Vector3();
 		private Vector3 point;
 		private Vector3 coefficients;
 		
-		private Veggie tempVeg;
+		private Veggie hitVeggie;
 
 		public GUIDisplay GuiDisplay;
 		private Avatar avatar;
@@ -119,13 +119,13 @@ namespace IxvaLia
 
 				else
 				{
-					GameObject obj = GameObject.Find("PauseMenu");
-					if (obj != null)
+					GameObject pauseMenuObject = GameObject.Find("PauseMenu");
+					if (pauseMenuObject != null)
 					{
-						MenuPause p = obj.GetComponent<MenuPause>();
-						if (p != null)
+						MenuPause pauseMenu = pauseMenuObject.GetComponent<MenuPause>();
+						if (pauseMenu != null)
 						{
-							p.UnPause();
+							pauseMenu.UnPause();
 						}
 					}
 				}
@@ -190,7 +190,7 @@ namespace IxvaLia
 						if (currentTouch.phase != TouchPhase.Ended && currentTouch.phase != TouchPhase.Canceled && !Constants.DebugMode)
 						{
 
-							Vector3 tPos = currentTouch.position;
+							Vector3 touchPos = currentTouch.position;
 							float timeDelta = Time.deltaTime;
 							
 							if (sliceStarted)
@@ -203,10 +203,10 @@ namespace IxvaLia
 								lastPosition = currentPosition;
 								
 								// finding mouse position
-								tempVec = Vector3.right * tPos.x + Vector3.up * tPos.y + Vector3.forward * GuiDisplay.camera.nearClipPlane;
-								tempVec = GuiDisplay.camera.ScreenToWorldPoint(tempVec);
-								direction = (tempVec - GuiDisplay.transform.position).normalized;
-								point = tempVec + direction;
+								nearPlanePoint = Vector3.right * touchPos.x + Vector3.up * touchPos.y + Vector3.forward * GuiDisplay.camera.nearClipPlane;
+								nearPlanePoint = GuiDisplay.camera.ScreenToWorldPoint(nearPlanePoint);
+								direction = (nearPlanePoint - GuiDisplay.transform.position).normalized;
+								point = nearPlanePoint + direction;
 								coefficients = Vector3.right * (direction.x / direction.z) + Vector3.up * (direction.y / direction.z);
 								point -= Vector3.forward * point.z + Vector3.up * (point.z * coefficients.y) + Vector3.right * (point.z * coefficients.x);
 								currentPosition = point;
@@ -259,18 +259,18 @@ namespace IxvaLia
 										// Checking for veggie collision
 										if (Physics.Raycast(vegRay, out hitInfo, (currentPosition - lastPosition).magnitude, Constants.VeggieCollisionLayer))
 										{
-											tempVeg = null;
-											tempVeg = hitInfo.collider.transform.parent.GetComponent<Veggie>();
-											if (tempVeg != null && VeggieHits != null && !VeggieHits.Contains(tempVeg) && Mathf.Abs(tempVeg.transform.position.y - Constants.Player.MyCam.transform.position.y) < 16.0f)
+											hitVeggie = null;
+											hitVeggie = hitInfo.collider.transform.parent.GetComponent<Veggie>();
+											if (hitVeggie != null && VeggieHits != null && !VeggieHits.Contains(hitVeggie) && Mathf.Abs(hitVeggie.transform.position.y - Constants.Player.MyCam.transform.position.y) < 16.0f)
 											{
 												// Veggie is selected, and...
-												tempVeg.Select();
+												hitVeggie.Select();
 												++vegSelectCount;
 												Constants.SFXSelectSource.pitch = 1.0f + 0.25f * vegSelectCount;
 												Constants.SFXSelectSource.PlayOneShot(Constants.SFXVegSelect1);
 												
 												// ...add to selected
-												VeggieHits.Enqueue(tempVeg);
+												VeggieHits.Enqueue(hitVeggie);
 											}
 										}
 									}
@@ -298,10 +298,10 @@ namespace IxvaLia
 									GuiDisplay.DrawSlice = true;
 	
 									// finding mouse position
-									tempVec = Vector3.right * tPos.x + Vector3.up * tPos.y + Vector3.forward * GuiDisplay.camera.nearClipPlane;
-									tempVec = GuiDisplay.camera.ScreenToWorldPoint(tempVec);
-									direction = (tempVec - GuiDisplay.transform.position).normalized;
-									point = tempVec + direction;
+									nearPlanePoint = Vector3.right * touchPos.x + Vector3.up * touchPos.y + Vector3.forward * GuiDisplay.camera.nearClipPlane;
+									nearPlanePoint = GuiDisplay.camera.ScreenToWorldPoint(nearPlanePoint);
+									direction = (nearPlanePoint - GuiDisplay.transform.position).normalized;
+									point = nearPlanePoint + direction;
 									coefficients = Vector3.right * (direction.x / direction.z) + Vector3.up * (direction.y / direction.z);
 									point -= Vector3.forward * point.z + Vector3.up * (point.z * coefficients.y) + Vector3.right * (point.z * coefficients.x);
 									currentPosition = point;
@@ -312,17 +312,17 @@ namespace IxvaLia
 									colArray = Physics.OverlapSphere(currentPosition, 0.1f);
 									if (colArray != null && colArray.Length > 0 && colArray[0].transform.parent != null)
 									{
-										tempVeg = colArray[0].transform.parent.GetComponent<Veggie>();
-										if (tempVeg != null && VeggieHits != null && !VeggieHits.Contains(tempVeg))
+										hitVeggie = colArray[0].transform.parent.GetComponent<Veggie>();
+										if (hitVeggie != null && VeggieHits != null && !VeggieHits.Contains(hitVeggie))
 										{
 											// Veggie is selected, and...
-											tempVeg.Select();
+											hitVeggie.Select();
 											++vegSelectCount;
 											Constants.SFXSelectSource.pitch = 1.0f;
 											Constants.SFXSelectSource.PlayOneShot(Constants.SFXVegSelect1);
 											
 											// ...add to selected
-											VeggieHits.Enqueue(tempVeg);
+											VeggieHits.Enqueue(hitVeggie);
 										}
 									}
 								}
