@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace IxvaLia{
 public sealed class Avatar : MonoBehaviour
 {
-	private int ran;
+	private int soundIndex;
 	[HideInInspector] public FollowCam MyCam;
 	private Veggie currentVeg;
 	[HideInInspector] public Vector3 velocity;
@@ -704,15 +704,15 @@ public sealed class Avatar : MonoBehaviour
 
 				if (transform.position.x < -6f)
 				{
-					Vector3 tmp = transform.position;
-					tmp.x = -6f;
-					transform.position = tmp;
+					Vector3 pos = transform.position;
+					pos.x = -6f;
+					transform.position = pos;
 				}
 				if (transform.position.x > 6f)
 				{
-					Vector3 tmp = transform.position;
-					tmp.x = 6f;
-					transform.position = tmp;
+					Vector3 pos = transform.position;
+					pos.x = 6f;
+					transform.position = pos;
 				}
 			}
 		}
@@ -774,7 +774,7 @@ public sealed class Avatar : MonoBehaviour
 				acceleration = (currentVeg.transform.position - transform.position).normalized * dashSpeed * Mathf.Sqrt((currentVeg.transform.position - transform.position).magnitude);
 				if (!firstOriented)
 				{
-					transform.transform.LookAt(currentVeg.transform.position);
+					transform.LookAt(currentVeg.transform.position);
 					firstOriented = true;
 				}
 			}
@@ -872,7 +872,7 @@ public sealed class Avatar : MonoBehaviour
 			Vector3 dV = transform.position - currentVeg.transform.position;
 			if (dV.magnitude < 2.4f && DashVeggies.Count > 0)
 			{
-				ran = Random.Range(0, 4);
+				soundIndex = Random.Range(0, 4);
 				
 				switch (sliceNum)
 				{
@@ -880,30 +880,30 @@ public sealed class Avatar : MonoBehaviour
 					sPlane1.Activate(1);
 					currentSliceDelay = BaseSliceDelay * 2;
 					sliceNum = -1;
-					Constants.SFXCutSource.PlayOneShot(Constants.SFXCuts[ran]);
+					Constants.SFXCutSource.PlayOneShot(Constants.SFXCuts[soundIndex]);
 					break;
 				case 2:
 					sPlane2.Activate(2);
 					currentSliceDelay = BaseSliceDelay * 2;
 					sliceNum = -1;
-					Constants.SFXCutSource.PlayOneShot(Constants.SFXCuts[ran]);
+					Constants.SFXCutSource.PlayOneShot(Constants.SFXCuts[soundIndex]);
 					break;
 				case 3:
 					sPlane3.Activate(3);
 					currentSliceDelay = BaseSliceDelay * 3;
 					sliceNum = -1;
-					Constants.SFXCutSource.PlayOneShot(Constants.SFXCuts[ran]);
+					Constants.SFXCutSource.PlayOneShot(Constants.SFXCuts[soundIndex]);
 					break;
 				case 4:
 					sPlane4.Activate(3);
 					currentSliceDelay = BaseSliceDelay * 1;
 					sliceNum = -1;
-					Constants.SFXCutSource.PlayOneShot(Constants.SFXCuts[ran]);
+					Constants.SFXCutSource.PlayOneShot(Constants.SFXCuts[soundIndex]);
 					break;
 				}
 				if (Spinning)
 				{
-					Constants.SFXCutSource.PlayOneShot(Constants.SFXCuts[ran]);
+					Constants.SFXCutSource.PlayOneShot(Constants.SFXCuts[soundIndex]);
 				}
 				//	Points
 				if (Constants.CurrentGameMode != GameMode.Match)
@@ -1357,26 +1357,26 @@ public sealed class Avatar : MonoBehaviour
 			}
 			
 			
-			Veggie[] array = new Veggie[DashVeggies.Count];
-			DashVeggies.CopyTo(array, 0);
-			VeggieType tmpType = array[0].type;
-			for (int i = 0; i < array.Length; i++) {
+			Veggie[] dashed = new Veggie[DashVeggies.Count];
+			DashVeggies.CopyTo(dashed, 0);
+			VeggieType firstType = dashed[0].type;
+			for (int i = 0; i < dashed.Length; i++) {
 				//	No need of further checking if you even get to a single
 				//	different veggie type
 				//	Optimized for those long combos
-				if (array[i].type != tmpType && i < array.Length - 1) {
+				if (dashed[i].type != firstType && i < dashed.Length - 1) {
 					comboHomogenous = false;
 					break;
 				}
-				if (i == (array.Length - 1)) {
+				if (i == (dashed.Length - 1)) {
 					//	No checking for the last veggie
 					comboHomogenous = true;
-					if (array[i].type != tmpType && Constants.CurrentGameMode == GameMode.Match) {
+					if (dashed[i].type != firstType && Constants.CurrentGameMode == GameMode.Match) {
 						//	Last and different veggie type
 						//	Delete it
-						RemoveVeggie(array[i].PoolPos, array[i].type);
+						RemoveVeggie(dashed[i].PoolPos, dashed[i].type);
 					}
-					if (Constants.CurrentGameMode == GameMode.Samurai && (array[i].type != tmpType)) {
+					if (Constants.CurrentGameMode == GameMode.Samurai && (dashed[i].type != firstType)) {
 						comboHomogenous = false;
 					}
 				}
@@ -1395,8 +1395,8 @@ public sealed class Avatar : MonoBehaviour
 				idleState.weight = 0f;
 				jumpState.weight = 1f;
 				
-				ran = Random.Range(0, 2);
-				Constants.SFXSwooshSource.clip = Constants.SFXSwooshes[ran];
+				soundIndex = Random.Range(0, 2);
+				Constants.SFXSwooshSource.clip = Constants.SFXSwooshes[soundIndex];
 				Constants.SFXSwooshSource.Play(1470);
 			}
 			else //	If the combo is less than 3. In case it is 1+, we break the chain
@@ -1413,9 +1413,9 @@ public sealed class Avatar : MonoBehaviour
 					
 				}
 				
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < dashed.Length; i++)
 				{
-					array[i].Deselect();
+					dashed[i].Deselect();
 				}
 				DashVeggies.Clear();
 				pI.VeggieHits.Clear();
@@ -1446,9 +1446,9 @@ public sealed class Avatar : MonoBehaviour
 		Dashing = false;
 		while (DashVeggies.Count != 0)
 		{
-			Veggie tmpVeg = DashVeggies.Dequeue();
-			if (tmpVeg != null) {
-				tmpVeg.Deselect();
+			Veggie veg = DashVeggies.Dequeue();
+			if (veg != null) {
+				veg.Deselect();
 			}
 		}
 		comboAmount = 0;
@@ -1580,8 +1580,8 @@ public sealed class Avatar : MonoBehaviour
 			Constants.PowerUpDisplay.RemoveScratchIcon();
 
 			yield return new WaitForSeconds(delay);
-			MenuChance mC = new GameObject().AddComponent<MenuChance>();
-			mC.player = this;
+			MenuChance chanceMenu = new GameObject().AddComponent<MenuChance>();
+			chanceMenu.player = this;
 		}
 	}
 	
@@ -1635,8 +1635,7 @@ public sealed class Avatar : MonoBehaviour
 		{
 			vegList.Add(vegArray[i]);
 		}
-		System.Comparison<Veggie> vegComparison = new System.Comparison<Veggie>(vegCompare);
-		vegList.Sort(vegComparison);
+		vegList.Sort(vegCompare);
 		for (int i = 0; i < vegList.Count; i++) {
 			DashVeggies.Enqueue(vegList[i]);
 		}
@@ -1662,9 +1661,9 @@ public sealed class Avatar : MonoBehaviour
 		return dif.magnitude.CompareTo((veg2.transform.position - transform.position).magnitude);
 	}
 	
-	public void StartCurse(float multiplier, float Duration)
+	public void StartCurse(float multiplier, float duration)
 	{
-		CurseDuration = Duration;
+		CurseDuration = duration;
 		gravMultiplier = multiplier;
 		
 		oniObject.active = true;
@@ -1673,10 +1672,10 @@ public sealed class Avatar : MonoBehaviour
 		}
 	}
 	
-	public void Shuriken (float DownForce)
+	public void Shuriken (float downForce)
 	{
 		EndDash();
-		velocity.y = DownForce;
+		velocity.y = downForce;
 		transform.LookAt(transform.position + Vector3.up, Vector3.right);
 		animation.Play(deathBeginState.name);
 		animation.Blend(deathBeginState.name, 1f, 0.2f);
@@ -1816,13 +1815,13 @@ public sealed class Avatar : MonoBehaviour
 		Invulnerable = true;
 	}
 
-	public void RemoveVeggie(int arrayPos, VeggieType type) {
+	public void RemoveVeggie(int poolPos, VeggieType type) {
 		bool removed = false;
 		Veggie[] tmpArray = new Veggie[DashVeggies.Count];
 		DashVeggies.CopyTo(tmpArray, 0);
 		//	Remove by setting to null
 		for (int i = 0; i < tmpArray.Length; i++) {
-			if (tmpArray[i] != null && tmpArray[i].PoolPos == arrayPos && tmpArray[i].type == type) {
+			if (tmpArray[i] != null && tmpArray[i].PoolPos == poolPos && tmpArray[i].type == type) {
 				tmpArray[i].Deselect();
 				tmpArray.SetValue(null, i);
 				removed = true;
@@ -1837,7 +1836,7 @@ public sealed class Avatar : MonoBehaviour
 					DashVeggies.Enqueue(tmpArray[i]);
 				}
 			}
-			if (currentVeg != null && currentVeg.PoolPos == arrayPos && currentVeg.type == type) {
+			if (currentVeg != null && currentVeg.PoolPos == poolPos && currentVeg.type == type) {
 				currentVeg = null;
 			}
 			//	Update combo
@@ -1849,7 +1848,7 @@ public sealed class Avatar : MonoBehaviour
 		pI.VeggieHits.CopyTo(tmpArray, 0);
 		//	Remove by setting to null
 		for (int i = 0; i < tmpArray.Length; i++) {
-			if (tmpArray[i] != null && tmpArray[i].PoolPos == arrayPos && tmpArray[i].type == type) {
+			if (tmpArray[i] != null && tmpArray[i].PoolPos == poolPos && tmpArray[i].type == type) {
 				tmpArray.SetValue(null, i);
 				removed = true;
 				break;
