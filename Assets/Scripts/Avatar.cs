@@ -1288,7 +1288,7 @@ public sealed class Avatar : MonoBehaviour
 					if (velocity.y <= 30.5f)
 					{
 						if(!PlacementManager.SpawningHazards){
-							PlacementManager.nextHZHeight = MyCam.transform.position.y + 19.0f;
+							PlacementManager.nextHazardHeight = MyCam.transform.position.y + 19.0f;
 						}
 						PlacementManager.SpawningHazards = true;
 						if (Dragonning)

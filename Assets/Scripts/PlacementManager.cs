@@ -11,7 +11,7 @@ namespace IxvaLia
 		public static float difficulty;
 		public static float difficultyDistance = 250f;
 		public static bool SpawningHazards;
-		public static float nextHZHeight;
+		public static float nextHazardHeight;
 		public static float nextVeggieHeightMin;
 
 		private const float lookAhead = 40f;
@@ -28,7 +28,7 @@ namespace IxvaLia
 			gameTime = 0f;
 			difficulty = 0f;
 			SpawningHazards = false;
-			nextHZHeight = y + 19f;
+			nextHazardHeight = y + 19f;
 			nextVeggieHeightMin = float.MinValue;
 			matchRow = 0;
 			if (Constants.CurrentGameMode == GameMode.Match)
@@ -70,12 +70,12 @@ namespace IxvaLia
 				PlaceRow(y);
 				nextVeggieHeight = y + Random.Range(3.5f, 4.5f) + difficulty * 0.35f;
 			}
-			if (SpawningHazards && nextHZHeight < top)
+			if (SpawningHazards && nextHazardHeight < top)
 			{
-				Vector3 pos = new Vector3(Random.Range(-5f, 5f), nextHZHeight, 0f);
+				Vector3 pos = new Vector3(Random.Range(-5f, 5f), nextHazardHeight, 0f);
 				if (!ItemManager.CheckActiveItems(pos, 3f))
 					Spawn(Constants.hazardPrefab, pos);
-				nextHZHeight += Mathf.Lerp(45f, 12f, difficulty / 9f) * Random.Range(0.7f, 1.3f);
+				nextHazardHeight += Mathf.Lerp(45f, 12f, difficulty / 9f) * Random.Range(0.7f, 1.3f);
 			}
 			if (nextPowerupHeight < top)
 			{
