@@ -181,8 +181,8 @@ namespace IxvaLia
                     Vector3.right * 50f, Quaternion.identity)).GetComponent<SlicedVeggie>();
                 broccoliSlicedPool[i].transform.FindChild("Squash").gameObject.active = false;
                 broccoliSlicedPool[i].transform.localScale = Vector3.one * 0.8f;
-                broccoliSlicedPool[i].GetComponent<SlicedVeggie>().PoolPos = i;
-                broccoliSlicedPool[i].GetComponent<SlicedVeggie>().type = VeggieType.broccoli;
+                broccoliSlicedPool[i].PoolPos = i;
+                broccoliSlicedPool[i].type = VeggieType.broccoli;
                 setLayer(broccoliSlicedPool[i].transform.root.gameObject, Constants.CullLayer);
                 broccoliSlicedActiveArray[i] = false;
 
@@ -190,8 +190,8 @@ namespace IxvaLia
                     Vector3.right * 50f, Quaternion.identity)).GetComponent<SlicedVeggie>();
                 cabbageSlicedPool[i].transform.FindChild("Squash").gameObject.active = false;
                 cabbageSlicedPool[i].transform.localScale = Vector3.one;
-                cabbageSlicedPool[i].GetComponent<SlicedVeggie>().PoolPos = i;
-                cabbageSlicedPool[i].GetComponent<SlicedVeggie>().type = VeggieType.cabbage;
+                cabbageSlicedPool[i].PoolPos = i;
+                cabbageSlicedPool[i].type = VeggieType.cabbage;
                 setLayer(cabbageSlicedPool[i].transform.root.gameObject, Constants.CullLayer);
                 cabbageSlicedActiveArray[i] = false;
 
@@ -199,8 +199,8 @@ namespace IxvaLia
                     Vector3.right * 50f, Quaternion.identity)).GetComponent<SlicedVeggie>();
                 carrotSlicedPool[i].transform.FindChild("Squash").gameObject.active = false;
                 carrotSlicedPool[i].transform.localScale = Vector3.one;
-                carrotSlicedPool[i].GetComponent<SlicedVeggie>().PoolPos = i;
-                carrotSlicedPool[i].GetComponent<SlicedVeggie>().type = VeggieType.carrot;
+                carrotSlicedPool[i].PoolPos = i;
+                carrotSlicedPool[i].type = VeggieType.carrot;
                 setLayer(carrotSlicedPool[i].transform.root.gameObject, Constants.CullLayer);
                 carrotSlicedActiveArray[i] = false;
 
@@ -208,8 +208,8 @@ namespace IxvaLia
                     Vector3.right * 50f, Quaternion.identity)).GetComponent<SlicedVeggie>();
                 cornSlicedPool[i].transform.FindChild("Squash").gameObject.active = false;
                 cornSlicedPool[i].transform.localScale = Vector3.one;
-                cornSlicedPool[i].GetComponent<SlicedVeggie>().PoolPos = i;
-                cornSlicedPool[i].GetComponent<SlicedVeggie>().type = VeggieType.corn;
+                cornSlicedPool[i].PoolPos = i;
+                cornSlicedPool[i].type = VeggieType.corn;
                 setLayer(cornSlicedPool[i].transform.root.gameObject, Constants.CullLayer);
                 cornSlicedActiveArray[i] = false;
 
@@ -217,8 +217,8 @@ namespace IxvaLia
                     Vector3.right * 50f, Quaternion.identity)).GetComponent<SlicedVeggie>();
                 eggplantSlicedPool[i].transform.FindChild("Squash").gameObject.active = false;
                 eggplantSlicedPool[i].transform.localScale = Vector3.one;
-                eggplantSlicedPool[i].GetComponent<SlicedVeggie>().PoolPos = i;
-                eggplantSlicedPool[i].GetComponent<SlicedVeggie>().type = VeggieType.eggplant;
+                eggplantSlicedPool[i].PoolPos = i;
+                eggplantSlicedPool[i].type = VeggieType.eggplant;
                 setLayer(eggplantSlicedPool[i].transform.root.gameObject, Constants.CullLayer);
                 eggplantSlicedActiveArray[i] = false;
 
@@ -226,8 +226,8 @@ namespace IxvaLia
                     Vector3.right * 50f, Quaternion.identity)).GetComponent<SlicedVeggie>();
                 onionSlicedPool[i].transform.FindChild("Squash").gameObject.active = false;
                 onionSlicedPool[i].transform.localScale = Vector3.one;
-                onionSlicedPool[i].GetComponent<SlicedVeggie>().PoolPos = i;
-                onionSlicedPool[i].GetComponent<SlicedVeggie>().type = VeggieType.onion;
+                onionSlicedPool[i].PoolPos = i;
+                onionSlicedPool[i].type = VeggieType.onion;
                 setLayer(onionSlicedPool[i].transform.root.gameObject, Constants.CullLayer);
                 onionSlicedActiveArray[i] = false;
 
@@ -235,8 +235,8 @@ namespace IxvaLia
                     Vector3.right * 50f, Quaternion.identity)).GetComponent<SlicedVeggie>();
                 peapodSlicedPool[i].transform.FindChild("Squash").gameObject.active = false;
                 peapodSlicedPool[i].transform.localScale = Vector3.one;
-                peapodSlicedPool[i].GetComponent<SlicedVeggie>().PoolPos = i;
-                peapodSlicedPool[i].GetComponent<SlicedVeggie>().type = VeggieType.peapod;
+                peapodSlicedPool[i].PoolPos = i;
+                peapodSlicedPool[i].type = VeggieType.peapod;
                 setLayer(peapodSlicedPool[i].transform.root.gameObject, Constants.CullLayer);
                 peapodSlicedActiveArray[i] = false;
 
@@ -244,8 +244,8 @@ namespace IxvaLia
                     Vector3.right * 50f, Quaternion.identity)).GetComponent<SlicedVeggie>();
                 pepperSlicedPool[i].transform.FindChild("Squash").gameObject.active = false;
                 pepperSlicedPool[i].transform.localScale = Vector3.one;
-                pepperSlicedPool[i].GetComponent<SlicedVeggie>().PoolPos = i;
-                pepperSlicedPool[i].GetComponent<SlicedVeggie>().type = VeggieType.pepper;
+                pepperSlicedPool[i].PoolPos = i;
+                pepperSlicedPool[i].type = VeggieType.pepper;
                 setLayer(pepperSlicedPool[i].transform.root.gameObject, Constants.CullLayer);
                 pepperSlicedActiveArray[i] = false;
 
@@ -253,8 +253,8 @@ namespace IxvaLia
                     Vector3.right * 50f, Quaternion.identity)).GetComponent<SlicedVeggie>();
                 potatoSlicedPool[i].transform.FindChild("Squash").gameObject.active = false;
                 potatoSlicedPool[i].transform.localScale = Vector3.one;
-                potatoSlicedPool[i].GetComponent<SlicedVeggie>().PoolPos = i;
-                potatoSlicedPool[i].GetComponent<SlicedVeggie>().type = VeggieType.potato;
+                potatoSlicedPool[i].PoolPos = i;
+                potatoSlicedPool[i].type = VeggieType.potato;
                 setLayer(potatoSlicedPool[i].transform.root.gameObject, Constants.CullLayer);
                 potatoSlicedActiveArray[i] = false;
 
@@ -262,8 +262,8 @@ namespace IxvaLia
                     Vector3.right * 50f, Quaternion.identity)).GetComponent<SlicedVeggie>();
                 squashSlicedPool[i].transform.FindChild("Squash").gameObject.active = false;
                 squashSlicedPool[i].transform.localScale = Vector3.one;
-                squashSlicedPool[i].GetComponent<SlicedVeggie>().PoolPos = i;
-                squashSlicedPool[i].GetComponent<SlicedVeggie>().type = VeggieType.squash;
+                squashSlicedPool[i].PoolPos = i;
+                squashSlicedPool[i].type = VeggieType.squash;
                 setLayer(squashSlicedPool[i].transform.root.gameObject, Constants.CullLayer);
                 squashSlicedActiveArray[i] = false;
             }
