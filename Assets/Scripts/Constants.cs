@@ -402,7 +402,7 @@ namespace IxvaLia
         public static int ofFleetOfFootId = 1257772;
         public static int ofMasochistId = 1257782;
 
-        public static int ofCoinHunderMId = 1257802;
+        public static int ofCoinHunterMId = 1257802;
         public static int ofCoinHunterHId = 1257812;
 
         public static int ofBroccoliSamuraiId = 1257832;

@@ -352,7 +352,7 @@ namespace IxvaLia {
 								
 								if(Constants.CurrentGameMode != GameMode.FreePlay){
 										if(Constants.CurrentGameMode == GameMode.Match && CoinsCollected / coinsInMatch >= 1f && AccountManager.aCoinsInMatch < 1){
-												OpenFeintBaseClass.UpdateAchievement(Constants.ofCoinHunderMId, Mathf.Min(CoinsCollected / coinsInMatch * 100, 100), false);
+												OpenFeintBaseClass.UpdateAchievement(Constants.ofCoinHunterMId, Mathf.Min(CoinsCollected / coinsInMatch * 100, 100), false);
 												AccountManager.aCoinsInMatch = 1;
 												Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Match   Treasure   Hunter");
 										}
@@ -616,7 +616,7 @@ namespace IxvaLia {
 								}
 				
 								if(Constants.CurrentGameMode == GameMode.Match && CoinsCollected / coinsInMatch >= 1f && AccountManager.aCoinsInMatch < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofCoinHunderMId, Mathf.Min(CoinsCollected / coinsInMatch * 100, 100), false);
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofCoinHunterMId, Mathf.Min(CoinsCollected / coinsInMatch * 100, 100), false);
 										AccountManager.aCoinsInMatch = 1;
 										seqAchievements.Add("Coin   Hunter:   M");
 								}
