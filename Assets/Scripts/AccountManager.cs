@@ -1252,7 +1252,7 @@ namespace IxvaLia
 			}
 			
 			
-			OpenFeintBaseClass.UpdateAchievement(Constants.ofFashionistaId,Mathf.Min(((float)itemsOwned/(float)PointManager.itemsUnlocked)*100,100),false);
+			OpenFeintBaseClass.UpdateAchievement(Constants.ofFashionistaId,Mathf.Min(((float)itemsOwned/PointManager.itemsUnlockedGoal)*100,100),false);
 		}
 	}
 }

@@ -97,15 +97,15 @@ namespace IxvaLia {
 				// third altitude goal
 				public static float altitude3 = 5000f;
 				// powerups collected goal
-				public static float powerupsCollected = 15f;
+				public static float powerupsCollectedGoal = 15f;
 				// number revived goal
 				public static float revived = 1f;
 				// goal of avoiding all hazards
 				public static float avoidedHazards = 1f;
 				// number of hazards collected goal
-				public static float hazardCollected = 30f;
+				public static float hazardsCollectedGoal = 30f;
 				// items unlocked goal
-				public static float itemsUnlocked = 18f;
+				public static float itemsUnlockedGoal = 18f;
 				// match coins in session goal
 				public static float coinsInMatch = 12f;
 				// harmony coins in session goal
@@ -371,8 +371,8 @@ namespace IxvaLia {
 								hazardsCollected = value;
 								
 								if(Constants.CurrentGameMode != GameMode.FreePlay)
-										if(HazardsCollected / hazardCollected >= 1f && AccountManager.aHazardsCollected < 1){
-												OpenFeintBaseClass.UpdateAchievement(Constants.ofMasochistId, Mathf.Min(HazardsCollected / hazardCollected * 100, 100), false);
+										if(HazardsCollected / hazardsCollectedGoal >= 1f && AccountManager.aHazardsCollected < 1){
+												OpenFeintBaseClass.UpdateAchievement(Constants.ofMasochistId, Mathf.Min(HazardsCollected / hazardsCollectedGoal * 100, 100), false);
 												AccountManager.aHazardsCollected = 1;
 												Constants.PowerupText.DisplayText(PowerupType.achievementUnlocked, "Masochist");
 										}
@@ -597,8 +597,8 @@ namespace IxvaLia {
 										seqAchievements.Add("Space   Flight");
 								}
 				
-								if((DragonsCollected + WhirlwindsCollected + TeasCollected + LeavesCollected + CoinsCollected) / powerupsCollected >= 1f && AccountManager.aPowerupsCollected < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofAllPowerfulId, Mathf.Min((DragonsCollected + WhirlwindsCollected + TeasCollected + LeavesCollected + CoinsCollected) / powerupsCollected * 100, 100), false);
+								if((DragonsCollected + WhirlwindsCollected + TeasCollected + LeavesCollected + CoinsCollected) / powerupsCollectedGoal >= 1f && AccountManager.aPowerupsCollected < 1){
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofAllPowerfulId, Mathf.Min((DragonsCollected + WhirlwindsCollected + TeasCollected + LeavesCollected + CoinsCollected) / powerupsCollectedGoal * 100, 100), false);
 										AccountManager.aPowerupsCollected = 1;
 										seqAchievements.Add("All   Powerful");
 								}
@@ -609,8 +609,8 @@ namespace IxvaLia {
 										seqAchievements.Add("Fleet   of   Foot");
 								}
 
-								if(HazardsCollected / hazardCollected >= 1f && AccountManager.aHazardsCollected < 1){
-										OpenFeintBaseClass.UpdateAchievement(Constants.ofMasochistId, Mathf.Min(HazardsCollected / hazardCollected * 100, 100), false);
+								if(HazardsCollected / hazardsCollectedGoal >= 1f && AccountManager.aHazardsCollected < 1){
+										OpenFeintBaseClass.UpdateAchievement(Constants.ofMasochistId, Mathf.Min(HazardsCollected / hazardsCollectedGoal * 100, 100), false);
 										AccountManager.aHazardsCollected = 1;
 										seqAchievements.Add("Masochist");
 								}
