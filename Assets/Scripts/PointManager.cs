@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace IxvaLia {
 		// this class is used to manage game points
 		public static class PointManager{
-				// indicates how much time there is before harmony mode ends
+				// extra time added to harmony mode's time limit
 				static float extraHarmonyTime = 0f;
 				// number of points awarded for hitting a veggie
 				public static int PointsPerVeggie = 50;
