@@ -294,84 +294,84 @@ namespace IxvaLia
 				
 				if(dataBuffer.Contains("weaponEquipped"))
 				{
-					string buff = dataBuffer.Substring(dataBuffer.IndexOf(':')+2);
-					if(buff.Equals(Weapon.Katana.ToString()))
+					string equippedName = dataBuffer.Substring(dataBuffer.IndexOf(':')+2);
+					if(equippedName.Equals(Weapon.Katana.ToString()))
 					{
 						weaponEquipped = Weapon.Katana;
 					}
-					if(buff.Equals(Weapon.Usugama.ToString()))
+					if(equippedName.Equals(Weapon.Usugama.ToString()))
 					{
 						weaponEquipped = Weapon.Usugama;
 					}
-					if(buff.Equals(Weapon.GreenSpear.ToString()))
+					if(equippedName.Equals(Weapon.GreenSpear.ToString()))
 					{
 						weaponEquipped = Weapon.GreenSpear;
 					}
-					if(buff.Equals(Weapon.DragonSword.ToString()))
+					if(equippedName.Equals(Weapon.DragonSword.ToString()))
 					{
 						weaponEquipped = Weapon.DragonSword;
 					}
-					if(buff.Equals(Weapon.Nailbat.ToString()))
+					if(equippedName.Equals(Weapon.Nailbat.ToString()))
 					{
 						weaponEquipped = Weapon.Nailbat;
 					}
-					if(buff.Equals(Weapon.TattooBlade.ToString()))
+					if(equippedName.Equals(Weapon.TattooBlade.ToString()))
 					{
 						weaponEquipped = Weapon.TattooBlade;
 					}
 				}
 				if(dataBuffer.Contains("hatEquipped"))
 				{
-					string buff = dataBuffer.Substring(dataBuffer.IndexOf(':')+2);
-					if(buff.Equals(Hat.FlatTopKnot.ToString()))
+					string equippedName = dataBuffer.Substring(dataBuffer.IndexOf(':')+2);
+					if(equippedName.Equals(Hat.FlatTopKnot.ToString()))
 					{
 						hatEquipped = Hat.FlatTopKnot;
 					}
-					if(buff.Equals(Hat.TattooKnot.ToString()))
+					if(equippedName.Equals(Hat.TattooKnot.ToString()))
 					{
 						hatEquipped = Hat.TattooKnot;
 					}
-					if(buff.Equals(Hat.SpikeyTopKnot.ToString()))
+					if(equippedName.Equals(Hat.SpikeyTopKnot.ToString()))
 					{
 						hatEquipped = Hat.SpikeyTopKnot;
 					}
-					if(buff.Equals(Hat.RiceHat.ToString()))
+					if(equippedName.Equals(Hat.RiceHat.ToString()))
 					{
 						hatEquipped = Hat.RiceHat;
 					}
-					if(buff.Equals(Hat.DragonHelm.ToString()))
+					if(equippedName.Equals(Hat.DragonHelm.ToString()))
 					{
 						hatEquipped = Hat.DragonHelm;
 					}
 				}
 				if(dataBuffer.Contains("suitEquipped"))
 				{
-					string buff = dataBuffer.Substring(dataBuffer.IndexOf(':')+2);
-					if(buff.Equals(Suit.Torso.ToString()))
+					string equippedName = dataBuffer.Substring(dataBuffer.IndexOf(':')+2);
+					if(equippedName.Equals(Suit.Torso.ToString()))
 					{
 						suitEquipped = Suit.Torso;
 					}
-					if(buff.Equals(Suit.BlueRobe.ToString()))
+					if(equippedName.Equals(Suit.BlueRobe.ToString()))
 					{
 						suitEquipped = Suit.BlueRobe;
 					}
-					if(buff.Equals(Suit.GreenRobe.ToString()))
+					if(equippedName.Equals(Suit.GreenRobe.ToString()))
 					{
 						suitEquipped = Suit.GreenRobe;
 					}
-					if(buff.Equals(Suit.DragonArmor.ToString()))
+					if(equippedName.Equals(Suit.DragonArmor.ToString()))
 					{
 						suitEquipped = Suit.DragonArmor;
 					}
-					if(buff.Equals(Suit.ImperialSuit.ToString()))
+					if(equippedName.Equals(Suit.ImperialSuit.ToString()))
 					{
 						suitEquipped = Suit.ImperialSuit;
 					}
-					if(buff.Equals(Suit.TattooSuit.ToString()))
+					if(equippedName.Equals(Suit.TattooSuit.ToString()))
 					{
 						suitEquipped = Suit.TattooSuit;
 					}
-					if(buff.Equals(Suit.BroccoliSuit.ToString()))
+					if(equippedName.Equals(Suit.BroccoliSuit.ToString()))
 					{
 						suitEquipped = Suit.BroccoliSuit;
 					}
