@@ -34,25 +34,25 @@ namespace IxvaLia
 			boostButton.Position = Constants.offScreenPos;
 			boostButton.gObject.renderer.material = Constants.BoostButtonMat;
 			boostText = NewText("", TextAnchor.LowerRight, Constants.offScreenPos);
-			float icon = Screen.width / 12f;
+			float iconSize = Screen.width / 12f;
 			if (Constants.CurrentGameMode == GameMode.Precision)
 			{
 				hearts = new SpriteData[3];
 				for (int i = 0; i < hearts.Length; i++)
 				{
 					hearts[i] = GetSprite(heartTexRect);
-					hearts[i].Size = Vector2.one * icon;
-					hearts[i].Position = new Vector2(Screen.width - (3 - i) * (icon + 5f) - 10f, 10f);
+					hearts[i].Size = Vector2.one * iconSize;
+					hearts[i].Position = new Vector2(Screen.width - (3 - i) * (iconSize + 5f) - 10f, 10f);
 					hearts[i].gObject.renderer.material = Constants.PrecisionMat;
 				}
 			}
 			if (Constants.CurrentGameMode == GameMode.Harmony)
 			{
 				timeIcon = GetSprite(clockTexRect);
-				timeIcon.Size = Vector2.one * icon;
-				timeIcon.Position = new Vector2(Screen.width - icon - 10f, 10f);
+				timeIcon.Size = Vector2.one * iconSize;
+				timeIcon.Position = new Vector2(Screen.width - iconSize - 10f, 10f);
 				timeIcon.gObject.renderer.material = Constants.HarmonyMat;
-				timeText = NewText("", TextAnchor.UpperRight, new Vector2(Screen.width - icon - 20f, 15f));
+				timeText = NewText("", TextAnchor.UpperRight, new Vector2(Screen.width - iconSize - 20f, 15f));
 			}
 			UpdateScore();
 			UpdateBoost();
@@ -114,9 +114,9 @@ namespace IxvaLia
 			if (boostText.Position != pos) boostText.Position = pos;
 			if (timeText != null)
 			{
-				int left = Mathf.Max(0, Mathf.CeilToInt(Constants.HarmonyTimeLimit + PointManager.ExtraHarmonyTime - PlacementManager.gameTime));
-				if (left != shownSeconds) timeText.Text = (left / 60) + ":" + (left % 60).ToString("00");
-				shownSeconds = left;
+				int secondsLeft = Mathf.Max(0, Mathf.CeilToInt(Constants.HarmonyTimeLimit + PointManager.ExtraHarmonyTime - PlacementManager.gameTime));
+				if (secondsLeft != shownSeconds) timeText.Text = (secondsLeft / 60) + ":" + (secondsLeft % 60).ToString("00");
+				shownSeconds = secondsLeft;
 			}
 		}
 
