@@ -25,7 +25,7 @@ namespace IxvaLia
                         for (int i = 0; i < player.PoisonObject.transform.childCount; i++)
                         {
                             if (player.PoisonObject.transform.GetChild(i).gameObject.GetComponent<ParticleEmitter>() != null)
-                                (player.PoisonObject.transform.GetChild(i).gameObject.GetComponent<ParticleEmitter>() as ParticleEmitter).emit = false;
+                                player.PoisonObject.transform.GetChild(i).gameObject.GetComponent<ParticleEmitter>().emit = false;
                         }
                         player.PoisonDuration = 0;
                     }

@@ -9,8 +9,8 @@ namespace IxvaLia.SpecialItems
 		
 		private void Start()
 		{
-			this.UpForce = 40f + (float)(AccountManager.DragonTier - 1) * 7f;
-			this.Duration = 7f + (float)(AccountManager.DragonTier - 1) * 1.5f;
+			this.UpForce = 40f + (AccountManager.DragonTier - 1) * 7f;
+			this.Duration = 7f + (AccountManager.DragonTier - 1) * 1.5f;
 		}
 		
 		public override void ApplyEffect(Avatar player)
@@ -30,11 +30,11 @@ namespace IxvaLia.SpecialItems
 				PointManager.CurrentPoints += PointManager.PointsPerPowerup;
 				base.transform.parent.FindChild("effectCloudPoof").gameObject.active = true;
 				base.renderer.enabled = false;
-				int num = 0;
-				while (num < base.transform.childCount)
+				int i = 0;
+				while (i < base.transform.childCount)
 				{
-					base.transform.GetChild(num).gameObject.active = false;
-					num++;
+					base.transform.GetChild(i).gameObject.active = false;
+					i++;
 				}
 				this.Active = false;
 				this.timeDeactivated = Time.time;

@@ -14,7 +14,7 @@ namespace IxvaLia.SpecialItems
 		
 		private void Start()
 		{
-			this.Duration = 10f + ((float) (4 * (AccountManager.TeaTier - 1)));
+			this.Duration = 10f + (4 * (AccountManager.TeaTier - 1));
 			this.BaseCoefficient = 1.5f + (0.33f * (AccountManager.TeaTier - 1));
 		}
 		
