@@ -27,13 +27,13 @@ namespace IxvaLia
 			}
 			Move();
 			Avatar player = Constants.Player;
-			Vector3 p = player.transform.position;
-			float dy = transform.position.y - p.y;
+			Vector3 playerPos = player.transform.position;
+			float dy = transform.position.y - playerPos.y;
 			if (Constants.CurrentGameMode == GameMode.Match ? dy > player.DeathRange / 5f : dy < -player.DeathRange) //left behind
 			{
 				ItemManager.ReleaseItem(type, ArrayPos);
 			}
-			else if (MathHelper.DistanceBetweenPointAndLineSegment(transform.position, p - player.velocity * Time.deltaTime, p) <= HitRadius)
+			else if (MathHelper.DistanceBetweenPointAndLineSegment(transform.position, playerPos - player.velocity * Time.deltaTime, playerPos) <= HitRadius)
 			{
 				ApplyEffect(player);
 			}
