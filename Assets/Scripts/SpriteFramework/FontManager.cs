@@ -52,14 +52,12 @@ public class FontManager : SpriteManager
 
 	public SpriteData CreateCharacter(int font, char c, Rect charOffset)
 	{
-		Rect rect = Rect.MinMaxRect(0, 0, 1, 1);
-                
 		var location = m_character_locations[font][c - 33];
-		rect = Rect.MinMaxRect(
-			m_character_locations[font][c - 33].xMin+charOffset.xMin, 
-			m_character_locations[font][c - 33].yMin+charOffset.yMin,
-			  m_character_locations[font][c - 33].xMax+charOffset.xMax, 
-			   m_character_locations[font][c - 33].yMax+charOffset.yMax);
+		Rect rect = Rect.MinMaxRect(
+			location.xMin+charOffset.xMin, 
+			location.yMin+charOffset.yMin,
+			  location.xMax+charOffset.xMax, 
+			   location.yMax+charOffset.yMax);
 		
 		return GetSprite(rect);
 	}
