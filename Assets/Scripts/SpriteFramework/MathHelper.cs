@@ -107,10 +107,10 @@ public static class MathHelper
 	/// <param name="radians">The amount to rotate, in radians.</param>
 	public static void RotateVector( ref Vector2 vector, float radians )
 	{
-		float num1 = (float)System.Math.Sin( (double)radians );
-		float num2 = (float)System.Math.Cos( (double)radians );
-		float x = num2 * vector.x - num1 * vector.y;
-		vector.y = num1 * vector.x + num2 * vector.y;
+		float sin = (float)System.Math.Sin( (double)radians );
+		float cos = (float)System.Math.Cos( (double)radians );
+		float x = cos * vector.x - sin * vector.y;
+		vector.y = sin * vector.x + cos * vector.y;
 		vector.x = x;
 	}
 
@@ -135,20 +135,20 @@ public static class MathHelper
 	public static float DistanceBetweenPointAndLineSegment(Vector2 point, 
 		Vector2 lineEndPoint1, Vector2 lineEndPoint2)
 	{
-		Vector2 vector1 = lineEndPoint2 - lineEndPoint1;
-		Vector2 vector2 = point - lineEndPoint1;
+		Vector2 segment = lineEndPoint2 - lineEndPoint1;
+		Vector2 toPoint = point - lineEndPoint1;
 
-		float d = Vector2.Dot(vector2, vector1);
+		float d = Vector2.Dot(toPoint, segment);
 
 		if (d <= 0.0f)
 			return Vector2.Distance(point, lineEndPoint1);
 
-		float num = Vector2.Dot(vector1, vector1);
-		if (num <= d)
+		float segmentLengthSquared = Vector2.Dot(segment, segment);
+		if (segmentLengthSquared <= d)
 			return Vector2.Distance(point, lineEndPoint2);
 
-		float num2 = d / num;
-		Vector2 vector3 = lineEndPoint1 + (vector1 * num2);
-		return Vector2.Distance(point, vector3);
+		float t = d / segmentLengthSquared;
+		Vector2 closestPoint = lineEndPoint1 + (segment * t);
+		return Vector2.Distance(point, closestPoint);
 	}
 }
