@@ -57,9 +57,9 @@ public sealed class ImageMapData
 		rtn.Name = r.ReadString();
 		rtn.ImageArea.x = r.ReadInt32();
 		rtn.ImageArea.y = r.ReadInt32();
-		int args = r.ReadInt32();
-		rtn.Arguments = new string[ args ];
-		for ( int i = 0 ; i < args ; ++i )
+		int argCount = r.ReadInt32();
+		rtn.Arguments = new string[ argCount ];
+		for ( int i = 0 ; i < argCount ; ++i )
 		{
 			rtn.Arguments[ i ] = r.ReadString();
 		}
