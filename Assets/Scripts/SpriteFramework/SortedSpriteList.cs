@@ -78,9 +78,9 @@ public sealed class SortedSpriteList
 		private void ExpandBuffer(int expandSize)
 		{
 			this.bufferSize += expandSize;
-			SortedSpriteList.SortedSpriteNode[] destinationArray = this.itemBuffer;
+			SortedSpriteList.SortedSpriteNode[] oldBuffer = this.itemBuffer;
 			this.itemBuffer = new SortedSpriteList.SortedSpriteNode[this.bufferSize];
-			destinationArray.CopyTo(this.itemBuffer, 0);
+			oldBuffer.CopyTo(this.itemBuffer, 0);
 		}
 	}
 	private int count;
@@ -218,28 +218,28 @@ public sealed class SortedSpriteList
 			this.SetRoot(node);
 			return;
 		}
-		SortedSpriteList.SortedSpriteNode sortedSpriteNode = this.root;
+		SortedSpriteList.SortedSpriteNode current = this.root;
 		while (true)
 		{
-			if (sortedSpriteNode.Sprite.Order > node.Sprite.Order)
+			if (current.Sprite.Order > node.Sprite.Order)
 			{
-				if (sortedSpriteNode.Previous == null)
+				if (current.Previous == null)
 				{
-					sortedSpriteNode.Previous = node;
-					node.Parent = sortedSpriteNode;
+					current.Previous = node;
+					node.Parent = current;
 					return;
 				}
-				sortedSpriteNode = sortedSpriteNode.Previous;
+				current = current.Previous;
 			}
 			else
 			{
-				if (sortedSpriteNode.Next == null)
+				if (current.Next == null)
 				{
-					sortedSpriteNode.Next = node;
-					node.Parent = sortedSpriteNode;
+					current.Next = node;
+					node.Parent = current;
 					return;
 				}
-				sortedSpriteNode = sortedSpriteNode.Next;
+				current = current.Next;
 			}
 		}
 	}
