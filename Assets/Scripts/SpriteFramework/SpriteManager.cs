@@ -97,25 +97,25 @@ public class SpriteManager : MonoBehaviour
         int prevSpriteCount = spriteCount;
         int newSpriteCount = prevSpriteCount + 5;
 
-        SpriteData[] sd = sprites;
+        SpriteData[] oldSprites = sprites;
         sprites = new SpriteData[newSpriteCount];
-        sd.CopyTo(sprites, 0);
+        oldSprites.CopyTo(sprites, 0);
 
-        Vector3[] v3 = meshVertices;
+        Vector3[] oldVertices = meshVertices;
         meshVertices = new Vector3[newSpriteCount * 4];
-        v3.CopyTo(meshVertices, 0);
+        oldVertices.CopyTo(meshVertices, 0);
 
-        Vector2[] v2 = meshUV;
+        Vector2[] oldUV = meshUV;
         meshUV = new Vector2[newSpriteCount * 4];
-        v2.CopyTo(meshUV, 0);
+        oldUV.CopyTo(meshUV, 0);
 		
-		Color[] c = meshColor;
+		Color[] oldColors = meshColor;
 		meshColor = new Color[newSpriteCount * 4];
-		c.CopyTo(meshColor, 0);
+		oldColors.CopyTo(meshColor, 0);
 
-        int[] id = meshIndecies;
+        int[] oldIndices = meshIndecies;
         meshIndecies = new int[newSpriteCount * 6];
-        id.CopyTo(meshIndecies, 0);
+        oldIndices.CopyTo(meshIndecies, 0);
 
         for (int i = 0; i < newSpriteCount; i++)
         {
@@ -128,18 +128,18 @@ public class SpriteManager : MonoBehaviour
                 int i4 = i * 4;
                 int i6 = i * 6;
 
-                SpriteData si = new SpriteData(i4, i4 + 1, i4 + 2, i4 + 3, meshVertices, meshUV, meshColor, this);
+                SpriteData sprite = new SpriteData(i4, i4 + 1, i4 + 2, i4 + 3, meshVertices, meshUV, meshColor, this);
 
                 var go = new GameObject();
                 go.layer = gameObject.layer;
-                si.gObject = go;
+                sprite.gObject = go;
                 go.AddComponent<MeshFilter>();
                 var mr = go.AddComponent<MeshRenderer>();
                 mr.material = SpriteMaterial;
 
                 go.transform.parent = transform;
 
-                si.Order = i;
+                sprite.Order = i;
 
                 meshIndecies[i6] = i4;
                 meshIndecies[i6 + 1] = i4 + 1;
@@ -148,9 +148,9 @@ public class SpriteManager : MonoBehaviour
                 meshIndecies[i6 + 4] = i4 + 2;
                 meshIndecies[i6 + 5] = i4 + 3;
 
-                sprites[i] = si;
+                sprites[i] = sprite;
 
-                freeSprites.Push(si);
+                freeSprites.Push(sprite);
             }
         }
 
@@ -182,15 +182,15 @@ public class SpriteManager : MonoBehaviour
 		return sprite;
 	}
 
-    public void ConfigureSprite(SpriteData si, Rect textureSpace)
+    public void ConfigureSprite(SpriteData sprite, Rect textureSpace)
     {
         float xMinUV = textureSpace.xMin * UVScale.x;
         float yMinUV = 1.0f - textureSpace.yMin * UVScale.y;
         float xMaxUV = textureSpace.xMax * UVScale.x;
         float yMaxUV = 1.0f - textureSpace.yMax * UVScale.y;
 
-        si.Setup(textureSpace.width, textureSpace.height);
-        si.SetupBaseFrame(xMinUV, yMinUV, xMaxUV, yMaxUV);
+        sprite.Setup(textureSpace.width, textureSpace.height);
+        sprite.SetupBaseFrame(xMinUV, yMinUV, xMaxUV, yMaxUV);
     }
 	
 	public void ReleaseSprite(SpriteData sprite)
@@ -225,24 +225,24 @@ public class SpriteManager : MonoBehaviour
         SpriteAnimation sa = new SpriteAnimation();
         sa.FrameCount = frameCount;
         sa.Animation = new Vector2[frameCount * 4];
-        sa.FrameSize = new Vector2((float)src.width / columns, (float)src.height / rows);
+        sa.FrameSize = new Vector2(src.width / columns, src.height / rows);
         sa.Origin = origin;
 
         Rect uv = new Rect();
 
         int curFrame = 0;
-        int curFrameCount = 0;
+        int cellIndex = 0;
 
         for (int y = 0; y < rows; y++)
         {
             for (int x = 0; x < columns; x++)
             {
-                if (curFrameCount - frameStart >= frameCount)
+                if (cellIndex - frameStart >= frameCount)
                 {
                     break;
                 }
 
-                if (curFrameCount >= frameStart)
+                if (cellIndex >= frameStart)
                 {
                     uv.x = src.x + sa.FrameSize.x * x;
                     uv.y = src.y + sa.FrameSize.y * y;
@@ -266,7 +266,7 @@ public class SpriteManager : MonoBehaviour
                     sa.Animation[index + 3].y = uv.yMax;   
                 }
 
-                curFrameCount++;
+                cellIndex++;
             }
         }
 
