@@ -399,7 +399,7 @@ public class StringInfo : ISprite
 		if ( m_text != String.Empty )
 		{
 			// An extra dimension to the string array - separating by new lines
-			ArrayList master = new ArrayList();
+			ArrayList lines = new ArrayList();
 			ArrayList line = new ArrayList();
 			
 			for( int i = 0; i < m_text.Length; i++ )
@@ -409,7 +409,7 @@ public class StringInfo : ISprite
 				// New line characters indicate a new line element
 				if ( character == '\n' || character == '\r' )
 				{
-					master.Add( line );
+					lines.Add( line );
 					line = new ArrayList();
 				}
 				else
@@ -419,28 +419,28 @@ public class StringInfo : ISprite
 			}
 			
 			if ( line.Count > 0 )
-				master.Add( line );
+				lines.Add( line );
 			
-			int maxCharsWithoutBreak = -1;
-			m_lines = new SpriteData[master.Count][];
+			int lastSpaceIndex = -1;
+			m_lines = new SpriteData[lines.Count][];
 			for( int j = 0; j < m_lines.Length; j++ )
 			{
-				ArrayList arr = (ArrayList)master[j];
-				m_lines[j] = new SpriteData[arr.Count];
+				ArrayList lineChars = (ArrayList)lines[j];
+				m_lines[j] = new SpriteData[lineChars.Count];
 				
 				float lineWidth = 0;
 				
 				bool breakable = false;
 				for( int k = 0; k < m_lines[j].Length; k++ )
 				{
-					char letter = (char)arr[k];
+					char letter = (char)lineChars[k];
 					
 					if ( letter == ' ' )
 					{
 						m_lines[j][k] = null;
 						lineWidth += m_space_size * scale.x;
 						breakable = true;
-						maxCharsWithoutBreak++;
+						lastSpaceIndex++;
 					}
 					else
 					{
@@ -461,12 +461,12 @@ public class StringInfo : ISprite
 								if ( breakable )
 								{
 									// calc new string index
-									int newIndex = 0;
+									int spaceIndex = 0;
 									for( int index = 0; index < m_text.Length; index++ )
 									{
 										if ( m_text[index] == ' ' )
 										{
-											if ( newIndex == maxCharsWithoutBreak )
+											if ( spaceIndex == lastSpaceIndex )
 											{
 												char[] chars = m_text.ToCharArray();
 												chars[index] = '\n';
@@ -474,7 +474,7 @@ public class StringInfo : ISprite
 												ParseText();
 												return;
 											}
-											newIndex++;
+											spaceIndex++;
 										}
 									}
 								}
@@ -565,8 +565,8 @@ public class StringInfo : ISprite
 		case TextAnchor.UpperLeft:
 			// top left
 			
-			Vector2 position;
-			position = Vector2.zero;
+			Vector2 upperLeftOrigin;
+			upperLeftOrigin = Vector2.zero;
 			
 			for ( int y = 0; y < m_lines.Length; y++)
 			{
@@ -574,15 +574,15 @@ public class StringInfo : ISprite
 				{
 					if ( m_lines[y][x] == null )
 					{
-						position.x -= m_space_size;
+						upperLeftOrigin.x -= m_space_size;
 						continue;
 					}
 					
-					m_lines[y][x].Origin = position;
-					position.x -= m_lines[y][x].BaseSize.x + m_char_spacing.x;
+					m_lines[y][x].Origin = upperLeftOrigin;
+					upperLeftOrigin.x -= m_lines[y][x].BaseSize.x + m_char_spacing.x;
 				}
-				position.y -= m_caption_size.LineSizes[y].y;
-				position.x = 0;
+				upperLeftOrigin.y -= m_caption_size.LineSizes[y].y;
+				upperLeftOrigin.x = 0;
 			}
 			
 			break;
@@ -590,7 +590,7 @@ public class StringInfo : ISprite
 		case TextAnchor.MiddleLeft:
 			// middle left
 
-			Vector2 pos1 = new Vector2( 0, m_caption_size.OverallSize.y * 0.5f );
+			Vector2 middleLeftOrigin = new Vector2( 0, m_caption_size.OverallSize.y * 0.5f );
 			
 			for ( int y = 0; y < m_lines.Length; y++)
 			{
@@ -598,15 +598,15 @@ public class StringInfo : ISprite
 				{
 					if ( m_lines[y][x] == null )
 					{
-						pos1.x -= m_space_size;
+						middleLeftOrigin.x -= m_space_size;
 						continue;
 					}
 					
-					m_lines[y][x].Origin = pos1; 
-					pos1.x -= m_lines[y][x].BaseSize.x + m_char_spacing.x;
+					m_lines[y][x].Origin = middleLeftOrigin; 
+					middleLeftOrigin.x -= m_lines[y][x].BaseSize.x + m_char_spacing.x;
 				}
-				pos1.y -= m_caption_size.LineSizes[y].y;
-				pos1.x = 0;
+				middleLeftOrigin.y -= m_caption_size.LineSizes[y].y;
+				middleLeftOrigin.x = 0;
 			}
 			
 			break;
@@ -614,7 +614,7 @@ public class StringInfo : ISprite
 		case TextAnchor.LowerLeft:
 			// bottom left
 
-			Vector2 pos2 = new Vector2( 0, m_caption_size.OverallSize.y );
+			Vector2 lowerLeftOrigin = new Vector2( 0, m_caption_size.OverallSize.y );
 			
 			for ( int y = 0; y < m_lines.Length; y++)
 			{
@@ -622,15 +622,15 @@ public class StringInfo : ISprite
 				{
 					if ( m_lines[y][x] == null )
 					{
-						pos2.x -= m_space_size;
+						lowerLeftOrigin.x -= m_space_size;
 						continue;
 					}
 					
-					m_lines[y][x].Origin = pos2; 
-					pos2.x -= m_lines[y][x].BaseSize.x + m_char_spacing.x;
+					m_lines[y][x].Origin = lowerLeftOrigin; 
+					lowerLeftOrigin.x -= m_lines[y][x].BaseSize.x + m_char_spacing.x;
 				}
-				pos2.y -= m_caption_size.LineSizes[y].y;
-				pos2.x = 0;
+				lowerLeftOrigin.y -= m_caption_size.LineSizes[y].y;
+				lowerLeftOrigin.x = 0;
 			}
 			
 			break;
@@ -638,24 +638,24 @@ public class StringInfo : ISprite
 		case TextAnchor.UpperCenter:
 			// upper center
 			
-			Vector2 pos3 = Vector2.zero;
+			Vector2 upperCenterOrigin = Vector2.zero;
 			
 			for ( int y = 0; y < m_lines.Length; y++)
 			{
-				pos3.x = m_caption_size.LineSizes[y].x * 0.5f;
+				upperCenterOrigin.x = m_caption_size.LineSizes[y].x * 0.5f;
 				for ( int x = 0; x < m_lines[y].Length; x++ )
 				{
 					if ( m_lines[y][x] == null )
 					{
-						pos3.x -= m_space_size;
+						upperCenterOrigin.x -= m_space_size;
 						continue;
 					}
 						
-					m_lines[y][x].Origin = pos3; 
-					pos3.x -= m_lines[y][x].BaseSize.x + m_char_spacing.x;
+					m_lines[y][x].Origin = upperCenterOrigin; 
+					upperCenterOrigin.x -= m_lines[y][x].BaseSize.x + m_char_spacing.x;
 				}
-				pos3.y -= m_caption_size.LineSizes[y].y;
-				pos3.x = 0;
+				upperCenterOrigin.y -= m_caption_size.LineSizes[y].y;
+				upperCenterOrigin.x = 0;
 			}
 			
 			break;
@@ -663,24 +663,24 @@ public class StringInfo : ISprite
 		case TextAnchor.MiddleCenter:
 			// middle center
 			
-			Vector2 pos4 = new Vector2( 0, m_caption_size.OverallSize.y * 0.5f );
+			Vector2 middleCenterOrigin = new Vector2( 0, m_caption_size.OverallSize.y * 0.5f );
 			
 			for ( int y = 0; y < m_lines.Length; y++)
 			{
-				pos4.x = m_caption_size.LineSizes[y].x * 0.5f;
+				middleCenterOrigin.x = m_caption_size.LineSizes[y].x * 0.5f;
 				for ( int x = 0; x < m_lines[y].Length; x++ )
 				{
 					if ( m_lines[y][x] == null )
 					{
-						pos4.x -= m_space_size;
+						middleCenterOrigin.x -= m_space_size;
 						continue;
 					}
 						
-					m_lines[y][x].Origin = pos4; 
-					pos4.x -= m_lines[y][x].BaseSize.x + m_char_spacing.x;
+					m_lines[y][x].Origin = middleCenterOrigin; 
+					middleCenterOrigin.x -= m_lines[y][x].BaseSize.x + m_char_spacing.x;
 				}
-				pos4.y -= m_caption_size.LineSizes[y].y;
-				pos4.x = 0;
+				middleCenterOrigin.y -= m_caption_size.LineSizes[y].y;
+				middleCenterOrigin.x = 0;
 			}
 			
 			break;
@@ -688,24 +688,24 @@ public class StringInfo : ISprite
 		case TextAnchor.LowerCenter:
 			// lower center
 			
-			Vector2 pos5 = new Vector2( 0, m_caption_size.OverallSize.y );
+			Vector2 lowerCenterOrigin = new Vector2( 0, m_caption_size.OverallSize.y );
 
 			for ( int y = 0; y < m_lines.Length; y++)
 			{
-				pos5.x = m_caption_size.LineSizes[y].x * 0.5f;
+				lowerCenterOrigin.x = m_caption_size.LineSizes[y].x * 0.5f;
 				for ( int x = 0; x < m_lines[y].Length; x++ )
 				{
 					if ( m_lines[y][x] == null )
 					{
-						pos5.x -= m_space_size;
+						lowerCenterOrigin.x -= m_space_size;
 						continue;
 					}
 						
-					m_lines[y][x].Origin = pos5; 
-					pos5.x -= m_lines[y][x].BaseSize.x + m_char_spacing.x;
+					m_lines[y][x].Origin = lowerCenterOrigin; 
+					lowerCenterOrigin.x -= m_lines[y][x].BaseSize.x + m_char_spacing.x;
 				}
-				pos5.y -= m_caption_size.LineSizes[y].y;
-				pos5.x = 0;
+				lowerCenterOrigin.y -= m_caption_size.LineSizes[y].y;
+				lowerCenterOrigin.x = 0;
 			}
 
 			break;
@@ -713,24 +713,24 @@ public class StringInfo : ISprite
 		case TextAnchor.UpperRight:
 			// top right
 			
-			Vector2 pos6 = Vector2.zero;
+			Vector2 upperRightOrigin = Vector2.zero;
 		
 			for ( int y = 0; y < m_lines.Length; y++ )
 			{
-				pos6.x = m_caption_size.LineSizes[y].x;
+				upperRightOrigin.x = m_caption_size.LineSizes[y].x;
 				for ( int x = 0; x < m_lines[y].Length; x++ )
 				{
 					if ( m_lines[y][x] == null )
 					{
-						pos6.x -= m_space_size;
+						upperRightOrigin.x -= m_space_size;
 						continue;
 					}
 					
-					m_lines[y][x].Origin = pos6;
-					pos6.x -= m_lines[y][x].BaseSize.x + m_char_spacing.x;
+					m_lines[y][x].Origin = upperRightOrigin;
+					upperRightOrigin.x -= m_lines[y][x].BaseSize.x + m_char_spacing.x;
 				}
-				pos6.y -= m_caption_size.LineSizes[y].y;
-				pos6.x = 0;
+				upperRightOrigin.y -= m_caption_size.LineSizes[y].y;
+				upperRightOrigin.x = 0;
 			}
 			
 			break;
@@ -738,24 +738,24 @@ public class StringInfo : ISprite
 		case TextAnchor.MiddleRight:
 			// middle right
 			
-			Vector2 pos7 = new Vector2( 0, m_caption_size.OverallSize.y * 0.5f );
+			Vector2 middleRightOrigin = new Vector2( 0, m_caption_size.OverallSize.y * 0.5f );
 			
 			for ( int y = 0; y < m_lines.Length; y++ )
 			{
-				pos7.x = m_caption_size.LineSizes[y].x;
+				middleRightOrigin.x = m_caption_size.LineSizes[y].x;
 				for ( int x = 0; x < m_lines[y].Length; x++ )
 				{
 					if ( m_lines[y][x] == null )
 					{
-						pos7.x -= m_space_size;
+						middleRightOrigin.x -= m_space_size;
 						continue;
 					}
 					
-					m_lines[y][x].Origin = pos7;
-					pos7.x -= m_lines[y][x].BaseSize.x + m_char_spacing.x;
+					m_lines[y][x].Origin = middleRightOrigin;
+					middleRightOrigin.x -= m_lines[y][x].BaseSize.x + m_char_spacing.x;
 				}
-				pos7.y -= m_caption_size.LineSizes[y].y;
-				pos7.x = 0;
+				middleRightOrigin.y -= m_caption_size.LineSizes[y].y;
+				middleRightOrigin.x = 0;
 			}
 			
 			break;
@@ -763,24 +763,24 @@ public class StringInfo : ISprite
 		case TextAnchor.LowerRight:
 			// bottom right
 			
-			Vector2 pos8 = new Vector2( 0, m_caption_size.OverallSize.y );
+			Vector2 lowerRightOrigin = new Vector2( 0, m_caption_size.OverallSize.y );
 			
 			for ( int y = 0; y < m_lines.Length; y++ )
 			{
-				pos8.x = m_caption_size.LineSizes[y].x;
+				lowerRightOrigin.x = m_caption_size.LineSizes[y].x;
 				for ( int x = 0; x < m_lines[y].Length; x++ )
 				{
 					if ( m_lines[y][x] == null )
 					{
-						pos8.x -= m_space_size;
+						lowerRightOrigin.x -= m_space_size;
 						continue;
 					}
 					
-					m_lines[y][x].Origin = pos8;
-					pos8.x -= m_lines[y][x].BaseSize.x + m_char_spacing.x;
+					m_lines[y][x].Origin = lowerRightOrigin;
+					lowerRightOrigin.x -= m_lines[y][x].BaseSize.x + m_char_spacing.x;
 				}
-				pos8.y -= m_caption_size.LineSizes[y].y;
-				pos8.x = 0;
+				lowerRightOrigin.y -= m_caption_size.LineSizes[y].y;
+				lowerRightOrigin.x = 0;
 			}
 			
 			break;
