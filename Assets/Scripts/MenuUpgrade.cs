@@ -22,7 +22,7 @@ namespace IxvaLia {
 		private float currentListOffset = 0.01f; // This value is set every frame to listOffset for using in Repositioning only.
 		private StringInfo[] displayList = new StringInfo[13];
 		private StringInfo[] descriptionsList = new StringInfo[13];
-		private StringInfo[] textList = new StringInfo[13];
+		private StringInfo[] priceList = new StringInfo[13];
 			
 		// Dividers
 		private SpriteData[] dividerSprite = new SpriteData[10];
@@ -69,13 +69,13 @@ namespace IxvaLia {
 		private StringInfo buyText;
 		private Vector2 buyTextOffset;
 		
-		private Vector2 touchDownPos;
+		private Vector2 heldTouchPos;
 		private Vector2 touchUpPos;
 		
 		private Vector2 smallIconSize = Vector2.right * (Screen.width / 12f) + Vector2.up * (Screen.width / 12f);
 		
 		private float listOffset = 0;
-		private StringInfo theSelected;
+		private StringInfo selectedTitle;
 		private int currentIconNum;
 		
 		private SpriteData upArrow;
@@ -99,7 +99,7 @@ namespace IxvaLia {
 		private Vector2 buttonGetSPPos = Vector2.right * (Screen.width / 1.5f) + Vector2.up * ((Screen.height / 4.5f) + (Screen.height / 48f));
 		private Rect buttonGetSPTexRect = Rect.MinMaxRect(641, 922, 986, 1009);
 		
-		private StringInfo pPoints;
+		private StringInfo spTotalText;
 		private Vector2 touchDown;
 		
 		private Rect boostButtonGreenTexRect = Rect.MinMaxRect (686, 487, 754, 623);
@@ -165,16 +165,16 @@ namespace IxvaLia {
 		Material GreenTextMat;
 		Material TextMat;
 		
-		void Select(StringInfo selectedIcon, bool owned) {
-			if (theSelected != null) theSelected.ChangeMaterial(TextMat);
-			theSelected = selectedIcon;
+		void Select(StringInfo title, bool owned) {
+			if (selectedTitle != null) selectedTitle.ChangeMaterial(TextMat);
+			selectedTitle = title;
 			selectedOwned = owned;
-			theSelected.ChangeMaterial(GreenTextMat);
+			selectedTitle.ChangeMaterial(GreenTextMat);
 		}
 		
 		void Deselect() {
-			if (theSelected != null) theSelected.ChangeMaterial(TextMat);
-			theSelected = null;
+			if (selectedTitle != null) selectedTitle.ChangeMaterial(TextMat);
+			selectedTitle = null;
 			selectedOwned = false;
 		}
 	
@@ -465,13 +465,13 @@ namespace IxvaLia {
 			for(int i=0; i < displayList.Length; i++) { 
 				if (i < productTitles.Length) {
 					displayList[i] = productTitles[i];
-					textList[i] = productPrices[i];
+					priceList[i] = productPrices[i];
 					if (productDescriptions[i] != null) {
 						descriptionsList[i] = productDescriptions[i];
 					}
 				} else {
 					displayList[i] = null;
-					textList[i] = null;
+					priceList[i] = null;
 					descriptionsList[i] = null;
 				}
 			}
@@ -481,12 +481,12 @@ namespace IxvaLia {
 			
 			BG = GetSprite(BGTexRect);
 			BG.Position = offScreenPos;
-			BG.Size = Vector2.right * (float)(Screen.width) * 0.5f + Vector2.up * (Screen.height / 7f);
+			BG.Size = Vector2.right * Screen.width * 0.5f + Vector2.up * (Screen.height / 7f);
 			BG.gObject.renderer.material = (Resources.Load("gui_Mat", typeof(Material)) as Material);
 			
 			banner = GetSprite(bannerTexRect);
 			banner.Position = offScreenPos;
-			banner.Size = Vector2.right * (float)(Screen.width) * 0.8f + Vector2.up * (Screen.height / 1.7f);
+			banner.Size = Vector2.right * Screen.width * 0.8f + Vector2.up * (Screen.height / 1.7f);
 			banner.Order = 0f;
 			banner.gObject.renderer.material = Resources.Load("Menu/LargeBannerMat", typeof(Material)) as Material;
 			
@@ -499,7 +499,7 @@ namespace IxvaLia {
 			buttonBuy.Position = offScreenPos;
 			buttonBuy.Size = Vector2.right * (Screen.width / 3.5f) + Vector2.up * (Screen.height / 14.8f);
 			
-			pPoints = textManager.DisplayText(offScreenPos, "SP: " + AccountManager.spTotal, Vector2.one);
+			spTotalText = textManager.DisplayText(offScreenPos, "SP: " + AccountManager.spTotal, Vector2.one);
 			
 			buyText = textManager.DisplayText(buttonBuy.Position + buyTextOffset, "Buy", Vector2.one);
 			buyText.Scale = Vector2.right * 0.8f * Constants.FontScale.x + Vector2.up * 0.8f * Constants.FontScale.y;
@@ -548,7 +548,7 @@ namespace IxvaLia {
 			
 			darken = GetSprite(Rect.MinMaxRect(0, 0, 1, 1));
 			darken.Position = offScreenPos;
-			darken.Size = Vector2.right * (float)Screen.width + Vector2.up * (float)Screen.height;
+			darken.Size = Vector2.right * Screen.width + Vector2.up * Screen.height;
 			darken.gObject.renderer.material = Resources.Load("halfBlack", typeof(Material)) as Material;
 			darken.Order = 45f;
 		    
@@ -568,7 +568,7 @@ namespace IxvaLia {
 			
 			if(!textInitialized){
 				Select(displayList[0], productOwned[0]);
-				pPoints.ChangeMaterial(colorTextMat);
+				spTotalText.ChangeMaterial(colorTextMat);
 				textInitialized = true;
 			
 				//Yes-no pop-up buttons and popup message
@@ -623,8 +623,8 @@ namespace IxvaLia {
 					
 				for(int textInt = 0; textInt < displayList.Length; textInt++) {
 					if(displayList[textInt] != null) {
-						Vector2 tempPos;
-						tempPos = Vector2.right * (listRect.xMin + listRect.xMax) / 2 + Vector2.up * (
+						Vector2 titlePos;
+						titlePos = Vector2.right * (listRect.xMin + listRect.xMax) / 2 + Vector2.up * (
 						(listRect.yMin) + 
 						(listOffset) + 
 						(textInt * iconSize.y) + 
@@ -632,14 +632,14 @@ namespace IxvaLia {
 						iconSize.y / 4
 						);
 						
-						if(tempPos.y < listRect.yMin) {
+						if(titlePos.y < listRect.yMin) {
 							displayList[textInt].Position = offScreenPos;
 						}
-						else if (tempPos.y > listRect.yMax) {
+						else if (titlePos.y > listRect.yMax) {
 							displayList[textInt].Position = offScreenPos;
 						}
 						else {
-							displayList[textInt].Position = tempPos;
+							displayList[textInt].Position = titlePos;
 						}
 						
 						if(descriptionsList[textInt] != null) {
@@ -660,7 +660,7 @@ namespace IxvaLia {
 						}
 						
 						if(displayList[textInt].Position != offScreenPos) {
-							textList[textInt].Position = Vector2.right * (listRect.xMin + listRect.xMax) / 2 + Vector2.up * (
+							priceList[textInt].Position = Vector2.right * (listRect.xMin + listRect.xMax) / 2 + Vector2.up * (
 							(listRect.yMin) + 
 							(listOffset) + 
 							((textInt + 0.8f) * iconSize.y) + 
@@ -668,16 +668,16 @@ namespace IxvaLia {
 							iconSize.y * 0.05f
 							);
 							
-							if(textList[textInt].Position.y < listRect.yMin) {
-								textList[textInt].Position = offScreenPos;
+							if(priceList[textInt].Position.y < listRect.yMin) {
+								priceList[textInt].Position = offScreenPos;
 							}
-							if(textList[textInt].Position.y + iconSize.y * 0.2f > listRect.yMax) {
-								textList[textInt].Position = offScreenPos;
+							if(priceList[textInt].Position.y + iconSize.y * 0.2f > listRect.yMax) {
+								priceList[textInt].Position = offScreenPos;
 							}
 						}
 						else {
-							if(textList[textInt].Position != offScreenPos) {
-								textList[textInt].Position = offScreenPos;
+							if(priceList[textInt].Position != offScreenPos) {
+								priceList[textInt].Position = offScreenPos;
 							}
 						}
 					}
@@ -1020,7 +1020,7 @@ namespace IxvaLia {
 								}
 										
 									AccountManager.spTotal -= (int)purchaseCost;
-									pPoints.Text = "SP: " + AccountManager.spTotal;
+									spTotalText.Text = "SP: " + AccountManager.spTotal;
 						    		AccountManager.UpdateAccount();
 									hidePopup();
 								} else {
@@ -1063,7 +1063,7 @@ namespace IxvaLia {
 			    touchPos = Input.GetTouch(0).position;
 				deltaPosY = Input.GetTouch(0).deltaPosition.y;
 				
-			    touchDownPos = touchPos;
+			    heldTouchPos = touchPos;
 				
 				timeBeforeRelease += Time.deltaTime;
 		
@@ -1252,7 +1252,7 @@ namespace IxvaLia {
 			
 				buttonBack.Position = Vector3.Lerp(offScreenPos + Vector2.up * (buttonBackPos.y), buttonBackPos, timePresenting / 0.5f);
 			
-				pPoints.Position = Vector3.Lerp(buttonBuyPos.y * Vector2.up + Vector2.right * (screenWidth * 2f), buttonBuyPos.y * Vector2.up + (buttonBuyPos.x + buttonBuy.Size.x) * Vector2.right, timePresenting / 0.5f);
+				spTotalText.Position = Vector3.Lerp(buttonBuyPos.y * Vector2.up + Vector2.right * (screenWidth * 2f), buttonBuyPos.y * Vector2.up + (buttonBuyPos.x + buttonBuy.Size.x) * Vector2.right, timePresenting / 0.5f);
 			
 				banner.Position = Vector3.Lerp(offScreenPos + Vector2.up * (bannerPos.y), bannerPos, timePresenting / 0.5f);
 			
@@ -1295,7 +1295,7 @@ namespace IxvaLia {
 			
 				buttonBuy.Position += Vector2.right * deltaPos;
 				
-				pPoints.Position -= Vector2.right * deltaPos;
+				spTotalText.Position -= Vector2.right * deltaPos;
 			
 				buyText.Position += Vector2.right * deltaPos;
 			
