@@ -21,11 +21,11 @@ public class upgrade_ezgui_script : baseShopMenu {
 	private GameObject pfPopup;
 	private GameObject cnPopup;
 	private GameObject psPopup;
-	private GameObject pcPopup;
+	private GameObject confirmPopup;
 
 	private SpriteText spTotal;
 	private SpriteText boostAmount;
-	private SpriteText pcPopupPrice;
+	private SpriteText confirmPopupPrice;
 
 	private Transform banner;
 	private Transform board;
@@ -208,12 +208,12 @@ public class upgrade_ezgui_script : baseShopMenu {
 		shop = transform.FindChild("Shop");
 		backButton = transform.FindChild("buttonBack");
 
-		spPopup = (GameObject) transform.FindChild("popup_sp").gameObject;
-		pfPopup = (GameObject) transform.FindChild("popup_purchaseFail").gameObject;
-		cnPopup = (GameObject) transform.FindChild("popup_connecting").gameObject;
-		psPopup = (GameObject) transform.FindChild("popup_purchaseSuccessful").gameObject;
-		pcPopup = (GameObject) transform.FindChild("popup_purchaseConfirm").gameObject; 
-		pcPopupPrice = pcPopup.transform.FindChild("popupPrice").GetComponent<SpriteText>();
+		spPopup = transform.FindChild("popup_sp").gameObject;
+		pfPopup = transform.FindChild("popup_purchaseFail").gameObject;
+		cnPopup = transform.FindChild("popup_connecting").gameObject;
+		psPopup = transform.FindChild("popup_purchaseSuccessful").gameObject;
+		confirmPopup = transform.FindChild("popup_purchaseConfirm").gameObject; 
+		confirmPopupPrice = confirmPopup.transform.FindChild("popupPrice").GetComponent<SpriteText>();
 
 		scrollList = transform.FindChild("ScrollList").GetComponent<UIScrollList>();
 
@@ -835,7 +835,7 @@ public class upgrade_ezgui_script : baseShopMenu {
 				switch(instance.CurrentlySelectedItem)
 				{
 				case ListItemType.TEA:
-					instance.pcPopupPrice.Text = "Cost: " + string.Format("{0:00,000}", price) + " SP";
+					instance.confirmPopupPrice.Text = "Cost: " + string.Format("{0:00,000}", price) + " SP";
 					CurrentBuyDelegate = delegate()
 					{
 						bool buyButtonActive = true;
@@ -876,7 +876,7 @@ public class upgrade_ezgui_script : baseShopMenu {
 					};
 					break;
 				case ListItemType.LEAF:
-					instance.pcPopupPrice.Text = "Cost: " + string.Format("{0:00,000}", price) + " SP";
+					instance.confirmPopupPrice.Text = "Cost: " + string.Format("{0:00,000}", price) + " SP";
 					CurrentBuyDelegate = delegate()
 					{
 						bool buyButtonActive = true;
@@ -920,7 +920,7 @@ public class upgrade_ezgui_script : baseShopMenu {
 					};
 					break;
 				case ListItemType.WHIRLWIND:
-					instance.pcPopupPrice.Text = "Cost: " + string.Format("{0:00,000}", price) + " SP";
+					instance.confirmPopupPrice.Text = "Cost: " + string.Format("{0:00,000}", price) + " SP";
 					CurrentBuyDelegate = delegate()
 					{
 						bool buyButtonActive = true;
@@ -964,7 +964,7 @@ public class upgrade_ezgui_script : baseShopMenu {
 					};
 					break;
 				case ListItemType.DRAGON:
-					instance.pcPopupPrice.Text = "Cost: " + string.Format("{0:00,000}", price) + " SP";
+					instance.confirmPopupPrice.Text = "Cost: " + string.Format("{0:00,000}", price) + " SP";
 					CurrentBuyDelegate = delegate()
 					{
 						bool buyButtonActive = true;
@@ -1008,7 +1008,7 @@ public class upgrade_ezgui_script : baseShopMenu {
 					};
 					break;
 				case ListItemType.EXTRA_SP:
-					instance.pcPopupPrice.Text = "Cost: " + string.Format("{0:00,000}", price) + " SP";
+					instance.confirmPopupPrice.Text = "Cost: " + string.Format("{0:00,000}", price) + " SP";
 					CurrentBuyDelegate = delegate()
 					{
 						bool buyButtonActive = true;
@@ -1054,7 +1054,7 @@ public class upgrade_ezgui_script : baseShopMenu {
 					};
 					break;
 				case ListItemType.HARDCORE:
-					instance.pcPopupPrice.Text = "Cost: " + string.Format("{0:00,000}", price) + " SP";
+					instance.confirmPopupPrice.Text = "Cost: " + string.Format("{0:00,000}", price) + " SP";
 					CurrentBuyDelegate = delegate()
 					{
 						bool buyButtonActive = true;
@@ -1075,7 +1075,7 @@ public class upgrade_ezgui_script : baseShopMenu {
 					};
 					break;
 				case ListItemType.HARMONY:
-					instance.pcPopupPrice.Text = "Cost: " + string.Format("{0:00,000}", price) + " SP";
+					instance.confirmPopupPrice.Text = "Cost: " + string.Format("{0:00,000}", price) + " SP";
 					CurrentBuyDelegate = delegate()
 					{
 						bool buyButtonActive = true;
@@ -1096,7 +1096,7 @@ public class upgrade_ezgui_script : baseShopMenu {
 					};
 					break;
 				case ListItemType.MATCH:
-					instance.pcPopupPrice.Text = "Cost: " + string.Format("{0:0,000}", price) + " SP";
+					instance.confirmPopupPrice.Text = "Cost: " + string.Format("{0:0,000}", price) + " SP";
 					CurrentBuyDelegate = delegate()
 					{
 						bool buyButtonActive = true;
@@ -1117,7 +1117,7 @@ public class upgrade_ezgui_script : baseShopMenu {
 					};
 					break;
 				case ListItemType.PRECISION:
-					instance.pcPopupPrice.Text = "Cost: " + string.Format("{0:00,000}", price) + " SP";
+					instance.confirmPopupPrice.Text = "Cost: " + string.Format("{0:00,000}", price) + " SP";
 					CurrentBuyDelegate = delegate()
 					{
 						bool buyButtonActive = true;
@@ -1138,7 +1138,7 @@ public class upgrade_ezgui_script : baseShopMenu {
 					};
 					break;
 				case ListItemType.BOOST1:
-					instance.pcPopupPrice.Text = "Cost: " + string.Format("{0:0,000}", price) + " SP";
+					instance.confirmPopupPrice.Text = "Cost: " + string.Format("{0:0,000}", price) + " SP";
 					CurrentBuyDelegate = delegate()
 					{
 						bool buyButtonActive = true;
@@ -1155,7 +1155,7 @@ public class upgrade_ezgui_script : baseShopMenu {
 					};
 					break;
 				case ListItemType.BOOST10:
-					instance.pcPopupPrice.Text = "Cost: " + string.Format("{0:00,000}", price) + " SP";
+					instance.confirmPopupPrice.Text = "Cost: " + string.Format("{0:00,000}", price) + " SP";
 					CurrentBuyDelegate = delegate()
 					{
 						bool buyButtonActive = true;
@@ -1172,7 +1172,7 @@ public class upgrade_ezgui_script : baseShopMenu {
 					};
 					break;
 				case ListItemType.BOOST25:
-					instance.pcPopupPrice.Text = "Cost: " + string.Format("{0:00,000}", price) + " SP";
+					instance.confirmPopupPrice.Text = "Cost: " + string.Format("{0:00,000}", price) + " SP";
 					CurrentBuyDelegate = delegate()
 					{
 						bool buyButtonActive = true;
@@ -1237,7 +1237,7 @@ public class upgrade_ezgui_script : baseShopMenu {
 
 				if((int)instance.CurrentlySelectedItem < 13)
 				{
-					instance.pcPopup.transform.localPosition = new Vector3(-6.396561f, -43.6413f, 5.651093f);
+					instance.confirmPopup.transform.localPosition = new Vector3(-6.396561f, -43.6413f, 5.651093f);
 				}
 					else
 				{
