@@ -20,7 +20,7 @@ namespace IxvaLia {
 		// Item List
 		private Rect listRect = Rect.MinMaxRect(Screen.width / 5f, Screen.height / 2.6f, (Screen.width / 2f) + (Screen.width / 5f), Screen.height / 1.2f);
 		private float currentListOffset = 0.01f; // This value is set every frame to listOffset for using in Repositioning only.
-		private StringInfo[] displayList = new StringInfo[13];
+		private StringInfo[] titleList = new StringInfo[13];
 		private StringInfo[] descriptionsList = new StringInfo[13];
 		private StringInfo[] priceList = new StringInfo[13];
 			
@@ -462,15 +462,15 @@ namespace IxvaLia {
 			SetPrices();
 			
 	
-			for(int i=0; i < displayList.Length; i++) { 
+			for(int i=0; i < titleList.Length; i++) { 
 				if (i < productTitles.Length) {
-					displayList[i] = productTitles[i];
+					titleList[i] = productTitles[i];
 					priceList[i] = productPrices[i];
 					if (productDescriptions[i] != null) {
 						descriptionsList[i] = productDescriptions[i];
 					}
 				} else {
-					displayList[i] = null;
+					titleList[i] = null;
 					priceList[i] = null;
 					descriptionsList[i] = null;
 				}
@@ -567,7 +567,7 @@ namespace IxvaLia {
 			}
 			
 			if(!textInitialized){
-				Select(displayList[0], productOwned[0]);
+				Select(titleList[0], productOwned[0]);
 				spTotalText.ChangeMaterial(colorTextMat);
 				textInitialized = true;
 			
@@ -606,7 +606,7 @@ namespace IxvaLia {
 			if(currentListOffset != listOffset || presentButtons || hideButtons) {
 				currentListOffset = listOffset;
 				for(int dividerInt = 0; dividerInt < dividerSprite.Length; dividerInt++) {
-					if(displayList[dividerInt] != null) {
+					if(titleList[dividerInt] != null) {
 						if (dividerInt < currentIconNum - 1) {
 							dividerSprite[dividerInt].Position = Vector2.right * (listRect.xMin + listRect.xMax) / 2 - Vector2.right * dividerSprite[dividerInt].Size.x / 2 + 
 								Vector2.up * (listRect.yMin + listOffset + (dividerInt + 1) * iconSize.y + (dividerInt) * dividerSize.y);
@@ -621,8 +621,8 @@ namespace IxvaLia {
 					}
 				}
 					
-				for(int textInt = 0; textInt < displayList.Length; textInt++) {
-					if(displayList[textInt] != null) {
+				for(int textInt = 0; textInt < titleList.Length; textInt++) {
+					if(titleList[textInt] != null) {
 						Vector2 titlePos;
 						titlePos = Vector2.right * (listRect.xMin + listRect.xMax) / 2 + Vector2.up * (
 						(listRect.yMin) + 
@@ -633,18 +633,18 @@ namespace IxvaLia {
 						);
 						
 						if(titlePos.y < listRect.yMin) {
-							displayList[textInt].Position = offScreenPos;
+							titleList[textInt].Position = offScreenPos;
 						}
 						else if (titlePos.y > listRect.yMax) {
-							displayList[textInt].Position = offScreenPos;
+							titleList[textInt].Position = offScreenPos;
 						}
 						else {
-							displayList[textInt].Position = titlePos;
+							titleList[textInt].Position = titlePos;
 						}
 						
 						if(descriptionsList[textInt] != null) {
-							if(displayList[textInt].Position != offScreenPos) {
-								descriptionsList[textInt].Position = displayList[textInt].Position + Vector2.up * (iconSize.y/4);
+							if(titleList[textInt].Position != offScreenPos) {
+								descriptionsList[textInt].Position = titleList[textInt].Position + Vector2.up * (iconSize.y/4);
 								if(descriptionsList[textInt].Position.y < listRect.yMin) {
 									descriptionsList[textInt].Position = offScreenPos;
 								}
@@ -659,7 +659,7 @@ namespace IxvaLia {
 							}
 						}
 						
-						if(displayList[textInt].Position != offScreenPos) {
+						if(titleList[textInt].Position != offScreenPos) {
 							priceList[textInt].Position = Vector2.right * (listRect.xMin + listRect.xMax) / 2 + Vector2.up * (
 							(listRect.yMin) + 
 							(listOffset) + 
@@ -710,11 +710,11 @@ namespace IxvaLia {
 			
 			    		if(buttonsActive) {
 						
-							for(int i = 0; i < displayList.Length; i++) {
-								if (displayList[i] != null) {
-				    				if((touchPos.x > listRect.xMin) && touchPos.x <= listRect.xMax && Screen.height - touchPos.y > displayList[i].Position.y - iconSize.y / 2
-				    						&& Screen.height - touchPos.y <= displayList[i].Position.y + iconSize.y / 2 && touchDown.x > listRect.xMin && touchDown.x <= listRect.xMax && Screen.height - touchDown.y > displayList[i].Position.y - iconSize.y / 2
-				    						&& Screen.height - touchDown.y <= displayList[i].Position.y + iconSize.y / 2 && buttonsVisible) {
+							for(int i = 0; i < titleList.Length; i++) {
+								if (titleList[i] != null) {
+				    				if((touchPos.x > listRect.xMin) && touchPos.x <= listRect.xMax && Screen.height - touchPos.y > titleList[i].Position.y - iconSize.y / 2
+				    						&& Screen.height - touchPos.y <= titleList[i].Position.y + iconSize.y / 2 && touchDown.x > listRect.xMin && touchDown.x <= listRect.xMax && Screen.height - touchDown.y > titleList[i].Position.y - iconSize.y / 2
+				    						&& Screen.height - touchDown.y <= titleList[i].Position.y + iconSize.y / 2 && buttonsVisible) {
 				    		    		selectedIndex = i;
 										if(productTypes[i] == PopUpType.Boost ||
 											productTypes[i] == PopUpType.Boost10 ||
@@ -732,7 +732,7 @@ namespace IxvaLia {
 											}
 										}
 				    		    		buyText.Position = buttonBuy.Position + buyTextOffset;
-										Select(displayList[i], productOwned[i]);
+										Select(titleList[i], productOwned[i]);
 				    				}
 								}
 							}
