@@ -22,7 +22,7 @@ namespace IxvaLia
 		
 		public static float HarmonyTimeLimit = 120f;
 		
-		public static int VeggieCollisionLayer = 512;	
+		public static int VeggieCollisionMask = 512;	
 		public static int VeggieLayer = 9;
 		public static int ItemLayer = 11;
 		public static int CullLayer = 20;

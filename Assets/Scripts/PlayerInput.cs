@@ -257,7 +257,7 @@ namespace IxvaLia
 									if (lastPosition != currentPosition)
 									{									
 										// Checking for veggie collision
-										if (Physics.Raycast(vegRay, out hitInfo, (currentPosition - lastPosition).magnitude, Constants.VeggieCollisionLayer))
+										if (Physics.Raycast(vegRay, out hitInfo, (currentPosition - lastPosition).magnitude, Constants.VeggieCollisionMask))
 										{
 											hitVeggie = null;
 											hitVeggie = hitInfo.collider.transform.parent.GetComponent<Veggie>();
