@@ -125,7 +125,7 @@ namespace IxvaLia {
 		
 		bool touched_a_button = false;
 		
-		GameObject Avatar;
+		GameObject samurai;
 		
 		AudioSource sfxSource;
 		AudioSource musicSource;
@@ -196,7 +196,7 @@ namespace IxvaLia {
 		
 		Vector2 touchDown;
 		bool hideSamurai;
-		Vector3 avatarOriginalPos;
+		Vector3 samuraiOriginalPos;
 		bool textInitialized;
 		bool reviewAsked;
 		
@@ -301,10 +301,10 @@ namespace IxvaLia {
 			//don't have multiple sources/music after reload
 			DontDestroyOnLoad(musicSource.gameObject);
 			
-			Avatar = GameObject.Find("Samurai");
+			samurai = GameObject.Find("Samurai");
 			
 			LastIdleTime = Time.time;
-			targetRot = Avatar.transform.eulerAngles.y;
+			targetRot = samurai.transform.eulerAngles.y;
 			
 			
 			//for small resolutions
@@ -540,7 +540,7 @@ namespace IxvaLia {
 			}
 			//#endregion
 			
-			avatarOriginalPos = Avatar.transform.position;
+			samuraiOriginalPos = samurai.transform.position;
 			
 			//#region Pop ups
 			popUpBG = GetSprite(popUpBGTexRect);
@@ -1469,7 +1469,7 @@ namespace IxvaLia {
 					
 					//Rotate samurai
 					if(touched_a_button == false){
-						Avatar.transform.Rotate(Vector2.up, dragDeltaX * -1);
+						samurai.transform.Rotate(Vector2.up, dragDeltaX * -1);
 					}
 					else{
 						touched_a_button = false;
@@ -1666,7 +1666,7 @@ namespace IxvaLia {
 				//#endregion motd animations
 				
 				if(hideSamurai){
-					Avatar.transform.position = Vector3.Lerp(avatarOriginalPos, Vector3.right * 8.230528f + Vector3.up * -2.206622f + Vector3.forward * -3.586552f, ((timeHiding + 3) / 1f));
+					samurai.transform.position = Vector3.Lerp(samuraiOriginalPos, Vector3.right * 8.230528f + Vector3.up * -2.206622f + Vector3.forward * -3.586552f, ((timeHiding + 3) / 1f));
 				}
 				
 				if(useLoading){
@@ -1740,7 +1740,7 @@ namespace IxvaLia {
 				
 				selector.Position = Vector3.Lerp(Vector2.right * -screenWidth + Vector2.up * buttonSamuraiPos.y, buttonSamuraiPos, (timePresentingGameModes / .5f));
 				
-				Avatar.transform.position = Vector3.Lerp(avatarOriginalPos, Vector3.right * 8.230528f + Vector3.up * -2.206622f + Vector3.forward * -3.586552f, (timePresentingGameModes) * 2);
+				samurai.transform.position = Vector3.Lerp(samuraiOriginalPos, Vector3.right * 8.230528f + Vector3.up * -2.206622f + Vector3.forward * -3.586552f, (timePresentingGameModes) * 2);
 			}
 			else{
 				presentGameModes = false;
@@ -1804,7 +1804,7 @@ namespace IxvaLia {
 					loadingBanner.Position = (Vector2.right * Mathf.Lerp(offScreenPos.x, loadingbannerPos.x, ((timeGameModesHiding + 2.95f) / .6f)) + Vector2.up * loadingbannerPos.y);
 				}
 				else{
-					Avatar.transform.position = Vector3.Lerp(Avatar.transform.position, Vector3.right * 1.230528f + Vector3.up * -2.206622f + Vector3.forward * -3.586552f, (timeGameModesHiding + 2.95f));
+					samurai.transform.position = Vector3.Lerp(samurai.transform.position, Vector3.right * 1.230528f + Vector3.up * -2.206622f + Vector3.forward * -3.586552f, (timeGameModesHiding + 2.95f));
 				}
 			}
 			else{
