@@ -43,7 +43,7 @@ namespace IxvaLia
 
 		float listOffset;
 		SpriteData categorySelector;
-		StringInfo selectedText;
+		StringInfo theSelected;
 		int currentIconNum;
 
 		bool yesActive;
@@ -191,27 +191,27 @@ namespace IxvaLia
         readonly float touchCoeff = -0.75f;
 
         SpriteData loadingBanner;
-        LoadingText loadingText;
+        LoadingText textInstance;
 
-        void Select(StringInfo priceText, bool owned)
+        void Select(StringInfo selectedIcon, bool owned)
 		{
-			if(selectedText != null)
+			if(theSelected != null)
 			{
-				selectedText.ChangeMaterial(TextMat);
+				theSelected.ChangeMaterial(TextMat);
 
 			}
-			selectedText = priceText;
+			theSelected = selectedIcon;
 			selectedOwned = owned;
-			selectedText.ChangeMaterial(GreenTextMat);
+			theSelected.ChangeMaterial(GreenTextMat);
 		}
 		
 		void Deselect()
 		{
-			if(selectedText != null)
+			if(theSelected != null)
 			{
-				selectedText.ChangeMaterial(TextMat);
+				theSelected.ChangeMaterial(TextMat);
 			}
-			selectedText = null;
+			theSelected = null;
 			selectedOwned = true;
 		}
 
@@ -533,8 +533,8 @@ namespace IxvaLia
             loadingBanner.Position = offScreenPos + Vector2.up * loadingbannerPos.y;
             loadingBanner.gObject.renderer.material = (Material)Resources.Load("bannerMat", typeof(Material));
 
-            loadingText = (new GameObject()).AddComponent<LoadingText>();
-            loadingText.setX(offScreenPos.x);
+            textInstance = (new GameObject()).AddComponent<LoadingText>();
+            textInstance.setX(offScreenPos.x);
 
 			samuraiOriginalPos = samurai.transform.position;
 		}
@@ -1350,7 +1350,7 @@ namespace IxvaLia
 				upArrow.Position = (Vector2)Vector3.Lerp(offScreenPos + Vector2.up * listRect.yMin, Vector2.right * (listRect.xMin - arrowSize.x) + Vector2.up * listRect.yMin, timePresenting/0.5f);
 				downArrow.Position = (Vector2)Vector3.Lerp(offScreenPos + Vector2.up * listRect.yMax, Vector2.right * (listRect.xMin - arrowSize.x) + Vector2.up * (listRect.yMax - arrowSize.y), timePresenting/0.5f);
 				
-				loadingText.setX(Mathf.Lerp(loadingbannerPos.x + Screen.width * 0.33f, offScreenPos.x, timePresenting / 0.5f));
+				textInstance.setX(Mathf.Lerp(loadingbannerPos.x + Screen.width * 0.33f, offScreenPos.x, timePresenting / 0.5f));
                 loadingBanner.Position = Vector2.right * Mathf.Lerp(loadingbannerPos.x, offScreenPos.x, timePresenting / 0.5f) + Vector2.up * loadingbannerPos.y;
             }
 			else
@@ -1414,7 +1414,7 @@ namespace IxvaLia
 				upArrow.Position = upArrow.Position + Vector2.right * speed;
 				downArrow.Position = downArrow.Position + Vector2.right * speed;
 
-                loadingText.setX(Mathf.Lerp(offScreenPos.x, loadingbannerPos.x + Screen.width * 0.33f, ((timeHiding + 2.95f) / 0.30f)));
+                textInstance.setX(Mathf.Lerp(offScreenPos.x, loadingbannerPos.x + Screen.width * 0.33f, ((timeHiding + 2.95f) / 0.30f)));
                 loadingBanner.Position = Vector2.right * Mathf.Lerp(offScreenPos.x, loadingbannerPos.x, ((timeHiding + 2.95f) / 0.30f)) + Vector2.up * loadingbannerPos.y;
                 
 				if(hideSamurai)

@@ -20,9 +20,9 @@ namespace IxvaLia {
 		// Item List
 		private Rect listRect = Rect.MinMaxRect(Screen.width / 5f, Screen.height / 2.6f, (Screen.width / 2f) + (Screen.width / 5f), Screen.height / 1.2f);
 		private float currentListOffset = 0.01f; // This value is set every frame to listOffset for using in Repositioning only.
-		private StringInfo[] titleList = new StringInfo[13];
+		private StringInfo[] displayList = new StringInfo[13];
 		private StringInfo[] descriptionsList = new StringInfo[13];
-		private StringInfo[] priceList = new StringInfo[13];
+		private StringInfo[] textList = new StringInfo[13];
 			
 		// Dividers
 		private SpriteData[] dividerSprite = new SpriteData[10];
@@ -69,13 +69,13 @@ namespace IxvaLia {
 		private StringInfo buyText;
 		private Vector2 buyTextOffset;
 		
-		private Vector2 heldTouchPos;
+		private Vector2 touchDownPos;
 		private Vector2 touchUpPos;
 		
 		private Vector2 smallIconSize = Vector2.right * (Screen.width / 12f) + Vector2.up * (Screen.width / 12f);
 		
 		private float listOffset = 0;
-		private StringInfo selectedTitle;
+		private StringInfo theSelected;
 		private int currentIconNum;
 		
 		private SpriteData upArrow;
@@ -99,7 +99,7 @@ namespace IxvaLia {
 		private Vector2 buttonGetSPPos = Vector2.right * (Screen.width / 1.5f) + Vector2.up * ((Screen.height / 4.5f) + (Screen.height / 48f));
 		private Rect buttonGetSPTexRect = Rect.MinMaxRect(641, 922, 986, 1009);
 		
-		private StringInfo spTotalText;
+		private StringInfo pPoints;
 		private Vector2 touchDown;
 		
 		private Rect boostButtonGreenTexRect = Rect.MinMaxRect (686, 487, 754, 623);
@@ -165,16 +165,16 @@ namespace IxvaLia {
 		Material GreenTextMat;
 		Material TextMat;
 		
-		void Select(StringInfo title, bool owned) {
-			if (selectedTitle != null) selectedTitle.ChangeMaterial(TextMat);
-			selectedTitle = title;
+		void Select(StringInfo selectedIcon, bool owned) {
+			if (theSelected != null) theSelected.ChangeMaterial(TextMat);
+			theSelected = selectedIcon;
 			selectedOwned = owned;
-			selectedTitle.ChangeMaterial(GreenTextMat);
+			theSelected.ChangeMaterial(GreenTextMat);
 		}
 		
 		void Deselect() {
-			if (selectedTitle != null) selectedTitle.ChangeMaterial(TextMat);
-			selectedTitle = null;
+			if (theSelected != null) theSelected.ChangeMaterial(TextMat);
+			theSelected = null;
 			selectedOwned = false;
 		}
 	
@@ -462,16 +462,16 @@ namespace IxvaLia {
 			SetPrices();
 			
 	
-			for(int i=0; i < titleList.Length; i++) { 
+			for(int i=0; i < displayList.Length; i++) { 
 				if (i < productTitles.Length) {
-					titleList[i] = productTitles[i];
-					priceList[i] = productPrices[i];
+					displayList[i] = productTitles[i];
+					textList[i] = productPrices[i];
 					if (productDescriptions[i] != null) {
 						descriptionsList[i] = productDescriptions[i];
 					}
 				} else {
-					titleList[i] = null;
-					priceList[i] = null;
+					displayList[i] = null;
+					textList[i] = null;
 					descriptionsList[i] = null;
 				}
 			}
@@ -499,7 +499,7 @@ namespace IxvaLia {
 			buttonBuy.Position = offScreenPos;
 			buttonBuy.Size = Vector2.right * (Screen.width / 3.5f) + Vector2.up * (Screen.height / 14.8f);
 			
-			spTotalText = textManager.DisplayText(offScreenPos, "SP: " + AccountManager.spTotal, Vector2.one);
+			pPoints = textManager.DisplayText(offScreenPos, "SP: " + AccountManager.spTotal, Vector2.one);
 			
 			buyText = textManager.DisplayText(buttonBuy.Position + buyTextOffset, "Buy", Vector2.one);
 			buyText.Scale = Vector2.right * 0.8f * Constants.FontScale.x + Vector2.up * 0.8f * Constants.FontScale.y;
@@ -567,8 +567,8 @@ namespace IxvaLia {
 			}
 			
 			if(!textInitialized){
-				Select(titleList[0], productOwned[0]);
-				spTotalText.ChangeMaterial(colorTextMat);
+				Select(displayList[0], productOwned[0]);
+				pPoints.ChangeMaterial(colorTextMat);
 				textInitialized = true;
 			
 				//Yes-no pop-up buttons and popup message
@@ -606,7 +606,7 @@ namespace IxvaLia {
 			if(currentListOffset != listOffset || presentButtons || hideButtons) {
 				currentListOffset = listOffset;
 				for(int dividerInt = 0; dividerInt < dividerSprite.Length; dividerInt++) {
-					if(titleList[dividerInt] != null) {
+					if(displayList[dividerInt] != null) {
 						if (dividerInt < currentIconNum - 1) {
 							dividerSprite[dividerInt].Position = Vector2.right * (listRect.xMin + listRect.xMax) / 2 - Vector2.right * dividerSprite[dividerInt].Size.x / 2 + 
 								Vector2.up * (listRect.yMin + listOffset + (dividerInt + 1) * iconSize.y + (dividerInt) * dividerSize.y);
@@ -621,8 +621,8 @@ namespace IxvaLia {
 					}
 				}
 					
-				for(int textInt = 0; textInt < titleList.Length; textInt++) {
-					if(titleList[textInt] != null) {
+				for(int textInt = 0; textInt < displayList.Length; textInt++) {
+					if(displayList[textInt] != null) {
 						Vector2 titlePos;
 						titlePos = Vector2.right * (listRect.xMin + listRect.xMax) / 2 + Vector2.up * (
 						(listRect.yMin) + 
@@ -633,18 +633,18 @@ namespace IxvaLia {
 						);
 						
 						if(titlePos.y < listRect.yMin) {
-							titleList[textInt].Position = offScreenPos;
+							displayList[textInt].Position = offScreenPos;
 						}
 						else if (titlePos.y > listRect.yMax) {
-							titleList[textInt].Position = offScreenPos;
+							displayList[textInt].Position = offScreenPos;
 						}
 						else {
-							titleList[textInt].Position = titlePos;
+							displayList[textInt].Position = titlePos;
 						}
 						
 						if(descriptionsList[textInt] != null) {
-							if(titleList[textInt].Position != offScreenPos) {
-								descriptionsList[textInt].Position = titleList[textInt].Position + Vector2.up * (iconSize.y/4);
+							if(displayList[textInt].Position != offScreenPos) {
+								descriptionsList[textInt].Position = displayList[textInt].Position + Vector2.up * (iconSize.y/4);
 								if(descriptionsList[textInt].Position.y < listRect.yMin) {
 									descriptionsList[textInt].Position = offScreenPos;
 								}
@@ -659,8 +659,8 @@ namespace IxvaLia {
 							}
 						}
 						
-						if(titleList[textInt].Position != offScreenPos) {
-							priceList[textInt].Position = Vector2.right * (listRect.xMin + listRect.xMax) / 2 + Vector2.up * (
+						if(displayList[textInt].Position != offScreenPos) {
+							textList[textInt].Position = Vector2.right * (listRect.xMin + listRect.xMax) / 2 + Vector2.up * (
 							(listRect.yMin) + 
 							(listOffset) + 
 							((textInt + 0.8f) * iconSize.y) + 
@@ -668,16 +668,16 @@ namespace IxvaLia {
 							iconSize.y * 0.05f
 							);
 							
-							if(priceList[textInt].Position.y < listRect.yMin) {
-								priceList[textInt].Position = offScreenPos;
+							if(textList[textInt].Position.y < listRect.yMin) {
+								textList[textInt].Position = offScreenPos;
 							}
-							if(priceList[textInt].Position.y + iconSize.y * 0.2f > listRect.yMax) {
-								priceList[textInt].Position = offScreenPos;
+							if(textList[textInt].Position.y + iconSize.y * 0.2f > listRect.yMax) {
+								textList[textInt].Position = offScreenPos;
 							}
 						}
 						else {
-							if(priceList[textInt].Position != offScreenPos) {
-								priceList[textInt].Position = offScreenPos;
+							if(textList[textInt].Position != offScreenPos) {
+								textList[textInt].Position = offScreenPos;
 							}
 						}
 					}
@@ -710,11 +710,11 @@ namespace IxvaLia {
 			
 			    		if(buttonsActive) {
 						
-							for(int i = 0; i < titleList.Length; i++) {
-								if (titleList[i] != null) {
-				    				if((touchPos.x > listRect.xMin) && touchPos.x <= listRect.xMax && Screen.height - touchPos.y > titleList[i].Position.y - iconSize.y / 2
-				    						&& Screen.height - touchPos.y <= titleList[i].Position.y + iconSize.y / 2 && touchDown.x > listRect.xMin && touchDown.x <= listRect.xMax && Screen.height - touchDown.y > titleList[i].Position.y - iconSize.y / 2
-				    						&& Screen.height - touchDown.y <= titleList[i].Position.y + iconSize.y / 2 && buttonsVisible) {
+							for(int i = 0; i < displayList.Length; i++) {
+								if (displayList[i] != null) {
+				    				if((touchPos.x > listRect.xMin) && touchPos.x <= listRect.xMax && Screen.height - touchPos.y > displayList[i].Position.y - iconSize.y / 2
+				    						&& Screen.height - touchPos.y <= displayList[i].Position.y + iconSize.y / 2 && touchDown.x > listRect.xMin && touchDown.x <= listRect.xMax && Screen.height - touchDown.y > displayList[i].Position.y - iconSize.y / 2
+				    						&& Screen.height - touchDown.y <= displayList[i].Position.y + iconSize.y / 2 && buttonsVisible) {
 				    		    		selectedIndex = i;
 										if(productTypes[i] == PopUpType.Boost ||
 											productTypes[i] == PopUpType.Boost10 ||
@@ -732,7 +732,7 @@ namespace IxvaLia {
 											}
 										}
 				    		    		buyText.Position = buttonBuy.Position + buyTextOffset;
-										Select(titleList[i], productOwned[i]);
+										Select(displayList[i], productOwned[i]);
 				    				}
 								}
 							}
@@ -1020,7 +1020,7 @@ namespace IxvaLia {
 								}
 										
 									AccountManager.spTotal -= (int)purchaseCost;
-									spTotalText.Text = "SP: " + AccountManager.spTotal;
+									pPoints.Text = "SP: " + AccountManager.spTotal;
 						    		AccountManager.UpdateAccount();
 									hidePopup();
 								} else {
@@ -1063,7 +1063,7 @@ namespace IxvaLia {
 			    touchPos = Input.GetTouch(0).position;
 				deltaPosY = Input.GetTouch(0).deltaPosition.y;
 				
-			    heldTouchPos = touchPos;
+			    touchDownPos = touchPos;
 				
 				timeBeforeRelease += Time.deltaTime;
 		
@@ -1252,7 +1252,7 @@ namespace IxvaLia {
 			
 				buttonBack.Position = Vector3.Lerp(offScreenPos + Vector2.up * (buttonBackPos.y), buttonBackPos, timePresenting / 0.5f);
 			
-				spTotalText.Position = Vector3.Lerp(buttonBuyPos.y * Vector2.up + Vector2.right * (screenWidth * 2f), buttonBuyPos.y * Vector2.up + (buttonBuyPos.x + buttonBuy.Size.x) * Vector2.right, timePresenting / 0.5f);
+				pPoints.Position = Vector3.Lerp(buttonBuyPos.y * Vector2.up + Vector2.right * (screenWidth * 2f), buttonBuyPos.y * Vector2.up + (buttonBuyPos.x + buttonBuy.Size.x) * Vector2.right, timePresenting / 0.5f);
 			
 				banner.Position = Vector3.Lerp(offScreenPos + Vector2.up * (bannerPos.y), bannerPos, timePresenting / 0.5f);
 			
@@ -1295,7 +1295,7 @@ namespace IxvaLia {
 			
 				buttonBuy.Position += Vector2.right * deltaPos;
 				
-				spTotalText.Position -= Vector2.right * deltaPos;
+				pPoints.Position -= Vector2.right * deltaPos;
 			
 				buyText.Position += Vector2.right * deltaPos;
 			
