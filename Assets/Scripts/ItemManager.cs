@@ -6,19 +6,19 @@ namespace IxvaLia
 	public static class ItemManager
 	{
 		private const int maxItemCount = 10;
-		private const int bombMultiplier = 13;
+		private const int hazardMultiplier = 13;
 		private const int coinMultiplier = 10;
 		public static bool ScratchitActive = false;
 		
 		//an item array and an active flag array for each type of item
-		private static Bomb[] bombArray = new Bomb[maxItemCount*bombMultiplier];
-		private static bool[] bombActiveArray = new bool[maxItemCount*bombMultiplier];
+		private static Bomb[] bombArray = new Bomb[maxItemCount*hazardMultiplier];
+		private static bool[] bombActiveArray = new bool[maxItemCount*hazardMultiplier];
 		
-		private static Poison[] poisonArray = new Poison[maxItemCount*bombMultiplier];
-		private static bool[] poisonActiveArray = new bool[maxItemCount*bombMultiplier];
+		private static Poison[] poisonArray = new Poison[maxItemCount*hazardMultiplier];
+		private static bool[] poisonActiveArray = new bool[maxItemCount*hazardMultiplier];
 		
-		private static Oni[] oniArray = new Oni[maxItemCount*bombMultiplier];
-		private static bool[] oniActiveArray = new bool[maxItemCount*bombMultiplier];
+		private static Oni[] oniArray = new Oni[maxItemCount*hazardMultiplier];
+		private static bool[] oniActiveArray = new bool[maxItemCount*hazardMultiplier];
 		
 		private static Overhang[] overhangArray = new Overhang[maxItemCount];
 		private static bool[] overhangActiveArray = new bool[maxItemCount];
@@ -59,32 +59,32 @@ namespace IxvaLia
 			for(int i = 0; i < maxItemCount; i ++)
 			{
 				
-				for(int j = 0; j < bombMultiplier ; j++)
+				for(int j = 0; j < hazardMultiplier ; j++)
 				{
 					
-					bombArray [i*bombMultiplier+j] = ((GameObject)Object.Instantiate (Constants.bombPrefab, Vector3.right*50, Quaternion.Euler (Vector3.up * 90))).GetComponent<IxvaLia.SpecialItems.Bomb>();
-					bombArray[i*bombMultiplier+j].ArrayPos = i*bombMultiplier+j;
-					bombArray[i*bombMultiplier+j].type = ItemType.bomb;
-					bombArray[i*bombMultiplier+j].transform.FindChild("Particle System").gameObject.active = false;
-					bombArray[i*bombMultiplier+j].transform.GetChild (0).gameObject.active = false;
-					setLayer(bombArray[i*bombMultiplier+j].transform.root.gameObject, Constants.CullLayer);
-					bombActiveArray[i*bombMultiplier+j] = false;
+					bombArray [i*hazardMultiplier+j] = ((GameObject)Object.Instantiate (Constants.bombPrefab, Vector3.right*50, Quaternion.Euler (Vector3.up * 90))).GetComponent<IxvaLia.SpecialItems.Bomb>();
+					bombArray[i*hazardMultiplier+j].ArrayPos = i*hazardMultiplier+j;
+					bombArray[i*hazardMultiplier+j].type = ItemType.bomb;
+					bombArray[i*hazardMultiplier+j].transform.FindChild("Particle System").gameObject.active = false;
+					bombArray[i*hazardMultiplier+j].transform.GetChild (0).gameObject.active = false;
+					setLayer(bombArray[i*hazardMultiplier+j].transform.root.gameObject, Constants.CullLayer);
+					bombActiveArray[i*hazardMultiplier+j] = false;
 					
-					poisonArray[i*bombMultiplier+j] = ((GameObject)Object.Instantiate(Constants.poisonWholePrefab, Vector3.right*50, Quaternion.identity)).GetComponentInChildren<IxvaLia.SpecialItems.Poison>();
-					poisonArray[i*bombMultiplier+j].ArrayPos = i*bombMultiplier+j;
-					poisonArray[i*bombMultiplier+j].type = ItemType.poison;
-					poisonArray[i*bombMultiplier+j].transform.FindChild("effectCloudPoof").gameObject.active = false;
-					poisonArray[i*bombMultiplier+j].transform.FindChild("bubble").gameObject.active = false;
-					setLayer(poisonArray[i*bombMultiplier+j].gameObject, Constants.CullLayer);
-					poisonActiveArray[i*bombMultiplier+j] = false;
+					poisonArray[i*hazardMultiplier+j] = ((GameObject)Object.Instantiate(Constants.poisonWholePrefab, Vector3.right*50, Quaternion.identity)).GetComponentInChildren<IxvaLia.SpecialItems.Poison>();
+					poisonArray[i*hazardMultiplier+j].ArrayPos = i*hazardMultiplier+j;
+					poisonArray[i*hazardMultiplier+j].type = ItemType.poison;
+					poisonArray[i*hazardMultiplier+j].transform.FindChild("effectCloudPoof").gameObject.active = false;
+					poisonArray[i*hazardMultiplier+j].transform.FindChild("bubble").gameObject.active = false;
+					setLayer(poisonArray[i*hazardMultiplier+j].gameObject, Constants.CullLayer);
+					poisonActiveArray[i*hazardMultiplier+j] = false;
 				
-					oniArray[i*bombMultiplier+j] = ((GameObject)Object.Instantiate(Constants.oniPrefab, Vector3.right*50, Quaternion.Euler(Vector3.up * 180))).GetComponentInChildren<IxvaLia.Oni>();
-					oniArray[i*bombMultiplier+j].ArrayPos = i*bombMultiplier+j;
-					oniArray[i*bombMultiplier+j].type = ItemType.oni;
-					oniArray[i*bombMultiplier+j].transform.FindChild("effectCloudPoof").gameObject.active = false;
-					oniArray[i*bombMultiplier+j].transform.FindChild("bubble").gameObject.active = false;
-					setLayer(oniArray[i*bombMultiplier+j].transform.root.gameObject, Constants.CullLayer);
-					oniActiveArray[i*bombMultiplier+j] = false;			
+					oniArray[i*hazardMultiplier+j] = ((GameObject)Object.Instantiate(Constants.oniPrefab, Vector3.right*50, Quaternion.Euler(Vector3.up * 180))).GetComponentInChildren<IxvaLia.Oni>();
+					oniArray[i*hazardMultiplier+j].ArrayPos = i*hazardMultiplier+j;
+					oniArray[i*hazardMultiplier+j].type = ItemType.oni;
+					oniArray[i*hazardMultiplier+j].transform.FindChild("effectCloudPoof").gameObject.active = false;
+					oniArray[i*hazardMultiplier+j].transform.FindChild("bubble").gameObject.active = false;
+					setLayer(oniArray[i*hazardMultiplier+j].transform.root.gameObject, Constants.CullLayer);
+					oniActiveArray[i*hazardMultiplier+j] = false;			
 				}
 				
 				if(i <= 5)
@@ -301,21 +301,21 @@ namespace IxvaLia
 				for(int i = 0; i < maxItemCount; i++)
 				{
 					bool found = false;
-					for(int j = 0; j < bombMultiplier; j ++)
+					for(int j = 0; j < hazardMultiplier; j ++)
 					{
-						if(!bombActiveArray[i*bombMultiplier+j])
+						if(!bombActiveArray[i*hazardMultiplier+j])
 						{
-							bombActiveArray[i*bombMultiplier+j] = true;
-							bombArray[i*bombMultiplier+j].transform.root.position = position;
-							bombArray[i*bombMultiplier+j].gameObject.active = true;
-							bombArray[i*bombMultiplier+j].transform.FindChild("Particle System").gameObject.active = false;
-							bombArray[i*bombMultiplier+j].transform.GetChild (0).gameObject.active = true;
-							if(bombArray[i*bombMultiplier+j].transform.GetChild(1).renderer != null)
+							bombActiveArray[i*hazardMultiplier+j] = true;
+							bombArray[i*hazardMultiplier+j].transform.root.position = position;
+							bombArray[i*hazardMultiplier+j].gameObject.active = true;
+							bombArray[i*hazardMultiplier+j].transform.FindChild("Particle System").gameObject.active = false;
+							bombArray[i*hazardMultiplier+j].transform.GetChild (0).gameObject.active = true;
+							if(bombArray[i*hazardMultiplier+j].transform.GetChild(1).renderer != null)
 							{
-								bombArray[i*bombMultiplier+j].transform.GetChild(1).renderer.enabled = true;
+								bombArray[i*hazardMultiplier+j].transform.GetChild(1).renderer.enabled = true;
 							}
-							setLayer(bombArray[i*bombMultiplier+j].transform.root.gameObject, Constants.ItemLayer);
-							bombArray[i*bombMultiplier+j].Active = true;
+							setLayer(bombArray[i*hazardMultiplier+j].transform.root.gameObject, Constants.ItemLayer);
+							bombArray[i*hazardMultiplier+j].Active = true;
 							found = true;
 							break;
 						}
@@ -330,18 +330,18 @@ namespace IxvaLia
 				for(int i = 0; i < maxItemCount; i++)
 				{
 					bool found = false;
-					for(int j = 0; j < bombMultiplier; j ++)
+					for(int j = 0; j < hazardMultiplier; j ++)
 					{
-						if(!poisonActiveArray[i*bombMultiplier+j])
+						if(!poisonActiveArray[i*hazardMultiplier+j])
 						{
-							poisonActiveArray[i*bombMultiplier+j] = true;
-							poisonArray[i*bombMultiplier+j].transform.root.position = position;
-							poisonArray[i*bombMultiplier+j].gameObject.active = true;
-							poisonArray[i*bombMultiplier+j].renderer.enabled = true;
-							poisonArray[i*bombMultiplier+j].transform.FindChild("effectCloudPoof").gameObject.active = false;
-							poisonArray[i*bombMultiplier+j].transform.FindChild("bubble").gameObject.active = true;
-							setLayer(poisonArray[i*bombMultiplier+j].transform.root.gameObject, Constants.ItemLayer);
-							poisonArray[i*bombMultiplier+j].Active = true;
+							poisonActiveArray[i*hazardMultiplier+j] = true;
+							poisonArray[i*hazardMultiplier+j].transform.root.position = position;
+							poisonArray[i*hazardMultiplier+j].gameObject.active = true;
+							poisonArray[i*hazardMultiplier+j].renderer.enabled = true;
+							poisonArray[i*hazardMultiplier+j].transform.FindChild("effectCloudPoof").gameObject.active = false;
+							poisonArray[i*hazardMultiplier+j].transform.FindChild("bubble").gameObject.active = true;
+							setLayer(poisonArray[i*hazardMultiplier+j].transform.root.gameObject, Constants.ItemLayer);
+							poisonArray[i*hazardMultiplier+j].Active = true;
 							found = true;
 							break;
 						}
@@ -356,22 +356,22 @@ namespace IxvaLia
 				for(int i = 0; i < maxItemCount; i++)
 				{
 					bool found = false;
-					for(int j = 0; j < bombMultiplier; j ++)
+					for(int j = 0; j < hazardMultiplier; j ++)
 					{
-						if(!oniActiveArray[i*bombMultiplier+j])
+						if(!oniActiveArray[i*hazardMultiplier+j])
 						{
-							oniActiveArray[i*bombMultiplier+j] = true;
-							if(oniArray[i*bombMultiplier+j].transform.root.GetChild(0).GetComponent<Animation>() != null)
+							oniActiveArray[i*hazardMultiplier+j] = true;
+							if(oniArray[i*hazardMultiplier+j].transform.root.GetChild(0).GetComponent<Animation>() != null)
 							{
-								oniArray[i*bombMultiplier+j].transform.root.GetChild(0).GetComponent<Animation>().enabled = true;
+								oniArray[i*hazardMultiplier+j].transform.root.GetChild(0).GetComponent<Animation>().enabled = true;
 							}
-							oniArray[i*bombMultiplier+j].transform.root.position = position;
-							oniArray[i*bombMultiplier+j].gameObject.active = true;
-							oniArray[i*bombMultiplier+j].renderer.enabled = true;
-							oniArray[i*bombMultiplier+j].transform.FindChild("effectCloudPoof").gameObject.active = false;
-							oniArray[i*bombMultiplier+j].transform.FindChild("bubble").gameObject.active = true;
-							setLayer(oniArray[i*bombMultiplier+j].transform.root.gameObject, Constants.ItemLayer);
-							oniArray[i*bombMultiplier+j].Active = true;
+							oniArray[i*hazardMultiplier+j].transform.root.position = position;
+							oniArray[i*hazardMultiplier+j].gameObject.active = true;
+							oniArray[i*hazardMultiplier+j].renderer.enabled = true;
+							oniArray[i*hazardMultiplier+j].transform.FindChild("effectCloudPoof").gameObject.active = false;
+							oniArray[i*hazardMultiplier+j].transform.FindChild("bubble").gameObject.active = true;
+							setLayer(oniArray[i*hazardMultiplier+j].transform.root.gameObject, Constants.ItemLayer);
+							oniArray[i*hazardMultiplier+j].Active = true;
 							found = true;
 							break;
 						}
@@ -856,20 +856,20 @@ namespace IxvaLia
 			for(int i = 0; i < maxItemCount; i ++)
 			{
 
-				for(int j = 0; j < bombMultiplier; j++)
+				for(int j = 0; j < hazardMultiplier; j++)
 				{
 
-					if(bombActiveArray[i*bombMultiplier+j])
+					if(bombActiveArray[i*hazardMultiplier+j])
 					{
-						bombArray[i*bombMultiplier+j].CustomUpdate();
+						bombArray[i*hazardMultiplier+j].CustomUpdate();
 					}
-					if(poisonActiveArray[i*bombMultiplier+j])
+					if(poisonActiveArray[i*hazardMultiplier+j])
 					{
-						poisonArray[i*bombMultiplier+j].CustomUpdate();
+						poisonArray[i*hazardMultiplier+j].CustomUpdate();
 					}
-					if(oniActiveArray[i*bombMultiplier+j])
+					if(oniActiveArray[i*hazardMultiplier+j])
 					{
-						oniArray[i*bombMultiplier+j].CustomUpdate();
+						oniArray[i*hazardMultiplier+j].CustomUpdate();
 					}
 					
 				}
@@ -925,19 +925,19 @@ namespace IxvaLia
 		{
 			for(int i = 0; i < maxItemCount; i ++)
 			{
-				for(int j = 0; j < bombMultiplier; j++)
+				for(int j = 0; j < hazardMultiplier; j++)
 				{
-					if(bombActiveArray[i*bombMultiplier+j] && bombArray[i*bombMultiplier+j].transform.position.y > Constants.Player.transform.position.y +20)
+					if(bombActiveArray[i*hazardMultiplier+j] && bombArray[i*hazardMultiplier+j].transform.position.y > Constants.Player.transform.position.y +20)
 					{
-						ReleaseItem(ItemType.bomb, i*bombMultiplier+j);
+						ReleaseItem(ItemType.bomb, i*hazardMultiplier+j);
 					}
-					if(poisonActiveArray[i*bombMultiplier+j] && poisonArray[i*bombMultiplier+j].transform.position.y > Constants.Player.transform.position.y +20)
+					if(poisonActiveArray[i*hazardMultiplier+j] && poisonArray[i*hazardMultiplier+j].transform.position.y > Constants.Player.transform.position.y +20)
 					{
-						ReleaseItem(ItemType.poison, i*bombMultiplier+j);
+						ReleaseItem(ItemType.poison, i*hazardMultiplier+j);
 					}
-					if(oniActiveArray[i*bombMultiplier+j] && oniArray[i*bombMultiplier+j].transform.position.y > Constants.Player.transform.position.y +20)
+					if(oniActiveArray[i*hazardMultiplier+j] && oniArray[i*hazardMultiplier+j].transform.position.y > Constants.Player.transform.position.y +20)
 					{
-						ReleaseItem(ItemType.oni, i*bombMultiplier+j);
+						ReleaseItem(ItemType.oni, i*hazardMultiplier+j);
 					}
 				}
 			}
