@@ -145,7 +145,7 @@ namespace IxvaLia
 
             Initialize();
 
-            float roll = Random.Range(00f, 1f);
+            float roll = Random.Range(0f, 1f);
 
             if (roll < 0.5f && Constants.CurrentGameMode != GameMode.Harmony)
             {
@@ -359,7 +359,7 @@ namespace IxvaLia
                 {
                     if (spScratchArray[i] != Reward.poison)
                     {
-                        roll = Random.Range(00f, 1f);
+                        roll = Random.Range(0f, 1f);
 
                         if (roll < 0.33f && roll >= 0f)
                             spScratchArray[i] = Reward.sPoints100;
