@@ -1332,23 +1332,23 @@ namespace IxvaLia
 			if(timePresenting <= 0.5f)
 			{
 				timePresenting += Time.deltaTime;
-				categorySelector.Position = (Vector2)Vector3.Lerp(Vector2.up *  -screenWidth + Vector2.right * (buttonHeadPos.x + buttonWeapon.Size.x / 2f - categorySelector.Size.x / 2f), buttonHeadPos + buttonWeapon.Size /2f - categorySelector.Size / 2f, timePresenting/0.5f);
+				categorySelector.Position = Vector3.Lerp(Vector2.up *  -screenWidth + Vector2.right * (buttonHeadPos.x + buttonWeapon.Size.x / 2f - categorySelector.Size.x / 2f), buttonHeadPos + buttonWeapon.Size /2f - categorySelector.Size / 2f, timePresenting/0.5f);
 				listRect.xMin = Mathf.Lerp(-screenWidth, Screen.width / 5f, timePresenting/0.5f);
 				listRect.xMax = Mathf.Lerp(screenWidth / 6 - screenWidth, ((Screen.width / 6f) + (Screen.width / 5f)), timePresenting/0.5f);
-				board.Position = (Vector2)Vector3.Lerp(Vector2.up *  -screenWidth + Vector2.right * boardPos.x, boardPos + Vector2.up * (Screen.height / 7f), timePresenting/0.5f);
-				rope1.Position = (Vector2)Vector3.Lerp(Vector2.up *  -screenWidth + Vector2.right * rope1Pos.x, rope1Pos, timePresenting/0.5f);
-				rope2.Position = (Vector2)Vector3.Lerp(Vector2.up *  -screenWidth + Vector2.right * rope2Pos.x, rope2Pos, timePresenting/0.5f);
-				BG.Position = (Vector2)Vector3.Lerp(Vector2.up *  -screenWidth + Vector2.right * BGPos.x, BGPos, timePresenting/0.5f);
-				buttonWeapon.Position = (Vector2)Vector3.Lerp(Vector2.up *  -screenWidth + Vector2.right * buttonWeaponPos.x, buttonWeaponPos, timePresenting/0.5f);
-				buttonHead.Position = (Vector2)Vector3.Lerp(Vector2.up *  -screenWidth + Vector2.right * buttonHeadPos.x, buttonHeadPos, timePresenting/0.5f);
-				buttonSuit.Position = (Vector2)Vector3.Lerp(Vector2.up *  -screenWidth + Vector2.right * buttonSuitPos.x, buttonSuitPos, timePresenting/0.5f);
-				buttonBack.Position = (Vector2)Vector3.Lerp(offScreenPos + Vector2.up * buttonBackPos.y, buttonBackPos, timePresenting/0.5f);
-				pPoints.Position = (Vector2)Vector3.Lerp(buttonBuyEquipPos.y * Vector2.up + Vector2.right * screenWidth * 2, buttonBuyEquipPos.y * Vector2.up + screenWidth * 0.5f * Vector2.right, timePresenting/0.5f);
-				buttonGetSP.Position = (Vector2)Vector3.Lerp(buttonGetSPPos.y * Vector2.up + Vector2.right * screenWidth * 2, buttonGetSPPos, timePresenting/0.5f);
+				board.Position = Vector3.Lerp(Vector2.up *  -screenWidth + Vector2.right * boardPos.x, boardPos + Vector2.up * (Screen.height / 7f), timePresenting/0.5f);
+				rope1.Position = Vector3.Lerp(Vector2.up *  -screenWidth + Vector2.right * rope1Pos.x, rope1Pos, timePresenting/0.5f);
+				rope2.Position = Vector3.Lerp(Vector2.up *  -screenWidth + Vector2.right * rope2Pos.x, rope2Pos, timePresenting/0.5f);
+				BG.Position = Vector3.Lerp(Vector2.up *  -screenWidth + Vector2.right * BGPos.x, BGPos, timePresenting/0.5f);
+				buttonWeapon.Position = Vector3.Lerp(Vector2.up *  -screenWidth + Vector2.right * buttonWeaponPos.x, buttonWeaponPos, timePresenting/0.5f);
+				buttonHead.Position = Vector3.Lerp(Vector2.up *  -screenWidth + Vector2.right * buttonHeadPos.x, buttonHeadPos, timePresenting/0.5f);
+				buttonSuit.Position = Vector3.Lerp(Vector2.up *  -screenWidth + Vector2.right * buttonSuitPos.x, buttonSuitPos, timePresenting/0.5f);
+				buttonBack.Position = Vector3.Lerp(offScreenPos + Vector2.up * buttonBackPos.y, buttonBackPos, timePresenting/0.5f);
+				pPoints.Position = Vector3.Lerp(buttonBuyEquipPos.y * Vector2.up + Vector2.right * screenWidth * 2, buttonBuyEquipPos.y * Vector2.up + screenWidth * 0.5f * Vector2.right, timePresenting/0.5f);
+				buttonGetSP.Position = Vector3.Lerp(buttonGetSPPos.y * Vector2.up + Vector2.right * screenWidth * 2, buttonGetSPPos, timePresenting/0.5f);
 				buttonGetSPText.Position = buttonGetSP.Position + buttonGetSP.Size.x * .5f * Vector2.right + Vector2.up * (Screen.height/150f);
-				banner.Position = (Vector2)Vector3.Lerp(offScreenPos + Vector2.up * bannerPos.y, bannerPos, timePresenting/0.5f);
-				upArrow.Position = (Vector2)Vector3.Lerp(offScreenPos + Vector2.up * listRect.yMin, Vector2.right * (listRect.xMin - arrowSize.x) + Vector2.up * listRect.yMin, timePresenting/0.5f);
-				downArrow.Position = (Vector2)Vector3.Lerp(offScreenPos + Vector2.up * listRect.yMax, Vector2.right * (listRect.xMin - arrowSize.x) + Vector2.up * (listRect.yMax - arrowSize.y), timePresenting/0.5f);
+				banner.Position = Vector3.Lerp(offScreenPos + Vector2.up * bannerPos.y, bannerPos, timePresenting/0.5f);
+				upArrow.Position = Vector3.Lerp(offScreenPos + Vector2.up * listRect.yMin, Vector2.right * (listRect.xMin - arrowSize.x) + Vector2.up * listRect.yMin, timePresenting/0.5f);
+				downArrow.Position = Vector3.Lerp(offScreenPos + Vector2.up * listRect.yMax, Vector2.right * (listRect.xMin - arrowSize.x) + Vector2.up * (listRect.yMax - arrowSize.y), timePresenting/0.5f);
 				
 				textInstance.setX(Mathf.Lerp(loadingbannerPos.x + Screen.width * 0.33f, offScreenPos.x, timePresenting / 0.5f));
                 loadingBanner.Position = Vector2.right * Mathf.Lerp(loadingbannerPos.x, offScreenPos.x, timePresenting / 0.5f) + Vector2.up * loadingbannerPos.y;
